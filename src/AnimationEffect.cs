@@ -69,6 +69,12 @@ public class AnimationEffect
     private float m_fAngleMoveTime;
     public float m_fDistance;
 
+    // Move types as Defence names them: straight to the target, or in an arc.
+    public const byte LINEARINTERPOLATION = AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TARGET_MOVE;
+    public const byte PARABOLA = AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_ARC_MOVE;
+    // A button's push: waits out the click sound, then calls back, as the title's clicks do.
+    public enum EFFECT_TYPE { EFT_PUSH = AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TIME }
+
     // 효과초기화.
     public AnimationEffect(uint dwID, GameObject pGameObject, byte bType,
         float fStartTime, bool flagScale = false)

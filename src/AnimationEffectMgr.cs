@@ -4,6 +4,22 @@ using System.Collections.Generic;
 
 public partial class AnimationEffectMgr
 {
+    /// Effect types, numbered as the comments of AnimationEffect give them.
+    public static class EFFECT_TYPE
+    {
+        public const byte EFFECT_TYPE_VIBRATION = 1;
+        public const byte EFFECT_TYPE_BIG_VIBRATION = 2;
+        public const byte EFFECT_TYPE_TARGET_MOVE = 2;
+        public const byte EFFECT_TYPE_BIG = 3;
+        public const byte EFFECT_TYPE_ROTATE = 4;
+        public const byte EFFECT_TYPE_HITTED = 5;
+        public const byte EFFECT_TYPE_ARC_MOVE = 6;
+        public const byte EFFECT_TYPE_BLITZ_MOVE = 7;
+        public const byte EFFECT_TYPE_TIME = 8;
+        public const byte EFFECT_TYPE_LEFT_RIGHT = 9;
+        public const byte EFFECT_TYPE_UP_DOWN = 10;
+    }
+
     /// <summary>
     /// The last id issued. Ids start at 1 and only grow, so GetAnimationEffectNum counts creations,
     /// not live effects.

@@ -44,6 +44,21 @@ public class BaseObject
 
 	public float 		m_fIceTime = 500;
 
+	// Object types in m_bType, the values of ObjectType.
+	public enum OBJECTTYPE { CHARACTER = 1, MONSTER = 2, DEFENCE = 3, RESOURCE = 4 }
+	// Object types in a template's m_bObjectType.
+	public enum OBJECT_TYPE { OT_COCOS = 1, OT_MONSTER = 2, OT_DEFENCE = 3 }
+	// The stand a preview shows: stand sprite 1.
+	public enum STATUS { STATUS_ID = 1 }
+	// Monster AI states. STAND is READY, so a standing monster chooses again; DIE is AI_STATUS.AS_DIE.
+	public const ushort AISTATUS_READY = 0, AISTATUS_STAND = 0, AISTATUS_MOVE = 1, AISTATUS_ATTACK = 2, AISTATUS_HITTED = 4,
+		AISTATUS_DIE = (ushort)AI_STATUS.AS_DIE, AISTATUS_KICKOUT = 0x10, AISTATUS_BURN = 0x80, AISTATUS_GOTOHOUSE = 0x100;
+	// King attacks, also the attack sprite (20 + type); two apart, as the low-hp sprite is one more.
+	// HEAD is not 1, the type a monster starts with.
+	public const byte KINGATTACK_NORMAL = 0, KINGATTACK_HAND = 1, KINGATTACK_HEAD = 3, KINGATTACK_NORMALSTONE = 5;
+	// Sprite id bases, as AnimationID.
+	public const ushort SPRT_STOPID = 0, SPRT_MOVEID = 10, SPRT_ATTACKID = 20, SPRT_HITID = 30, SPRT_DIEID = 40, SPRT_BURNNINGID = 90;
+
 	/// <summary>
 	/// This constructor leaves the transform null, so SetRect, SetStone, the hit tests and
 	/// IsStonePosition cannot be used until a GameObject is attached.

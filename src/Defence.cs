@@ -1769,7 +1769,7 @@ public class Defence : BaseObject
                 {
                     // Non-aimed shots fly straight; with a second attack they aim at a flying
                     // target's position instead.
-                    objMissile.SetUp(this, AnimationEffect.LINEARINTERPOLATION, Attack_Head_RemoveMode.both, 0.2f);
+                    objMissile.SetUp(this, Attack_Head_RemoveMode.both, AnimationEffect.LINEARINTERPOLATION, 0.2f);
 
                     // 飛んでいるなら。
                     if (m_pEnemyObject != null && m_pEnemyObject.IsCanFlyObject() == true && IsHaveSecondAttack() == true)

@@ -391,12 +391,12 @@ public class GameTitleUI : MonoBehaviour
             if (m_rectPlay.Contains(vClickPos))
             {
                 // The first OnClick only plays the click sound on the camera. The second one
-                // animates the button and calls GoWorldMap when it ends, so the pressed texture
-                // shows before the scene changes.
+                // animates the button and calls GoPrologue (until the prologue is seen) or
+                // GoWorldMap when it ends, so the pressed texture shows before the scene changes.
                 OnClick(1, Camera.mainCamera.gameObject);
                 GlobalData.ChangeTexture(m_pBtnPlay, m_pTexMain[4]);
 
-                OnClick(1, m_pBtnPlay, "GoWorldMap", 0.8f);
+                OnClick(1, m_pBtnPlay, SingleTon.MyChar.m_flagScene[0] ? "GoWorldMap" : "GoPrologue", 0.8f);
             }
             else if (m_rectOption.Contains(vClickPos))
             {

@@ -52,7 +52,7 @@ public class Monster : BaseObject {
         m_pObjectTransform = pGameObject.transform;
 
         m_dwID = 0;
-        m_bType = (byte)ObjectType.Monster;
+        m_bType = (byte)ObjectType.Mob;
 
         m_pTemplate = null;
 
@@ -70,7 +70,7 @@ public class Monster : BaseObject {
         m_pObjectTransform = pGameObject.transform;
 
         m_dwID = pMobTemplate.m_wRefID;
-        m_bType = (byte)ObjectType.Monster;
+        m_bType = (byte)ObjectType.Mob;
         m_pTemplate = pMobTemplate;
 
         m_wAttackType = m_pTemplate.m_wAttackType;
@@ -602,12 +602,12 @@ public class Monster : BaseObject {
                     // row stops the scan early.
                     while (pNormalStone != null && (pUpHandStone != null) && (pUpHeadStone != null)) {
                         count++;
-                        pNormalStone.GetObjectList(ObjectType.Character, pList);
-                        pNormalStone.GetObjectList(ObjectType.Defence, pList);
-                        pUpHeadStone.GetObjectList(ObjectType.Character, pList);
-                        pUpHeadStone.GetObjectList(ObjectType.Defence, pList);
-                        pUpHandStone.GetObjectList(ObjectType.Character, pList);
-                        pUpHandStone.GetObjectList(ObjectType.Defence, pList);
+                        pNormalStone.GetObjectList((byte)ObjectType.Character, pList);
+                        pNormalStone.GetObjectList((byte)ObjectType.Defence, pList);
+                        pUpHeadStone.GetObjectList((byte)ObjectType.Character, pList);
+                        pUpHeadStone.GetObjectList((byte)ObjectType.Defence, pList);
+                        pUpHandStone.GetObjectList((byte)ObjectType.Character, pList);
+                        pUpHandStone.GetObjectList((byte)ObjectType.Defence, pList);
                         if (count < 3) {
                             pNormalStone = pNormalStone.m_pFrontStone;
                             pUpHeadStone = pUpHeadStone.m_pFrontStone;
@@ -629,11 +629,11 @@ public class Monster : BaseObject {
                         while (pStone != null) {
                             count++;
                             if (pHeadStone != null) {
-                                pHeadStone.GetObjectList(ObjectType.Character, pList);
-                                pHeadStone.GetObjectList(ObjectType.Defence, pList);
+                                pHeadStone.GetObjectList((byte)ObjectType.Character, pList);
+                                pHeadStone.GetObjectList((byte)ObjectType.Defence, pList);
                             }
-                            pStone.GetObjectList(ObjectType.Character, pList);
-                            pStone.GetObjectList(ObjectType.Defence, pList);
+                            pStone.GetObjectList((byte)ObjectType.Character, pList);
+                            pStone.GetObjectList((byte)ObjectType.Defence, pList);
                             if (count < 3) {
                                 if (pHeadStone != null) {
                                     pHeadStone = pHeadStone.m_pFrontStone;
@@ -653,8 +653,8 @@ public class Monster : BaseObject {
                         byte count = 0;
                         while (pHeadStone != null) {
                             count++;
-                            pHeadStone.GetObjectList(ObjectType.Character, pList);
-                            pHeadStone.GetObjectList(ObjectType.Defence, pList);
+                            pHeadStone.GetObjectList((byte)ObjectType.Character, pList);
+                            pHeadStone.GetObjectList((byte)ObjectType.Defence, pList);
                             if (count < 3) {
                                 pHeadStone = pHeadStone.m_pFrontStone;
                             }
@@ -672,8 +672,8 @@ public class Monster : BaseObject {
                         byte count = 0;
                         while (pNormalStone != null) {
                             count++;
-                            pNormalStone.GetObjectList(ObjectType.Character, pList);
-                            pNormalStone.GetObjectList(ObjectType.Defence, pList);
+                            pNormalStone.GetObjectList((byte)ObjectType.Character, pList);
+                            pNormalStone.GetObjectList((byte)ObjectType.Defence, pList);
                             if (count < 3) {
                                 pNormalStone = pNormalStone.m_pFrontStone;
                             }
@@ -872,8 +872,8 @@ public class Monster : BaseObject {
                 }
             }
             ArrayList pList = new ArrayList();
-            pFront.GetObjectList(ObjectType.Character, pList);
-            pFront.GetObjectList(ObjectType.Defence, pList);
+            pFront.GetObjectList((byte)ObjectType.Character, pList);
+            pFront.GetObjectList((byte)ObjectType.Defence, pList);
             for (byte i = 0; i < pList.Count; i++) {
                 pFindEnemy = (BaseObject)pList[i];
                 if (pFindEnemy.m_bType == 1 || pFindEnemy.m_bType == 3)
@@ -969,7 +969,7 @@ public class Monster : BaseObject {
             }
             m_pMove.SetTargetPosition(pos);
             OnWalk(1);
-            m_pStone.m_pStoneLine.ChangePlayObject(this);
+            m_pStone.m_pStoneLine.ChangePlayObject(this, null);
             pStone.m_pStoneLine.ChangePlayObject(this, pStone);
         }
     }
@@ -990,7 +990,7 @@ public class Monster : BaseObject {
             }
             m_pMove.SetTargetPosition(pos);
             OnWalk(1);
-            m_pStone.m_pStoneLine.ChangePlayObject(this);
+            m_pStone.m_pStoneLine.ChangePlayObject(this, null);
             pStone.m_pStoneLine.ChangePlayObject(this, pStone);
         }
     }
@@ -1185,8 +1185,8 @@ public class Monster : BaseObject {
                 Stone pFront = m_pStone.m_pFrontStone;
                 if (pFront != null) {
                     ArrayList pList = new ArrayList();
-                    pFront.GetObjectList(ObjectType.Character, pList);
-                    pFront.GetObjectList(ObjectType.Defence, pList);
+                    pFront.GetObjectList((byte)ObjectType.Character, pList);
+                    pFront.GetObjectList((byte)ObjectType.Defence, pList);
                     GlobalData.OnFXSoundPlay(202, m_pGameObject, 1f);
                     for (byte i = 0; i < pList.Count; i++) {
                         BaseObject pObject = (BaseObject)pList[i];
@@ -1281,7 +1281,7 @@ public class Monster : BaseObject {
         ArrayList pList = GetListEnemy(wType);
         for (byte i = 0; i < pList.Count; i++) {
             BaseObject pObject = (BaseObject)pList[i];
-            if (pObject.m_bType == (byte)ObjectType.Monster) {
+            if (pObject.m_bType == (byte)ObjectType.Mob) {
                 continue;
             }
             if (pObject != null) {

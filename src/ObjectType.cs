@@ -8,5 +8,6 @@ internal enum ObjectType
     Mob = 0x2,
     Defence = 0x3,
     Resource = 0x4,
-    Etc = 0x5
+    Etc = 0x5,
+    All = 0x6
 }

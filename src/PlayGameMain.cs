@@ -29,6 +29,14 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 	float							m_fDelay = 0.0f;									// 미니게임 생성 딜레이
 	private float					m_fPower = 1f;
 
+	// m_bStatus as MapObject writes and reads it, in PlayStatus values: PLAY is Play (5, as PlayGameUI
+	// compares), GAMEOVER is End; HAPPEND (a stage played before) is overwritten by the setup at once.
+	public enum STATUS_MAIN { HAPPEND = 0, PLAY = 5, GAMEOVER = 6 }
+	// Effects MapObject plays through this scene: a stone shakes, the resource box grows, the end waits.
+	public enum ANIMATION_BYTE { ALERT_LIGHT = AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_VIBRATION, ALERT_RESOURCE_BOX = AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_BIG, GAME_OVER = AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TIME }
+	// Template variant of a played stage (MyObject passes 1 too).
+	public enum PLAY_TYPE { PLAY = 1 }
+
 	void Start ()																		// Start
 	{
 		// The pause flag is raised before any template or map loading. Nothing in this class

@@ -89,6 +89,7 @@ using UnityEngine;
 		
 		private bool m_flagPlayGameUI				= false;
 		public byte m_bStatus						= 0;						// 0 : GamePlay; 1 : popup; 2 : result show;
+		public enum STATUS_UI { PLAY = 0 }
 		
 		private bool m_flagStartOn					= false;
 		

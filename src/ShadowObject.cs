@@ -21,6 +21,10 @@ public class ShadowObject
 
     public uint m_dwID;
 
+    // The magic circles of the protect items, as Defence passes them (1 and 2).
+    public const byte SHADOW_TYPE_ICE = (byte)SHADOWTYPE.SHADOW_ATTACK;
+    public const byte SHADOW_TYPE_PTERAKING = (byte)SHADOWTYPE.SHADOW_HOPE;
+
     //Shadow & Magic texture setting
     public ShadowObject(GameObject ShadowObject)
     {

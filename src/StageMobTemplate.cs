@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// A stage's mob timeline: the rows of each second, in the order of the data.
+/// </summary>
+public class StageMobTemplate
+{
+	private Dictionary<ushort, ArrayList> m_mapMobCount;
+	private ArrayList m_listMobRefID;				// boxed UInt16, each mob once
+	private ushort m_wLastTime;
+
+	/// <summary>
+	/// Each row of the data is [second, mob ref, count, item ID].
+	/// </summary>
+	public StageMobTemplate(ArrayList listRow)
+	{
+		m_mapMobCount = new Dictionary<ushort, ArrayList>();
+		m_listMobRefID = new ArrayList();
+		m_wLastTime = 0;
+
+		for (int i = 0; i < listRow.Count; i++)
+		{
+			ArrayList row = (ArrayList)listRow[i];
+			MobCount pMobCount = new MobCount(ToUShort(row[0]), ToUShort(row[1]), ToUShort(row[2]), ToUShort(row[3]));
+
+			if (m_mapMobCount.ContainsKey(pMobCount.m_wTime) == false)
+			{
+				m_mapMobCount.Add(pMobCount.m_wTime, new ArrayList());
+			}
+			m_mapMobCount[pMobCount.m_wTime].Add(pMobCount);
+
+			if (pMobCount.m_wRefID != 0 && m_listMobRefID.Contains(pMobCount.m_wRefID) == false)
+			{
+				m_listMobRefID.Add(pMobCount.m_wRefID);
+			}
+			if (m_wLastTime < pMobCount.m_wTime)
+			{
+				m_wLastTime = pMobCount.m_wTime;
+			}
+		}
+	}
+
+	static ushort ToUShort(object pValue)
+	{
+		return (ushort)double.Parse(pValue.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	// null when nothing happens at that second
+	public ArrayList GetListMobCount(ushort wSecond)
+	{
+		if (m_mapMobCount.ContainsKey(wSecond) == false)
+			return null;
+		return m_mapMobCount[wSecond];
+	}
+
+	public ArrayList GetListMobRefID()
+	{
+		return new ArrayList(m_listMobRefID);
+	}
+
+	// the second of the last row
+	public ushort GetLastTime()
+	{
+		return m_wLastTime;
+	}
+}

@@ -1,0 +1,52 @@
+// Stands in for the MiniJSON decoder: objects as Hashtable, arrays as ArrayList, numbers as double; parsing by System.Text.Json.
+using System;
+using System.Collections;
+using System.Text.Json;
+
+public class MiniJSON
+{
+	// null when the text is not JSON
+	public static object JsonDecode(string json)
+	{
+		if (json == null) return null;
+		try
+		{
+			JsonDocumentOptions options = new JsonDocumentOptions();
+			options.AllowTrailingCommas = true;
+			options.CommentHandling = JsonCommentHandling.Skip;
+			using (JsonDocument doc = JsonDocument.Parse(json, options))
+			{
+				return Convert(doc.RootElement);
+			}
+		}
+		catch (JsonException)
+		{
+			return null;
+		}
+	}
+
+	static object Convert(JsonElement e)
+	{
+		switch (e.ValueKind)
+		{
+			case JsonValueKind.Object:
+				Hashtable table = new Hashtable();
+				foreach (JsonProperty p in e.EnumerateObject()) table[p.Name] = Convert(p.Value);
+				return table;
+			case JsonValueKind.Array:
+				ArrayList list = new ArrayList();
+				foreach (JsonElement item in e.EnumerateArray()) list.Add(Convert(item));
+				return list;
+			case JsonValueKind.String:
+				return e.GetString();
+			case JsonValueKind.Number:
+				return e.GetDouble();
+			case JsonValueKind.True:
+				return true;
+			case JsonValueKind.False:
+				return false;
+			default:
+				return null;
+		}
+	}
+}

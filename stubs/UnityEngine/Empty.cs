@@ -1,1 +1,0 @@
-namespace UnityEngine { } namespace Prime31 { }
