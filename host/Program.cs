@@ -117,22 +117,21 @@ namespace Host
 			Frames(1);
 		}
 
-		// each live object (path, position, scale, texture) and each GUIText's text
+		// each live object (path, world position, local scale, texture: - none, "" unnamed) and each GUIText's text (\n for a line break)
 		public void Dump()
 		{
 			foreach (GameObject go in Engine.Objects)
 			{
 				Vector3 p = go.transform.position, s = go.transform.localScale;
-				string szTex = "-";
-				Renderer r = go.renderer;
-				if (r != null && r.material != null && r.material.mainTexture != null) szTex = r.material.mainTexture.name;
+				string szTex = Engine.TextureOf(go);
+				szTex = szTex == null ? "-" : szTex == "" ? "\"\"" : szTex;
 				m_pOut.WriteLine(string.Format(CultureInfo.InvariantCulture, "obj {0} pos ({1:0.###}, {2:0.###}, {3:0.###}) scale ({4:0.###}, {5:0.###}, {6:0.###}) tex {7}",
 					Engine.PathOf(go), p.x, p.y, p.z, s.x, s.y, s.z, szTex));
 			}
 			foreach (GameObject go in Engine.Objects)
 			{
 				GUIText t = go.guiText;
-				if (t != null) m_pOut.WriteLine("text " + Engine.PathOf(go) + ": " + t.text);
+				if (t != null) m_pOut.WriteLine("text " + Engine.PathOf(go) + ": " + (t.text ?? "").Replace("\n", "\\n"));
 			}
 		}
 

@@ -91,7 +91,7 @@ public class ShopUI : MonoBehaviour {
 		// The billing answers through the listener, which reports back here.
 		m_pIABListener = gameObject.AddComponent<GoogleIABEventListener>();
 		m_pIABListener.pShopUI = this;
-		GoogleIAB.init(string.Empty);
+		GoogleIAB.init(string.Empty);	// the store's licence key is not in the scripts
 
 		// The shop tutorial runs until the profile's flag 5 is set.
 		if (!SingleTon.MyChar.m_flagTutorial[5]) {

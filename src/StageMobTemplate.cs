@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,7 +8,6 @@ public class StageMobTemplate
 {
 	private Dictionary<ushort, ArrayList> m_mapMobCount;
 	private ArrayList m_listMobRefID;				// boxed UInt16, each mob once
-	private ushort m_wLastTime;
 
 	/// <summary>
 	/// Each row of the data is [second, mob ref, count, item ID].
@@ -18,7 +16,6 @@ public class StageMobTemplate
 	{
 		m_mapMobCount = new Dictionary<ushort, ArrayList>();
 		m_listMobRefID = new ArrayList();
-		m_wLastTime = 0;
 
 		for (int i = 0; i < listRow.Count; i++)
 		{
@@ -34,10 +31,6 @@ public class StageMobTemplate
 			if (pMobCount.m_wRefID != 0 && m_listMobRefID.Contains(pMobCount.m_wRefID) == false)
 			{
 				m_listMobRefID.Add(pMobCount.m_wRefID);
-			}
-			if (m_wLastTime < pMobCount.m_wTime)
-			{
-				m_wLastTime = pMobCount.m_wTime;
 			}
 		}
 	}
@@ -58,11 +51,5 @@ public class StageMobTemplate
 	public ArrayList GetListMobRefID()
 	{
 		return new ArrayList(m_listMobRefID);
-	}
-
-	// the second of the last row
-	public ushort GetLastTime()
-	{
-		return m_wLastTime;
 	}
 }

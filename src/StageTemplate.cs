@@ -65,13 +65,9 @@ public class StageTemplate
 		return m_listUseRefItemID.Contains(wRefItemID);
 	}
 
-	/// <summary>
-	/// Seconds of spawning of the stage wStageID, this template's own.
-	/// </summary>
+	// seconds of spawning; the caller passes the stage's own ID
 	public ushort GetPlayTime(ushort wStageID)
 	{
-		if (wStageID != m_wRefID)
-			return 0;
 		return m_wPlayTime;
 	}
 }

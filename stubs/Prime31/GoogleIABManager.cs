@@ -10,8 +10,12 @@ namespace Prime31
 	{
 		public static event Action billingSupportedEvent;
 		public static event Action<string> billingNotSupportedEvent;
+		// The listener subscribes to these two; only a queryInventory call would raise them, and the
+		// game makes none.
+#pragma warning disable 0067
 		public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
 		public static event Action<string> queryInventoryFailedEvent;
+#pragma warning restore 0067
 		public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
 		public static event Action<GooglePurchase> purchaseSucceededEvent;
 		public static event Action<string> purchaseFailedEvent;

@@ -126,6 +126,14 @@ namespace UnityEngine
 
 		public static string PathOf(GameObject go) { return go.transform.Path; }
 
+		// name of the texture of the object's first material, or null (reads without making instances)
+		public static string TextureOf(GameObject go)
+		{
+			Renderer r = go.GetComponent<Renderer>();
+			if (r == null || r.m_pMaterials.Length == 0 || r.m_pMaterials[0] == null || r.m_pMaterials[0].mainTexture == null) return null;
+			return r.m_pMaterials[0].mainTexture.name;
+		}
+
 		public static IEnumerable<KeyValuePair<string, object>> Prefs { get { return PlayerPrefs.All; } }
 
 		// a scene load now (the start): the old objects go, then the builder runs
@@ -593,15 +601,7 @@ namespace UnityEngine
 				Component n = (Component)c.CloneObject();
 				n.m_pGameObject = dst;
 				Renderer r = n as Renderer;
-				if (r != null)
-				{
-					r.m_pMaterials = new Material[((Renderer)c).m_pMaterials.Length];
-					for (int i = 0; i < r.m_pMaterials.Length; i++)
-					{
-						Material m = ((Renderer)c).m_pMaterials[i];
-						r.m_pMaterials[i] = m == null ? null : new Material(m);
-					}
-				}
+				if (r != null) r.m_pMaterials = (Material[])r.m_pMaterials.Clone();
 				GUIText g = n as GUIText;
 				if (g != null && g.material != null) g.material = new Material(g.material);
 				if (n is AudioSource) s_listAudio.Add((AudioSource)n);

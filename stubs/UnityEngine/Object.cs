@@ -25,8 +25,6 @@ namespace UnityEngine
 			set { m_szName = value; }
 		}
 
-		internal bool IsAlive { get { return !m_flagDestroyed; } }
-
 		static bool IsNull(Object o) { return (object)o == null || o.m_flagDestroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -56,7 +54,6 @@ namespace UnityEngine
 			Engine.ScheduleDestroy(obj, t);
 		}
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 		public static void DestroyImmediate(Object obj)
 		{

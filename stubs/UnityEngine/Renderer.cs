@@ -5,11 +5,25 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		internal Material[] m_pMaterials = new Material[0];
+		internal Material[] m_pMaterials = new Material[0];		// the shared materials as assigned
+
+		// as Unity: a material that this renderer does not own yet is replaced by its own copy, "X (Instance)"
+		Material Own(int i)
+		{
+			Material m = m_pMaterials[i];
+			if (m != null && !ReferenceEquals(m.m_pOwner, this))
+			{
+				m = new Material(m);
+				m.name = m_pMaterials[i].name + " (Instance)";
+				m.m_pOwner = this;
+				m_pMaterials[i] = m;
+			}
+			return m;
+		}
 
 		public Material material
 		{
-			get { return m_pMaterials.Length > 0 ? m_pMaterials[0] : null; }
+			get { return m_pMaterials.Length > 0 ? Own(0) : null; }
 			set
 			{
 				if (m_pMaterials.Length == 0) m_pMaterials = new Material[1];
@@ -20,7 +34,11 @@ namespace UnityEngine
 		// a copy of the array; its entries are this renderer's own materials
 		public Material[] materials
 		{
-			get { return (Material[])m_pMaterials.Clone(); }
+			get
+			{
+				for (int i = 0; i < m_pMaterials.Length; i++) Own(i);
+				return (Material[])m_pMaterials.Clone();
+			}
 			set { m_pMaterials = value == null ? new Material[0] : (Material[])value.Clone(); }
 		}
 
@@ -45,6 +63,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
+		internal Renderer m_pOwner;
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset = Vector2.zero;
 		public Vector2 mainTextureScale = Vector2.one;

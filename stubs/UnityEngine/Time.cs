@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float timeScale
 		{
 			get { return s_fTimeScale; }
-			set { s_fTimeScale = value < 0f ? 0f : value; }
+			set { s_fTimeScale = value; }
 		}
 
 		internal static void Reset()
@@ -45,6 +45,5 @@ namespace UnityEngine
 		{
 			return min + (float)s_pRandom.NextDouble() * (max - min);
 		}
-
 	}
 }
