@@ -44,7 +44,7 @@ public class UIAnimationPopup
             GlobalData.g_flagGUIEnabled = false;
             if (this.m_nPopupStatus == 0)
             {
-                if (rectArea.y < (float)GlobalData.CalScreenHeight(-20f))
+                if (rectArea.y < (float)GlobalData.CalScreenHeight(0f))
                 {
                     rectArea.y += (float)GlobalData.CalScreenHeight(40f) * Time.deltaTime * this.m_fDownspeed;
                 }
