@@ -151,15 +151,7 @@ public class InventoryUI : MonoBehaviour
 	/// </summary>
 	void MakeSlot()
 	{
-		m_pSlotItemMgr = new SlotItemMgr(6);
-
-		GameObject pItemNormal = (GameObject)Resources.Load("Item/Prefab/ui_slot_nor");
-		GameObject pItemSelect = (GameObject)Resources.Load("Item/Prefab/ui_slot_on");
-		pItemSelect.transform.localScale = SizeControl.GetWorldScale(128f, 128f);
-		Material pItemMat = (Material)Resources.Load("Item/Materials/ui_slot_on");
-		GameObject pCostBG = (GameObject)Resources.Load("Item/Prefab/CostBG");
-
-		m_pSlotItemMgr.OnCreateContainerObject("SlotContainer", new Vector3(-13f, 0f, -4f), pItemNormal, pItemSelect, pItemMat, pCostBG);
+		m_pSlotItemMgr = MakeSlotItemMgr(6, "SlotContainer");
 		m_pSlotItemMgr.OnCreateEmptySlot();
 		m_pSlotItemMgr.SetupSlotItem(m_pSlotInventory.GetList(), 1, 1);
 	}
@@ -169,15 +161,7 @@ public class InventoryUI : MonoBehaviour
 	/// </summary>
 	void MakeSack()
 	{
-		m_pSackItemMgr = new SlotItemMgr(8);
-
-		GameObject pItemNormal = (GameObject)Resources.Load("Item/Prefab/ui_slot_nor");
-		GameObject pItemSelect = (GameObject)Resources.Load("Item/Prefab/ui_slot_on");
-		pItemSelect.transform.localScale = SizeControl.GetWorldScale(128f, 128f);
-		Material pItemMat = (Material)Resources.Load("Item/Materials/ui_slot_on");
-		GameObject pCostBG = (GameObject)Resources.Load("Item/Prefab/CostBG");
-
-		m_pSackItemMgr.OnCreateContainerObject("SackContainer", new Vector3(-13f, 0f, -4f), pItemNormal, pItemSelect, pItemMat, pCostBG);
+		m_pSackItemMgr = MakeSlotItemMgr(8, "SackContainer");
 		m_vSackPos = m_pSackItemMgr.m_pContainer.transform.position;
 
 		m_RectSack = m_pSackItemMgr.OnCreateSlot(new Vector3(475f, 475f, 7f), m_pSackInventory.GetCount());
@@ -185,6 +169,23 @@ public class InventoryUI : MonoBehaviour
 		m_fScrollMax = (m_nSackLine > 3) ? 80f * (m_nSackLine - 3) : 0f;
 
 		m_pSackItemMgr.SetupSlotItem(m_pSackInventory.GetList(), 0, 1);
+	}
+
+	/// <summary>
+	/// A slot manager on the item slot prefabs, as the play screen makes its slot bar.
+	/// </summary>
+	SlotItemMgr MakeSlotItemMgr(byte bSlotCount, string szName)
+	{
+		SlotItemMgr pSlotItemMgr = new SlotItemMgr(bSlotCount);
+
+		GameObject pItemNormal = (GameObject)Resources.Load("Item/Prefab/ui_slot_nor");
+		GameObject pItemSelect = (GameObject)Resources.Load("Item/Prefab/ui_slot_on");
+		pItemSelect.transform.localScale = SizeControl.GetWorldScale(128f, 128f);
+		Material pItemMat = (Material)Resources.Load("Item/Materials/ui_slot_on");
+		GameObject pCostBG = (GameObject)Resources.Load("Item/Prefab/CostBG");
+
+		pSlotItemMgr.OnCreateContainerObject(szName, new Vector3(-13f, 0f, -4f), pItemNormal, pItemSelect, pItemMat, pCostBG);
+		return pSlotItemMgr;
 	}
 
 	/// <summary>

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Loading screen of the play scene. It is drawn for one frame, then the loader is called back by
-/// name once; it stays over the scene until the loader's own Start has built it, then removes itself.
+/// Loading screen of the play scene (and, as LoadingIdleUI, of the inventory). It is drawn for one
+/// frame, then the loader is called back by name once; it stays over the scene until the loader's
+/// own Start has built it, then removes itself.
 /// </summary>
 public class LoadingUI : MonoBehaviour
 {
