@@ -75,6 +75,7 @@ public class Defence : BaseObject
     {
         m_pGameObject = pGameObject;
         m_pObjectTransform = pGameObject.transform;
+        m_pSoundMgr.m_pGameObject = pGameObject;
         m_dwID = pDefenceTemplate.m_wRefID;
         m_bType = DogmaType.defence;
         m_fIceTime = GameConfig.GetIceTime(); 
@@ -88,6 +89,7 @@ public class Defence : BaseObject
 
 
         m_pMove = new AnimationEffect(m_pGameObject, AnimationEffect.LINEARINTERPOLATION, false);
+        m_pBuffInfoMgr = new BuffInfoMgr();
         // アニメーションリストを追加
         AddAnimationList();
 

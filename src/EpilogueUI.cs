@@ -436,7 +436,7 @@ public class EpilogueUI : MonoBehaviour {
 		m_pTexUI[3] 		= m_pTextureMgr.GetTexture2D("epilogue_04.png");
 		m_pTexUI[4] 		= m_pTextureMgr.GetTexture2D("epilogue_05.png");
 		m_pTexUI[5] 		= m_pTextureMgr.GetTexture2D("epilogue_06.png");
-		m_pTexUI[6] 		= m_pTextureMgr.GetTexture2D("epilogue_06.png");
+		m_pTexUI[6] 		= m_pTextureMgr.GetTexture2D("epilogue_07.png");
 		m_pTexUI[7] 		= m_pTextureMgr.GetTexture2D("epilogue_08.png");
 		m_pTexUI[8] 		= m_pTextureMgr.GetTexture2D("epilogue_09.png");
 		m_pTexUI[9] 		= m_pTextureMgr.GetTexture2D("epilogue_10.png");

@@ -76,7 +76,7 @@ public static class GameConfig
 	public static float GetWorkerSpeed_L2()						{ return 0.2f; }
 	public static float GetWorkerSpeed_L3()						{ return 0.3f; }
 	// world points where the mushrooms come up (a random offset is added)
-	public static Vector3 GetResourcePosition()					{ return new Vector3(-12.0f, -5.0f, -3.0f); }
+	public static Vector3 GetResourcePosition()					{ return new Vector3(-7.0f, -5.5f, -3.0f); }
 	public static Vector3 GetResourceRandPosition()				{ return new Vector3(-12.0f, 2.0f, -3.0f); }
 	public static float GetMushScale()							{ return 0.5f; }	// the mushroom that flies to the resource icon
 

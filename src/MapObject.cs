@@ -75,8 +75,8 @@ public class MapObject : MonoBehaviour
 
         m_listObjectTemplate = new ArrayList();
 
-        m_pStage.OnPlayStart();
         m_pStage.m_pPlayGameMain = m_pPlayGameMain;
+        m_pStage.OnPlayStart();
         StageTemplate pStageTemplate = GlobalData.g_TemplateMgr.m_StageTemplateMgr.GetStageTemplate(wStageID);
         if (pStageTemplate != null)
         {
@@ -1040,8 +1040,8 @@ public class MapObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Reports a hit on any worker under the point. Reselecting the already selected worker also
-    /// resets the selection timer.
+    /// Selects the worker under the point. Reselecting the already selected worker also resets the
+    /// selection timer.
     /// </summary>
     public bool OnCheckSelectWorker(Vector3 vWorldPos, Material pMaterial = null)
     {
@@ -1069,6 +1069,7 @@ public class MapObject : MonoBehaviour
                         return true;
                     } 
 
+                    m_pSelectPlayObject = pCharacter.m_pGameObject;
                     return true;
                 }
             }

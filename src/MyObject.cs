@@ -246,7 +246,7 @@ public class MyObject : MonoBehaviour{
 		string szFlag = GlobalData.g_FileIO.LoadPrefsforString(szDifficulty);
 		// Only the exact strings Convert.ToString(bool) writes are accepted; anything else keeps
 		// the current flag, and easy mode is still applied from it.
-		if(szFlag == "TRUE" || szFlag == "FALSE"){
+		if(szFlag == "True" || szFlag == "False"){
 			m_flagDifficulty =  Convert.ToBoolean(GlobalData.g_FileIO.LoadPrefsforString(szDifficulty));
 		}
 		GameConfig.SetEasyMode(m_flagDifficulty);

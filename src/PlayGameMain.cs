@@ -164,7 +164,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 
 		if( wStageRefID == 1 )															// 1스테이지 일경우
 		{
-			listStoneLine01 = m_pMapObject.m_pMapinfo.GetListStone( 1 );
+			listStoneLine01 = m_pMapObject.m_pMapinfo.GetListStone( 2 );
 		}
 		else if( wStageRefID == 2 )														// 2스테이지 일경우
 		{
@@ -718,9 +718,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 						break;
 					}
 
-					// Random.Range(int,int) excludes the maximum, so this is always 0 and only mob
-					// 122 is placed. The same holds for the 123/124 choice.
-					bTemp = (byte)Random.Range(0,1);									// 그루터기 또는 꽃양배추
+					bTemp = (byte)Random.Range(0,2);									// 그루터기 또는 꽃양배추
 					if( bTemp == 0 )
 					{
 						wMobID = 122;													// 그루터기 ID = 122
@@ -730,9 +728,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 						wMobID = 129;													// 꽃양배추 ID = 129
 					}
 
-					// The upper bound excludes bStoneCount-1, so the last remaining stone is never
-					// picked. With one stone left the range is (0,0), which returns 0.
-					bIndex = (byte)Random.Range(0, bStoneCount-1);						// 스톤 인덱스 무작위 생성
+					bIndex = (byte)Random.Range(0, bStoneCount);						// 스톤 인덱스 무작위 생성
 					Stone pStone = (Stone)m_listObstacleSpawnStone[bIndex];				// 무작위한 스톤 저장
 					bLineCount = bLineCounts[pStone.m_pStoneLine.m_bLineNumber];		// 선택한 스톤의 라인 개수 저장
 					// At most two obstacles go on any one stone line in this pass. The increment
@@ -771,7 +767,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 						break;															// 종료
 					}
 
-					bTemp = (byte)Random.Range(0,1);									// 그루터기, 꽃양배추 2종류
+					bTemp = (byte)Random.Range(0,2);									// 그루터기, 꽃양배추 2종류
 					if( bTemp == 0 )													
 					{
 						wMobID = 122;													// 그루터기 ID = 122
@@ -781,7 +777,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 						wMobID = 129;													// 꽃양배추 ID = 129
 					}
 					
-					bIndex = (byte)Random.Range(0, bStoneCount-1);						// 돌 인덱스 무작위 생성
+					bIndex = (byte)Random.Range(0, bStoneCount);						// 돌 인덱스 무작위 생성
 					Stone pStone = (Stone)m_listObstacleSpawnStone[bIndex];				// 무작위한 스톤 저장
 					bLineCount = bLineCounts[pStone.m_pStoneLine.m_bLineNumber];		// 선택한 스톤의 라인 개수 저장
 					if( pStone.HaveOtherPlayObject( 0 ) ||								// 스톤 라인에 다른 오브젝트가 존재할 경우
@@ -819,7 +815,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 						break;
 					}
 					
-					bTemp = (byte)Random.Range(0,1);											// 바위 2가지 종류
+					bTemp = (byte)Random.Range(0,2);											// 바위 2가지 종류
 					if( bTemp == 0 )															// 바위 ID = 123
 					{
 						wMobID = 123;
@@ -829,7 +825,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 						wMobID = 124;
 					}
 					
-					bIndex = (byte)Random.Range(0, bStoneCount-1);								// 돌 인덱스 무작위 생성
+					bIndex = (byte)Random.Range(0, bStoneCount);								// 돌 인덱스 무작위 생성
 					Stone pStone = (Stone)m_listObstacleSpawnStone[bIndex];						// 무작위한 스톤 저장
 					bLineCount = bLineCounts2[pStone.m_pStoneLine.m_bLineNumber];				// 선택한 스톤의 라인 개수 저장
 		
@@ -886,7 +882,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 						break;
 					}
 
-					bIndex = (byte)Random.Range(0, bStoneCount-1);						// 돌 인덱스 무작위 생성
+					bIndex = (byte)Random.Range(0, bStoneCount);						// 돌 인덱스 무작위 생성
 					Stone pStone = (Stone)m_listObstacleSpawnStone[bIndex];				// 무작위한 스톤 저장
 					bLineCount = bLineCounts[pStone.m_pStoneLine.m_bLineNumber];		// 선택한 스톤의 라인 개수 저장
 

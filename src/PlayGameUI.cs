@@ -1651,7 +1651,7 @@ using UnityEngine;
 						if ( nPlayObjectNumber > 0 )
 						{
 							bool flagBurn = false;
-							for( int i = 0; i < nPlayObjectNumber; ++i )
+							for( int i = nPlayObjectNumber - 1; i >= 0; --i )
 							{
 								try
 								{

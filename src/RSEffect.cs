@@ -9,7 +9,6 @@ public class RSEffect
 {
 	public GameObject		m_pEffectObject;
 	public GameObject		m_pTargetObject;		// the object the effect belongs to
-	public EffectTemplate	m_pEffectTemplate;
 	public float			m_fPlayTime;
 	public float			m_fCurPlayTime;
 	public bool				m_flagPlay;
@@ -18,7 +17,6 @@ public class RSEffect
 	public RSEffect(GameObject pTargetObject, EffectTemplate pEffectTemplate)
 	{
 		m_pTargetObject = pTargetObject;
-		m_pEffectTemplate = pEffectTemplate;
 		m_flagPlay = false;
 		m_flagEnd = false;
 

@@ -8,7 +8,6 @@ public class RSSound
 	public byte				m_bType;				// 1 music (RSSoundType.BGM)
 	public float			m_fCurPlayTime;			// seconds into the clip
 	public GameObject		m_pGameObject;
-	public SoundTemplate	m_pSoundTemplate;
 	public AudioClip		m_pAudioClip;
 	public AudioSource		m_pAudioSource;
 	public bool				m_flagEnd;				// played and over (or stopped)
@@ -16,7 +15,6 @@ public class RSSound
 	public RSSound(GameObject pGameObject, SoundTemplate pSoundTemplate)
 	{
 		m_pGameObject = pGameObject;
-		m_pSoundTemplate = pSoundTemplate;
 		m_pAudioClip = (AudioClip)Resources.Load(pSoundTemplate.m_szFileName, typeof(AudioClip));
 		m_fCurPlayTime = 0.0f;
 		m_flagEnd = false;

@@ -41,8 +41,6 @@ public class ShopUI : MonoBehaviour {
 
 	private GameObject m_pBtnBack;
 	private GameObject m_pBtnBuy;
-	private GameObject m_pBtnUp;
-	private GameObject m_pBtnDown;
 	private GameObject m_pBeanIcon;
 	private GameObject m_pHeartIcon;
 	private GameObject m_pMoneyNumber;
@@ -55,14 +53,11 @@ public class ShopUI : MonoBehaviour {
 
 	private Rect m_RectBack;
 	private Rect m_RectBuy;
-	private Rect m_RectUp;
-	private Rect m_RectDown;
 	private Rect[] m_RectItem;
 	private Rect[] m_RectPack;
 
 	private ArrayList m_listBuyItem;			// ItemTemplate, the offer first
 	private byte[] m_bPackOrder;				// pack shown on each row
-	private int m_nTopLine = 0;					// first board line shown
 	private int m_nSelectItem = -1;				// index in m_listBuyItem
 	private int m_nSelectPack = -1;				// pack index of the pressed row
 	private bool m_flagCheckPurchase = true;	// look for paid packs on the next Update
@@ -140,8 +135,6 @@ public class ShopUI : MonoBehaviour {
 	void SetRect() {
 		m_RectBack = SizeControl.GetWorldRect(850f, 550f, 110f, 90f);
 		m_RectBuy = SizeControl.GetWorldRect(300f, 46f, 256f, 64f);
-		m_RectUp = SizeControl.GetWorldRect(535f, 505f, 50f, 50f);
-		m_RectDown = SizeControl.GetWorldRect(535f, 145f, 50f, 50f);
 
 		m_RectItem = new Rect[m_nColumn * m_nShowLine];
 		for (int i = 0; i < m_RectItem.Length; i++) {
@@ -182,8 +175,6 @@ public class ShopUI : MonoBehaviour {
 		ShowMoney();
 
 		m_pBtnBack = NewQuad("BtnBack", 880f, 625f, 8f, 64f, 64f, m_pTexUI[1]);
-		m_pBtnUp = NewQuad("BtnUp", 540f, 550f, 8f, 40f, 40f, m_pTexUI[9]);
-		m_pBtnDown = NewQuad("BtnDown", 540f, 190f, 8f, 40f, 40f, m_pTexUI[10]);
 		m_pBtnBuy = NewQuad("BtnBuy", 300f, 110f, 8f, 256f, 64f, m_pTexUI[7]);
 
 		// detail of the selected item: name and price
@@ -236,8 +227,8 @@ public class ShopUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rebuilds the item board from m_nTopLine: a slot, the icon and the price per cell, and the
-	/// select mark on the selected item when it is on the board.
+	/// Rebuilds the item board: a slot, the icon and the price per cell, and the select mark on the
+	/// selected item.
 	/// </summary>
 	void ShowItemList() {
 		if (m_pItemContainer != null) Destroy(m_pItemContainer);
@@ -248,9 +239,8 @@ public class ShopUI : MonoBehaviour {
 		Inventory pSack = SingleTon.MyChar.m_InventoryMgr.m_pSackInventory;
 
 		for (int i = 0; i < m_RectItem.Length; i++) {
-			int nIndex = m_nTopLine * m_nColumn + i;
-			if (nIndex >= m_listBuyItem.Count) break;
-			ItemTemplate pTemplate = (ItemTemplate)m_listBuyItem[nIndex];
+			if (i >= m_listBuyItem.Count) break;
+			ItemTemplate pTemplate = (ItemTemplate)m_listBuyItem[i];
 
 			float fX = 20f + (i % m_nColumn) * m_fCellSize;
 			float fTop = 550f - (i / m_nColumn) * m_fCellSize;
@@ -270,7 +260,7 @@ public class ShopUI : MonoBehaviour {
 				GlobalData.ShowNumber(pTemplate.m_dwCost, new Vector3(fX + 24f, fTop - 100f, 7f), pPrice, 1);
 			}
 
-			if (nIndex == m_nSelectItem) {
+			if (i == m_nSelectItem) {
 				GameObject pSelectMark = NewQuad("Select", fX + 4f, fTop - 4f, 7.8f, 120f, 120f, m_pTexUI[6]);
 				pSelectMark.transform.parent = m_pItemContainer.transform;
 			}
@@ -287,21 +277,10 @@ public class ShopUI : MonoBehaviour {
 	}
 
 	void SelectItem(int nCell) {
-		int nIndex = m_nTopLine * m_nColumn + nCell;
-		if (nIndex >= m_listBuyItem.Count) return;
+		if (nCell >= m_listBuyItem.Count) return;
 
 		OnClick(1, m_pItemIcon[nCell]);
-		m_nSelectItem = nIndex;
-		ShowItemList();
-	}
-
-	void MoveLine(int nMove) {
-		int nLine = (m_listBuyItem.Count + m_nColumn - 1) / m_nColumn;
-		int nTopLine = m_nTopLine + nMove;
-		if (nTopLine < 0 || nTopLine + m_nShowLine > nLine) return;
-
-		OnClick(1, nMove < 0 ? m_pBtnUp : m_pBtnDown);
-		m_nTopLine = nTopLine;
+		m_nSelectItem = nCell;
 		ShowItemList();
 	}
 
@@ -344,10 +323,6 @@ public class ShopUI : MonoBehaviour {
 		byte bPack = m_bPackOrder[m_nSelectPack];
 		m_nSelectPack = -1;
 
-		if (bPack == 8 && SingleTon.MyChar.m_dwDoubleBonus > 1) {
-			OnNotice("Boars Bonus Double is already on.", "멧돼지 리워드 2배가 이미 적용되어 있습니다.");
-			return;
-		}
 		GoogleIAB.purchaseProduct(m_szProductID[bPack]);
 	}
 
@@ -455,14 +430,6 @@ public class ShopUI : MonoBehaviour {
 			OnClick(1, m_pBtnBuy, "OnBuyItem", 0.8f);
 			return;
 		}
-		if (m_RectUp.Contains(vClickPos)) {
-			MoveLine(-1);
-			return;
-		}
-		if (m_RectDown.Contains(vClickPos)) {
-			MoveLine(1);
-			return;
-		}
 		for (int i = 0; i < m_RectItem.Length; i++) {
 			if (m_RectItem[i].Contains(vClickPos)) {
 				SelectItem(i);
@@ -563,7 +530,7 @@ public class ShopUI : MonoBehaviour {
 	}
 
 	void OnTextureLoad() {
-		m_pTexUI = new Texture2D[11];
+		m_pTexUI = new Texture2D[9];
 
 		m_pTextureMgr = new TextureManager("UI/Scene/almanac");
 		m_pTexUI[0] = m_pTextureMgr.GetTexture2D("ui_bg_common.png");
@@ -584,11 +551,6 @@ public class ShopUI : MonoBehaviour {
 		m_pTextureMgr = new TextureManager("UI/Scene/GameClear");
 		m_pTexUI[7] = m_pTextureMgr.GetTexture2D("ui_btn_get_nor.png");
 		m_pTexUI[8] = m_pTextureMgr.GetTexture2D("ui_btn_get_on.png");
-		m_pTextureMgr.UnloadUnusedAssets();
-
-		m_pTextureMgr = new TextureManager("UI/Scene/Tutorial");
-		m_pTexUI[9] = m_pTextureMgr.GetTexture2D("ui_icon_arr_up.png");
-		m_pTexUI[10] = m_pTextureMgr.GetTexture2D("ui_icon_arr_down.png");
 		m_pTextureMgr.UnloadUnusedAssets();
 	}
 

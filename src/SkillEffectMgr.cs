@@ -29,13 +29,11 @@ public class SkillEffectMgr
 		public float		m_fCurTime;
 	}
 
-	public GameObject	m_pGameObject;
 	private RSEffectMgr	m_pEffectMgr;
 	private ArrayList	m_listSkill = new ArrayList();
 
 	public SkillEffectMgr(GameObject pGameObject)
 	{
-		m_pGameObject = pGameObject;
 		m_pEffectMgr = new RSEffectMgr(pGameObject);
 	}
 

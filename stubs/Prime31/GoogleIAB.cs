@@ -2,17 +2,12 @@
 // There is no store behind it, so it answers UNPAID: every purchase ends in purchaseFailedEvent.
 // Only a test's own code may make it answer paid, by setting answerPaidForTest; nothing in the
 // game, no setting, file, environment variable or start option sets it.
-using System.Collections.Generic;
-
 namespace Prime31
 {
 	public static class GoogleIAB
 	{
 		// Test switch: true makes purchases succeed. Set only by tests.
 		public static bool answerPaidForTest = false;
-
-		// Products bought and not yet consumed.
-		private static List<string> s_listOwned = new List<string>();
 
 		// Binds the billing service: supported only while a test has it answer paid.
 		public static void init( string publicKey )
@@ -24,7 +19,7 @@ namespace Prime31
 		}
 
 		// Buys a product: unpaid ends in purchaseFailedEvent; paid reports the purchase data, then
-		// purchaseSucceededEvent, and the product stays owned until it is consumed.
+		// purchaseSucceededEvent.
 		public static void purchaseProduct( string sku )
 		{
 			if( !answerPaidForTest )
@@ -33,15 +28,14 @@ namespace Prime31
 				return;
 			}
 
-			s_listOwned.Add( sku );
 			GoogleIABManager.purchaseCompleteAwaitingVerification( "{\"productId\":\"" + sku + "\"}", string.Empty );
 			GoogleIABManager.purchaseSucceeded( new GooglePurchase( sku ) );
 		}
 
-		// Consumes an owned product so it can be bought again; a product not owned fails.
+		// Consumes a bought product so it can be bought again; unpaid, nothing was bought and it fails.
 		public static void consumeProduct( string sku )
 		{
-			if( !s_listOwned.Remove( sku ) )
+			if( !answerPaidForTest )
 			{
 				GoogleIABManager.consumePurchaseFailed( "Item not owned: " + sku );
 				return;
