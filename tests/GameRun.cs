@@ -40,6 +40,11 @@ public sealed class GameRun : IDisposable
 
 	Host.Game Begin(string szScene, bool flagAndroid)
 	{
+		// a new process: the game's static state as it starts
+		foreach (Type t in typeof(GlobalData).Assembly.GetTypes())
+		{
+			if (t.TypeInitializer != null && !t.ContainsGenericParameters) t.TypeInitializer.Invoke(null, null);
+		}
 		Host.Game pGame = new Host.Game(Out, Err);
 		Engine.SetRandomSeed(1);
 		pGame.Start(szScene, PrefsFile, flagAndroid);

@@ -61,10 +61,10 @@ namespace UnityEngine
 		// forgets every object, asset, input, time, pref and pending request (a fresh player)
 		public static void Reset()
 		{
-			foreach (GameObject go in s_listObject)
+			foreach (GameObject go in s_listObject.ToArray())
 			{
+				foreach (Component c in go.m_listComponent.ToArray()) DestroyComponent(c);
 				go.m_flagDestroyed = true;
-				foreach (Component c in go.m_listComponent) c.m_flagDestroyed = true;
 			}
 			s_listObject.Clear();
 			s_listBehaviour.Clear();
