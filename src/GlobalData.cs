@@ -354,7 +354,6 @@ public static class GlobalData
 	{
 		GameObject pGameObject = new GameObject("GUIText");
 		GUIText pText = pGameObject.AddComponent<GUIText>();
-		pText.anchor = TextAnchor.UpperLeft;
 		pText.fontSize = nSize;
 		pText.text = nWrap > 0 ? FormatString(szText, nWrap) : szText;
 		return pGameObject;

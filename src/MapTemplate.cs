@@ -20,12 +20,7 @@ public class MapTemplate
 		m_szName = TemplateMgr.GetString(hash, "m_szName");
 		m_szResource = TemplateMgr.GetString(hash, "m_szResource");
 
-		ArrayList list = TemplateMgr.GetList(hash, "m_listStoneResource");
-		m_listStoneResourceName = new string[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			m_listStoneResourceName[i] = list[i].ToString();
-		}
+		m_listStoneResourceName = TemplateMgr.GetStringArray(hash, "m_listStoneResource");
 	}
 
 	/// <summary>

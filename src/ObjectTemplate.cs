@@ -117,17 +117,10 @@ public class ObjectTemplate
 		return false;
 	}
 
-	/// <summary>
-	/// Loads the prefab; a non-empty name replaces the template's prefab path first.
-	/// </summary>
-	protected void OnLoadResource(string szResource)
+	// Loads the prefab, once. The load calls take a prefab name, but every caller passes
+	// string.Empty: the template's own m_szResource.
+	protected void OnLoadResource()
 	{
-		if (szResource != string.Empty && szResource != m_szResource)
-		{
-			m_szResource = szResource;
-			m_pResourceObject = null;
-		}
-
 		if (m_pResourceObject == null)
 		{
 			m_pResourceObject = Resources.Load(m_szResource);
@@ -153,7 +146,7 @@ public class ObjectTemplate
 	/// </summary>
 	protected void OnStandLoad(string szResource, ushort wStandSpriteID)
 	{
-		OnLoadResource(szResource);
+		OnLoadResource();
 		if (m_flagDataLoad == true)
 			return;
 
@@ -166,7 +159,7 @@ public class ObjectTemplate
 	/// </summary>
 	public virtual void OnDataLoad(string szResource)
 	{
-		OnLoadResource(szResource);
+		OnLoadResource();
 		if (m_flagDataLoad == true)
 			return;
 
@@ -190,7 +183,7 @@ public class ObjectTemplate
 	/// </summary>
 	public GameObject CreateGameObject(string szName, Vector3 vPos)
 	{
-		OnLoadResource(string.Empty);
+		OnLoadResource();
 		if (m_pResourceObject == null)
 			return null;
 

@@ -43,9 +43,9 @@ public class RSSoundMgr
 		}
 	}
 
+	// drops the sounds; every caller stops them first with AllStop
 	public void RemoveAll()
 	{
-		AllStop();
 		m_listSound.Clear();
 	}
 

@@ -15,13 +15,7 @@ public class ResourceTemplate : ObjectTemplate
 		m_bObjectType = (byte)OBJECTTYPE.RESOURCE;
 		m_dwDataAmount = TemplateMgr.GetUInt(hash, "m_dwResourceAmount");
 		m_dwResourceAmount = m_dwDataAmount;
-
-		ArrayList list = TemplateMgr.GetList(hash, "m_listStatusTextureName");
-		m_listStatusTextureName = new string[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			m_listStatusTextureName[i] = list[i].ToString();
-		}
+		m_listStatusTextureName = TemplateMgr.GetStringArray(hash, "m_listStatusTextureName");
 	}
 
 	/// <summary>

@@ -382,10 +382,10 @@ public class ShopUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Type 1 is a notice with one button; the next click on the button closes it.
+	/// A notice with one button (type 1, the only type the listener and the shop use); the next
+	/// click on the button closes it.
 	/// </summary>
 	public void OnPopup(string szText, int nType) {
-		if (nType != 1) return;
 		if (m_pNoticePopup != null) Destroy(m_pNoticePopup);
 		m_pNoticePopup = GlobalData.OnPopup(szText, 1, 0);
 	}

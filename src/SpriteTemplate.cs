@@ -30,13 +30,7 @@ public class SpriteTemplate
 		m_fDisplayTime = TemplateMgr.GetFloat(hash, "m_fDisplayTime");
 		m_szResource = szResource;
 		m_szSprite = szSprite;
-
-		ArrayList list = TemplateMgr.GetList(hash, "m_listTextureName");
-		m_listTextureName = new string[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			m_listTextureName[i] = list[i].ToString();
-		}
+		m_listTextureName = TemplateMgr.GetStringArray(hash, "m_listTextureName");
 	}
 
 	public string GetTextureSpriteResource()

@@ -20,7 +20,7 @@ public class StageMobTemplate
 		for (int i = 0; i < listRow.Count; i++)
 		{
 			ArrayList row = (ArrayList)listRow[i];
-			MobCount pMobCount = new MobCount(ToUShort(row[0]), ToUShort(row[1]), ToUShort(row[2]), ToUShort(row[3]));
+			MobCount pMobCount = new MobCount(TemplateMgr.ToUShort(row[0]), TemplateMgr.ToUShort(row[1]), TemplateMgr.ToUShort(row[2]), TemplateMgr.ToUShort(row[3]));
 
 			if (m_mapMobCount.ContainsKey(pMobCount.m_wTime) == false)
 			{
@@ -33,11 +33,6 @@ public class StageMobTemplate
 				m_listMobRefID.Add(pMobCount.m_wRefID);
 			}
 		}
-	}
-
-	static ushort ToUShort(object pValue)
-	{
-		return (ushort)double.Parse(pValue.ToString(), System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	// null when nothing happens at that second

@@ -42,7 +42,7 @@ public class StageTemplate
 		ArrayList list = TemplateMgr.GetList(hash, "m_listUseRefItemID");
 		for (int i = 0; i < list.Count; i++)
 		{
-			m_listUseRefItemID.Add((ushort)double.Parse(list[i].ToString(), System.Globalization.CultureInfo.InvariantCulture));
+			m_listUseRefItemID.Add(TemplateMgr.ToUShort(list[i]));
 		}
 
 		m_pStageMobTemplate = new StageMobTemplate(TemplateMgr.GetList(hash, "m_listMobCount"));

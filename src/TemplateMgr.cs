@@ -169,34 +169,31 @@ public class TemplateMgr
 		return m_mapObjectTemplate[wRefID];
 	}
 
-	// The Load... calls return the template with its prefab and sprites loaded, ready to build.
+	// The Load... calls return the template with its prefab and sprites loaded, ready to build;
+	// null for an ID of another kind.
 	public ResourceTemplate LoadResourceTemplate(ushort wRefID)
 	{
-		ResourceTemplate pTemplate = GetObjectTemplate(wRefID) as ResourceTemplate;
-		if (pTemplate != null)
-			pTemplate.OnDataLoad(string.Empty);
-		return pTemplate;
+		return LoadObjectTemplate<ResourceTemplate>(wRefID);
 	}
 
 	public DefenceTemplate LoadDefenceTemplate(ushort wRefID)
 	{
-		DefenceTemplate pTemplate = GetObjectTemplate(wRefID) as DefenceTemplate;
-		if (pTemplate != null)
-			pTemplate.OnDataLoad(string.Empty);
-		return pTemplate;
+		return LoadObjectTemplate<DefenceTemplate>(wRefID);
 	}
 
 	public MobTemplate LoadMobTemplate(ushort wRefID)
 	{
-		MobTemplate pTemplate = m_MobTemplateMgr.GetMobTemplate(wRefID);
-		if (pTemplate != null)
-			pTemplate.OnDataLoad(string.Empty);
-		return pTemplate;
+		return LoadObjectTemplate<MobTemplate>(wRefID);
 	}
 
 	public CharacterTemplate LoadCharacterTemplate(ushort wRefID)
 	{
-		CharacterTemplate pTemplate = GetObjectTemplate(wRefID) as CharacterTemplate;
+		return LoadObjectTemplate<CharacterTemplate>(wRefID);
+	}
+
+	T LoadObjectTemplate<T>(ushort wRefID) where T : ObjectTemplate
+	{
+		T pTemplate = GetObjectTemplate(wRefID) as T;
 		if (pTemplate != null)
 			pTemplate.OnDataLoad(string.Empty);
 		return pTemplate;
@@ -263,5 +260,23 @@ public class TemplateMgr
 		if (hash.ContainsKey(szKey) == false || hash[szKey] == null)
 			return new ArrayList();
 		return (ArrayList)hash[szKey];
+	}
+
+	// a list of strings (paths, names) as an array
+	public static string[] GetStringArray(Hashtable hash, string szKey)
+	{
+		ArrayList list = GetList(hash, szKey);
+		string[] szArray = new string[list.Count];
+		for (int i = 0; i < list.Count; i++)
+		{
+			szArray[i] = list[i].ToString();
+		}
+		return szArray;
+	}
+
+	// a number of a JSON array
+	public static ushort ToUShort(object pValue)
+	{
+		return (ushort)double.Parse(pValue.ToString(), CultureInfo.InvariantCulture);
 	}
 }

@@ -19,12 +19,7 @@ public class UITemplate
 		m_wRefID = TemplateMgr.GetUShort(hash, "m_wRefID");
 		m_szResource = TemplateMgr.GetString(hash, "m_szResource");
 
-		ArrayList list = TemplateMgr.GetList(hash, "m_listObject");
-		m_listObjectName = new string[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			m_listObjectName[i] = list[i].ToString();
-		}
+		m_listObjectName = TemplateMgr.GetStringArray(hash, "m_listObject");
 	}
 
 	/// <summary>

@@ -11,10 +11,7 @@ public class MiniJSON
 		if (json == null) return null;
 		try
 		{
-			JsonDocumentOptions options = new JsonDocumentOptions();
-			options.AllowTrailingCommas = true;
-			options.CommentHandling = JsonCommentHandling.Skip;
-			using (JsonDocument doc = JsonDocument.Parse(json, options))
+			using (JsonDocument doc = JsonDocument.Parse(json))
 			{
 				return Convert(doc.RootElement);
 			}

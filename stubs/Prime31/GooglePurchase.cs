@@ -11,12 +11,10 @@ namespace Prime31
 			productId = sku;
 		}
 
-		// The purchase's data as '|'-separated fields (the product ID), or empty when there is none.
+		// The purchase's data as '|'-separated fields: here the one field, the product ID ("" without one).
 		public string CheckPurchase()
 		{
-			if( string.IsNullOrEmpty( productId ) )
-				return string.Empty;
-			return productId;
+			return productId ?? string.Empty;
 		}
 
 		public override string ToString()

@@ -10,7 +10,7 @@ namespace UnityEngine
 		public float length { get { return m_fLength; } }
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		internal bool m_flagPlaying;
 		float m_fTime;

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public float orthographicSize = 10f;
 

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Component, Behaviour and MonoBehaviour: the old shortcuts, GetComponent, SendMessage, print.
+// Stands in for UnityEngine.Component and MonoBehaviour: the old shortcuts, GetComponent, print.
 using System;
 using System.Collections.Generic;
 
@@ -24,11 +24,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Behaviour : Component
-	{
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		internal bool m_flagAwake;
 		internal bool m_flagStarted;

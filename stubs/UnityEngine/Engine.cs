@@ -379,9 +379,7 @@ namespace UnityEngine
 						Err.WriteLine("Failed to call function " + szName + " of class " + b.GetType().Name + ": calling function " + szName + " with no parameters but the function requires 1.");
 						continue;
 					}
-					object v = value;
-					if (v != null && !p[0].ParameterType.IsInstanceOfType(v)) v = Convert.ChangeType(v, p[0].ParameterType);
-					args = new object[] { v };
+					args = new object[] { value };
 				}
 				object r = null;
 				try { r = m.Invoke(b, args); }

@@ -3,11 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	public enum TextAnchor
-	{
-		UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
-	}
-
 	public class GUISkin : Object
 	{
 	}
@@ -47,17 +42,9 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		static GUISkin s_pDefaultSkin = new GUISkin();
-		static GUISkin s_pSkin = s_pDefaultSkin;
-
 		public static Color color = Color.white;
 		public static int depth;
-
-		public static GUISkin skin
-		{
-			get { return s_pSkin; }
-			set { s_pSkin = value ?? s_pDefaultSkin; }
-		}
+		public static GUISkin skin;			// null: the default skin
 
 		// nothing is drawn
 		public static void DrawTexture(Rect position, Texture image) { }
@@ -66,16 +53,15 @@ namespace UnityEngine
 		{
 			color = Color.white;
 			depth = 0;
-			s_pSkin = s_pDefaultSkin;
+			skin = null;
 		}
 	}
 
 	// screen text; its transform.position x, y are viewport (0..1) coordinates, as in Unity
-	public class GUIText : Behaviour
+	public class GUIText : Component
 	{
 		public string text = "";
 		public Material material = new Material("Font Material");
 		public int fontSize;
-		public TextAnchor anchor;
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 	// the keys that the game reads (Unity's values)
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		Mouse0 = 323
 	}

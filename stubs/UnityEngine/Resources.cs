@@ -10,7 +10,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		// the lookup order of an untyped load
-		static readonly string[] s_szExtensions = { ".prefab", ".mat", ".png", ".json", ".txt", ".wav", ".ogg", ".mp3" };
+		static readonly string[] s_szExtensions = { ".prefab", ".mat", ".png", ".json", ".txt", ".wav" };
 
 		internal static string s_szRoot;
 		static Dictionary<string, string> s_dicFiles;		// lower-case relative path with extension -> file
@@ -91,7 +91,7 @@ namespace UnityEngine
 				{
 					string szName = path.Substring(path.LastIndexOf('/') + 1);
 					if (systemTypeInstance == typeof(AudioClip)) o = NewClip(szName, "");
-					else o = NewTexture(szName, "");
+					else o = NewTexture(szName);
 					s_dicCache[szKey] = o;
 				}
 				return o;
@@ -126,7 +126,7 @@ namespace UnityEngine
 					m.m_flagAsset = true;
 					return m;
 				}
-				case ".png": return NewTexture(szName, szText);
+				case ".png": return NewTexture(szName);
 				case ".json":
 				case ".txt":
 				{
@@ -140,17 +140,10 @@ namespace UnityEngine
 			}
 		}
 
-		// "W H" in the file, else 64 x 64
-		static Texture2D NewTexture(string szName, string szText)
+		// 64 x 64 blank pixels
+		static Texture2D NewTexture(string szName)
 		{
-			int nW = 64, nH = 64;
-			string[] p = szText.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			if (p.Length >= 2)
-			{
-				int.TryParse(p[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out nW);
-				int.TryParse(p[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out nH);
-			}
-			Texture2D t = new Texture2D(nW, nH);
+			Texture2D t = new Texture2D(64, 64);
 			t.name = szName;
 			t.m_flagAsset = true;
 			return t;

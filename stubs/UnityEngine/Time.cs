@@ -40,7 +40,7 @@ namespace UnityEngine
 			return s_pRandom.Next(min, max);
 		}
 
-		// both ends included
+		// from min up to (just short of) max
 		public static float Range(float min, float max)
 		{
 			return min + (float)s_pRandom.NextDouble() * (max - min);
