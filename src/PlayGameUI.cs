@@ -1483,12 +1483,14 @@ using UnityEngine;
 						break;
 					case 1:// restartGame;
 					    AllPause();
+						m_flagBGMSound = GlobalData.g_flagBGMSound;	// GoInventory writes it back
 						GlobalData.ChangeTexture ( m_pShowBtn[ nNumber ], m_pTexPop[2], 0);
 						OnClick( 1, Camera.main.gameObject, "GoInventory", 0.8f);
 						
 						break;
 					case 2: //WorldMap
 						AllPause();
+						m_flagBGMSound = GlobalData.g_flagBGMSound;	// GoWorldMap writes it back
 						GlobalData.ChangeTexture ( m_pShowBtn[ nNumber ], m_pTexPop[4], 0);
 						OnClick( 1, Camera.main.gameObject, "GoWorldMap", 0.8f);
 						

@@ -282,6 +282,12 @@ public class PlayTests
 		}
 		using (GameRun p = Stage(7, "wait 20"))
 		{
+			// leaving by the popup gives the player's music back
+			p.Run(Menu, "wait 1", PopupWorldMap, "wait 3");
+			Assert.Contains("play bgm_menu", p.Log.Substring(p.Log.LastIndexOf("scene WorldMap")));
+		}
+		using (GameRun p = Stage(7, "wait 20"))
+		{
 			// Escape opens the quit popup and pauses, Escape again closes it; its Yes quits
 			p.Run("key Escape", "wait 0.5");
 			Assert.NotNull(GameObject.Find("Main Camera/Popup"));
