@@ -66,11 +66,11 @@ public static class GameConfig
 	//------------------------------------------------------------------
 	public static uint GetDefaultMoney()						{ return 5000; }	// money of a new profile
 	public static uint GetGainResource()						{ return 300; }		// resource at stage start
-	public static uint GetMaxGainResource()						{ return 10; }		// a worker's gain per work cycle
+	public static uint GetMaxGainResource()						{ return 35; }		// a worker's gain per work cycle
 	// a worker carries its load home once it holds this much, by grade
-	public static ushort GetGainResourceAmount()				{ return 30; }
-	public static ushort GetGainResourceAmount_L2()				{ return 40; }
-	public static ushort GetGainResourceAmount_L3()				{ return 50; }
+	public static ushort GetGainResourceAmount()				{ return 70; }
+	public static ushort GetGainResourceAmount_L2()				{ return 105; }
+	public static ushort GetGainResourceAmount_L3()				{ return 140; }
 	// a worker's extra move speed ratio, by grade
 	public static float GetWorkerSpeed()						{ return 0.1f; }
 	public static float GetWorkerSpeed_L2()						{ return 0.2f; }
@@ -84,7 +84,7 @@ public static class GameConfig
 	// units
 	//------------------------------------------------------------------
 	public static byte GetMaxMoveStone()						{ return 3; }		// stones a fighter may step forward
-	public static float GetIceTime()							{ return 15.0f; }	// seconds until a unit freezes (map 4)
+	public static float GetIceTime()							{ return 30.0f; }	// seconds until a unit freezes (map 4)
 	public static float GetIceTimeMin()							{ return 3.0f; }	// ice trees of the ice break mini-game
 	public static float GetIceTimeMax()							{ return 6.0f; }
 	public static byte GetIceBreakTouchCount()					{ return 3; }		// touches that only crack the ice
