@@ -147,11 +147,13 @@ public class InventoryUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The left column as the play screen builds it: 6 slots plus the bought ones, at most 8.
+	/// The left column as the play screen builds it: 6 slots on maps 1 and 2, 7 on map 3 and 8 from
+	/// map 4, plus the bought ones, at most 8.
 	/// </summary>
 	void MakeSlot()
 	{
-		m_pSlotItemMgr = MakeSlotItemMgr(6, "SlotContainer");
+		ushort wMapIndex = SingleTon.MyChar.m_wCurMapID;
+		m_pSlotItemMgr = MakeSlotItemMgr((byte)(wMapIndex < 3 ? 6 : wMapIndex == 3 ? 7 : 8), "SlotContainer");
 		m_pSlotItemMgr.OnCreateEmptySlot();
 		m_pSlotItemMgr.SetupSlotItem(m_pSlotInventory.GetList(), 1, 1);
 	}

@@ -94,6 +94,31 @@ public class ScreensTests
 		}
 	}
 
+	// Issue 14: the inventory's slot column has the play screen's count for the map, 7 on map 3
+	// and 8 from map 4; a tap on each of nine sack units fills it and no more.
+	[Fact]
+	public void InventoryTakesAsManyUnitsAsThePlaySlotBarOfTheMapHolds()
+	{
+		foreach (int nMap in new int[] { 3, 4 })
+		{
+			int nSlots = nMap == 3 ? 7 : 8;
+			using (GameRun p = new GameRun("WorldMap", "topStage", nMap * 10 - 9, "Scene0", 1, "Tutorial3", 1, "Tutorial4", 1,
+				"item1", "1000|1|1|", "item2", "1003|1|1|", "item3", "1006|1|1|", "item4", "1009|1|1|", "item5", "1012|1|1|",
+				"item6", "1015|1|1|", "item7", "1018|1|1|", "item8", "1021|1|1|", "item9", "1045|1|1|", "createid", 10,
+				"inven1", "0/1|1/2|2/3|3/4|4/5|5/6|6/7|7/8|8/9"))
+			{
+				p.Run("wait 2", "click " + (100 + 150 * (nMap - 1)) + " 488", "wait 1", Stage1, "wait 3");
+				for (int i = 0; i < 9; i++) p.Run("click " + (539 + 120 * (i % 4)) + " " + (411 - 80 * (i / 4)));
+				Assert.Equal(nSlots, SingleTon.MyChar.m_InventoryMgr.m_pSlotInventory.GetCount());
+
+				p.Run("wait 1", Start, "wait 3");
+				SlotItemMgr pBar = GameObject.Find("Main Camera").GetComponent<PlayGameUI>().m_pSlotItemMgr;
+				Assert.Equal(nSlots, pBar.m_bSlotCount);
+				Assert.Equal((uint)nSlots, pBar.GetSlotItem(nSlots - 1).m_pItem.m_dwID);
+			}
+		}
+	}
+
 	[Fact]
 	public void UpgradeRaisesTheGradeForItsCostOnlyWithEnoughMoney()
 	{
