@@ -1374,8 +1374,9 @@ public class Defence : BaseObject
         // スタン状態が終わった。
         if (bType == BuffInfoType.stunning)
         {
-            // This assumes the stun effect still exists when the buff ends.
-            m_pStunEffect.OnStop();
+            // OnDie, OnKickOut or OnRemoveNow may have stopped and cleared the effect already.
+            if (m_pStunEffect != null)
+                m_pStunEffect.OnStop();
 
             m_flagStunAttacked = false;
             m_pStunEffect = null;

@@ -1611,11 +1611,16 @@ public class MapObject : MonoBehaviour
 
         int dwCount = 0;
         int dwIndex = 0;
+        int dwKickable = 0;
+        foreach (Defence pKick in list)
+        {
+            if (pKick != null && pKick.IsDie() == false && pKick.IsPteraKingAttack() == true)
+                dwKickable++;
+        }
 
-        // A defence can be picked again after its kick-out. If fewer than 3 qualify, this loop has
-        // no other exit, because the count check below can only match when three or fewer defences
-        // exist, and this path requires at least four.
-        while (dwCount < 3)
+        // A defence can be picked again after its kick-out, so once one qualifies the loop makes
+        // its three kick-outs; when none qualifies, it is not entered.
+        while (dwKickable > 0 && dwCount < 3)
         {
             dwIndex = UnityEngine.Random.Range(0, dwMax);
 

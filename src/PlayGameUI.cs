@@ -1659,7 +1659,8 @@ using UnityEngine;
 								{
 									BaseObject pPlayObject = (BaseObject)pStone.m_listPlayObject[i];
 									// Type 1 (volcano) burns only characters (type 1) and defences
-									// (type 3) on the tile, removing their minimap dot and object.
+									// (type 3) on the tile, removing their minimap dot and object
+									// and taking them off the map and the tile.
 									// The magic is used up only if at least one was burned.
 									if( pPlayObject.m_bType == 1 || pPlayObject.m_bType == 3 )
 									{
@@ -1667,7 +1668,7 @@ using UnityEngine;
 										GlobalData.OnFXSoundPlay ( 997, Camera.mainCamera.gameObject, 0.6f );
 										Destroy ( pPlayObject.m_Dot.m_pMiniMapObject );	// inner resistFix;
 										Destroy ( pPlayObject.m_pGameObject );
-										pStone.RemovePlayObject ( pPlayObject );
+										m_pMapObject.RemovePlayObject ( pPlayObject );
 										flagBurn = true;
 									}
 								}

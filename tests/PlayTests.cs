@@ -311,4 +311,68 @@ public class PlayTests
 			Assert.DoesNotContain("Exception", p.Err.ToString());
 		}
 	}
+
+	// Issue 15: a stunned bowman kicked out (the rare tyranno's head attack, then the king
+	// tyranno's kick) ends its stun in flight, without an exception, and is removed
+	[Fact]
+	public void StunnedDefenceKickedOutEndsItsStunAndIsRemoved()
+	{
+		using (GameRun p = Stage(7, "wait 10", Slot(3), "wait 0.5", Lane0, "wait 0.5"))
+		{
+			Defence pBowman = (Defence)Objects(BaseObject.OBJECTTYPE.DEFENCE)[0];
+			pBowman.OnHittedBuffInfo(BuffInfo.HITTED, 5f, 0.2f);
+			p.Run("wait 3");
+			pBowman.OnKickOut(1);
+			p.Run("wait 6");
+			Assert.DoesNotContain("Exception", p.Err.ToString());
+			Assert.False(pBowman.m_flagStunAttacked);
+			Assert.Empty(Objects(BaseObject.OBJECTTYPE.DEFENCE));
+		}
+	}
+
+	// Issue 15: the cancel magic takes the unit off the map, so the Ptera King kicks the next one
+	[Fact]
+	public void CancelledUnitLeavesTheMapAndTheNextOneIsKickedOut()
+	{
+		using (GameRun p = Stage(7, "wait 10", Slot(3), "wait 0.5", Lane0, "wait 0.5", Cancel, "wait 0.5", Lane0, "wait 5"))
+		{
+			Assert.Empty(Objects(BaseObject.OBJECTTYPE.DEFENCE));
+			p.Run(Slot(3), "wait 0.5", Lane1, "wait 0.5");
+			Defence pBowman = (Defence)Objects(BaseObject.OBJECTTYPE.DEFENCE)[0];
+			UI().m_pMapObject.KickOutChar();
+			Assert.True(pBowman.m_flagCickOut);
+		}
+	}
+
+	// Issue 15: with four defences bound by the Bind Circle, the Ptera King's landing kicks none
+	// and returns
+	[Fact]
+	public void PteraKingLandingReturnsWhenNoDefenceCanBeKicked()
+	{
+		using (GameRun p = new GameRun("WorldMap", "topStage", 31, "Scene0", 1, "Tutorial3", 1, "Tutorial4", 1,
+			"item1", "1045|1|1|", "item2", "1045|1|1|", "item3", "1045|1|1|", "item4", "1045|1|1|",
+			"item5", "1064|1|1|", "item6", "1064|1|1|", "item7", "1064|1|1|", "item8", "1064|1|1|", "createid", 9,
+			"inven1", "0/1|1/2|2/3|3/4|4/5|5/6|6/7|7/8", "inven2", "0/1|1/2|2/3|3/4|4/5|5/6|6/7|7/8"))
+		{
+			p.Run("wait 2", "click 550 488", "wait 1", "click 164 336", "wait 3", Start, "wait 10");
+			Played().m_dwGainResource = 1000;	// the beans for four bowmen and four circles at once
+			ArrayList listStone = new ArrayList();
+			foreach (Stone pStone in UI().m_pMapObject.m_pMapinfo.m_pStoneLineMgr.GetStoneList())
+			{
+				if (listStone.Count < 4 && pStone.m_vPos.x < 10f && pStone.m_listPlayObject.Count == 0 && pStone.GetObstacleMonsterObject() == null)
+					listStone.Add(pStone);
+			}
+			for (int i = 0; i < 4; i++)
+			{
+				Vector3 vStone = ((Stone)listStone[i]).m_vPos;
+				p.Run(Slot(i), "wait 0.5", ClickAt(vStone), "wait 0.5", Slot(4 + i), "wait 0.5", ClickAt(vStone), "wait 0.5");
+			}
+			ArrayList listDefence = Objects(BaseObject.OBJECTTYPE.DEFENCE);
+			Assert.Equal(4, listDefence.Count);
+			foreach (Defence pDefence in listDefence) Assert.False(pDefence.IsPteraKingAttack());
+			System.Threading.Thread pLanding = new System.Threading.Thread(UI().m_pMapObject.KickOutChar) { IsBackground = true };
+			pLanding.Start();
+			Assert.True(pLanding.Join(5000));
+		}
+	}
 }
