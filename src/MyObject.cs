@@ -46,8 +46,8 @@ public class MyObject : MonoBehaviour{
 		m_pStageMgr = new StageMgr();
 		// Top stage 60 matches the 60 stages OpenStageData creates below.
 		m_pStageMgr.m_wTopStage = 60;
-		// A reset grants 500000 coins; OnLoadMoney only substitutes the default when the stored
-		// value is 0.
+		// A reset grants 500000 coins; OnLoadMoney only substitutes the default when no value is
+		// stored.
 		m_dwMoney = 500000;
 		m_bAddSlotCount = 0;
 		// Every tutorial flag is set to true, so OnSaveMyInfo stores 1 for all six keys.
@@ -199,8 +199,7 @@ public class MyObject : MonoBehaviour{
 		if(nData<1){
 			nData=1;
 		}
-		// Cast to byte before widening: a stored 300 loads as 44.
-		m_dwDoubleBonus = (byte)nData;
+		m_dwDoubleBonus = (uint)nData;
 	}
 	/// Double Bonus 저장
 	public void OnSaveDoubleBonus(){
@@ -319,10 +318,9 @@ public class MyObject : MonoBehaviour{
 	public void OnLoadMoney()
 	{
 		string szMoney = "money";		
-		// A stored 0 is treated as a new profile and gets the default money, so a player who
-		// spends down to exactly 0 gets the default back on the next load.
+		// Only a profile with no money saved yet (a new one) gets the default money; a saved 0 stays 0.
 		m_dwMoney = (uint)GlobalData.g_FileIO.LoadPrefsforint(szMoney);
-		if(m_dwMoney == 0){
+		if(m_dwMoney == 0 && GlobalData.g_FileIO.LoadPrefsforint(szMoney, -1) < 0){
 			OnChangeMoney(GameConfig.GetDefaultMoney(), true);	
 		}
 	}
@@ -337,8 +335,8 @@ public class MyObject : MonoBehaviour{
 	{
 		string szHeart = "Heart";		
 		m_wMyHeart = (ushort)GlobalData.g_FileIO.LoadPrefsforint(szHeart);
-		// A stored 0 hearts is likewise treated as new and refilled to 5.
-		if(m_wMyHeart == 0){
+		// Likewise only a profile with no hearts saved yet gets 5.
+		if(m_wMyHeart == 0 && GlobalData.g_FileIO.LoadPrefsforint(szHeart, -1) < 0){
 			OnChangeHeart(5, true);	
 		}
 	}
