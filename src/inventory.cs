@@ -77,6 +77,7 @@ public class Inventory
         m_mapData.Clear();
         m_listMapData.Clear();
         OnSaveLocalData();
+		m_flagChange = true;
     }
     public int GetCount()
     {
@@ -238,7 +239,7 @@ public class Inventory
     /// </summary>
     public bool AddItem(Item pItem, byte bIndex= 8)
     {
-        if (m_listMapData.Count > 7)
+        if (m_listMapData.Count > 7 || GetEmptyPos() == 0xff)
         {
             return false;
         }
@@ -468,7 +469,6 @@ public class Inventory
             if( iCount == iNum )
             {
                 strInfo += pItem.m_dwID.ToString();
-                break;
             }
             else
             {
@@ -477,7 +477,7 @@ public class Inventory
             }
             pItem.OnDeleteLocalData();
         }
-        // Only the "inven<type>" key is removed here.
+        // Each item's record is deleted above; then the "inven<type>" key.
         GlobalData.g_FileIO.Delete( szLocal );
     }
 
