@@ -563,9 +563,9 @@ public class Monster : BaseObject {
             StoneLine pLine = m_pStone.m_pStoneLine.m_pUpStoneLine;
             if (pLine != null) {
                 m_pHeadStone = pLine.m_pMobSpawnStone.m_pFrontStone;
+                pLine = pLine.m_pUpStoneLine;
             }
 
-            pLine = pLine.m_pUpStoneLine;
             if (pLine != null) {
                 m_pHandStone = pLine.m_pMobSpawnStone.m_pFrontStone;
             }
