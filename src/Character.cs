@@ -577,7 +577,7 @@ public class Character : BaseObject
                 OnChoiceAI();
                 break;
             case AniState.HITTED:
-                OnHitted(AniState.DRESS_DOWN);
+                OnStand(AniState.DRESS_DOWN);
                 break;
             case AniState.AIPATROL:
                 // nothing to do
