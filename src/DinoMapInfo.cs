@@ -451,7 +451,7 @@ public class DinoMapInfo
 			case ObjectType.Mob:
 			{
 				ArrayList listSpawnStoneLine = m_pStoneLineMgr.GetStoneLineList();
-                if (listSpawnStoneLine.Count == 0)
+                if (listSpawnStoneLine.Count == 1)
                 {
 					StoneLine pStoneLine = ( StoneLine )listSpawnStoneLine[ 0 ];
 					pStone = pStoneLine.m_pMobSpawnStone;
