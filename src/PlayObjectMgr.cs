@@ -130,9 +130,7 @@ public class PlayObjectMgr
         ArrayList pListBaseObject = new ArrayList();
         if (flagAll)
         {
-            // The byte counter limits each pass to 255 entries. A list longer than that would loop
-            // forever, because the counter wraps to 0.
-            for (byte i = 0; i < m_listCharacter.Count; i++)
+            for (int i = 0; i < m_listCharacter.Count; i++)
             {
                 BaseObject pBaseObject = (BaseObject)m_listCharacter[i];
                 if ( pBaseObject.IsDie())
@@ -141,7 +139,7 @@ public class PlayObjectMgr
                 }
                 pListBaseObject.Add(pBaseObject);
             }
-            for (byte i = 0; i < m_listDefence.Count; i++)
+            for (int i = 0; i < m_listDefence.Count; i++)
             {
                 BaseObject pBaseObject = (BaseObject)m_listDefence[i];
                 if (pBaseObject.IsDie())
@@ -153,7 +151,7 @@ public class PlayObjectMgr
         }
         else
         {
-            for (byte i = 0; i < m_listCharacter.Count; i++)
+            for (int i = 0; i < m_listCharacter.Count; i++)
             {
                 // This branch casts to Character, so every entry in the character list must be a
                 // Character, or the cast throws.
@@ -168,7 +166,7 @@ public class PlayObjectMgr
                 }
                 pListBaseObject.Add(pBaseObject);
             }
-            for (byte i = 0; i < m_listDefence.Count; i++)
+            for (int i = 0; i < m_listDefence.Count; i++)
             {
                 BaseObject pBaseObject = (BaseObject)m_listDefence[i];
                 if (pBaseObject.IsDie())
