@@ -206,9 +206,9 @@ public class SlotItemMgr
 		}
 
 		
-		// Hit area always spans 8 cells regardless of how many slots were made.
-		m_RectSlot = new Rect( GlobalData.CalScreenWidth( fShiftStartPosX ), GlobalData.CalScreenHeight( fShiftStartPosY - (fCellHeight * 8f) ),
-								GlobalData.CalScreenWidth( fCellWidth ), 	 GlobalData.CalScreenHeight( fCellHeight * 8f ) );
+		// Hit area spans the cells of the slots made, so GetSlotItemNum's rows match them.
+		m_RectSlot = new Rect( GlobalData.CalScreenWidth( fShiftStartPosX ), GlobalData.CalScreenHeight( fShiftStartPosY - (fCellHeight * m_bSlotCount) ),
+								GlobalData.CalScreenWidth( fCellWidth ), 	 GlobalData.CalScreenHeight( fCellHeight * m_bSlotCount ) );
 
 	}
 
