@@ -144,9 +144,9 @@ public class StoneLine
 		ArrayList pStoneList = new ArrayList();
         if (flagForward)
         {
-            // Walks toward the first-added end along back links. The starting tile is included,
-            // the end tile is not, and the monster spawn tile is appended last.
-            while (pStone.m_pBackStone != null)
+            // Walks toward the last-added end along back links. The starting tile and the end
+            // tile are included, and the monster spawn tile is appended last.
+            while (pStone != null)
             {
                 pStoneList.Add(pStone);
                 pStone = pStone.m_pBackStone;
