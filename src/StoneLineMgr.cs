@@ -77,8 +77,8 @@ public class StoneLineMgr
     }
 
     /// <summary>
-    /// Reselecting the current tile is a no-op. An unknown number keeps the old selection, which is
-    /// returned.
+    /// Reselecting the current tile is a no-op. An unknown number in an existing row keeps the old
+    /// selection, which is returned; a number whose row does not exist gives null (no tile there).
     /// </summary>
     public Stone SelectStone(byte bStoneNumber)
 	{
