@@ -301,8 +301,6 @@ public class AlmanacUI : MonoBehaviour {
                     else if (m_RectDetail.Contains(pTouch.position)) {
                         m_flagDetail = true;
                     }
-
-                    ClickProcess(m_vStartPos);
                 }
 
                 if (pTouch.phase == TouchPhase.Ended || pTouch.phase == TouchPhase.Canceled) {
@@ -317,13 +315,15 @@ public class AlmanacUI : MonoBehaviour {
             }
         }
 
-        // Mouse clicks are accepted only after the configured delay has built up.
+        // Mouse clicks are accepted only after the configured delay has built up; each click
+        // starts it again.
         if (m_fDelayAction < GameConfig.GetDelayTime()) {
             m_fDelayAction += Time.deltaTime;
             return;
         }
 
         if (GlobalData.g_SystemInfo.IsPcPlatform() && Input.GetKey(KeyCode.Mouse0)) {
+            m_fDelayAction = 0f;
             ClickProcess(Input.mousePosition);
         }
     }

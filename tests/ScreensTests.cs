@@ -167,4 +167,29 @@ public class ScreensTests
 			Assert.Equal(2, SingleTon.MyChar.m_InventoryMgr.m_pSackInventory.GetItem(1u).m_bGrade);
 		}
 	}
+
+	// Issues 19-21: almanac, title credits, prologue
+	static int Count(string szLog, string szText) { return szLog.Split(szText).Length - 1; }
+
+	static int Live(string szName) { return Engine.Objects.FindAll(go => go.name == szName).Count; }
+
+	// A short press on an almanac slot, then on its back button, runs each once: a touch at its
+	// release, a held mouse button again only after the click delay.
+	[Fact]
+	public void AlmanacRunsAPressOnceOnATouchScreenAndWithTheMouse()
+	{
+		foreach (bool flagAndroid in new bool[] { true, false })
+		{
+			using (GameRun p = new GameRun("WorldMap", flagAndroid, Stage7Cleared))
+			{
+				p.Run("wait 2", Stage8, "wait 3", Almanac, "wait 3");
+				int nClicks = Count(p.Log, "play fx_0001");
+				p.Run("drag 60 440 60 440", "wait 1");
+				Assert.Equal(nClicks + 1, Count(p.Log, "play fx_0001"));
+				p.Run("drag 900 570 900 570", "wait 3");
+				Assert.Equal(nClicks + 2, Count(p.Log, "play fx_0001"));
+				Assert.Equal(2, Count(p.Log, "scene Inventory"));
+			}
+		}
+	}
 }
