@@ -781,8 +781,12 @@ public class GameTitleUI : MonoBehaviour
 
     void EndCredit()
     {
+        if (!m_flagCredit)
+            return;
+
         Destroy(m_pCREDIT);
         Destroy(m_pBtnExit);
+        Destroy(m_pMainBG);
         m_flagCredit = false;
         InitTitle();
         OnCheckBGM();
