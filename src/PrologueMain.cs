@@ -181,8 +181,7 @@ public class PrologueMain : MonoBehaviour
 			GameObject go = (GameObject)m_pArrText[12];
 			GlobalData.ChangeTexture(go, m_pTexUI[7], 0);
 
-			// This cue animates the camera itself, not a caption.
-			AnimationEffect pEffect = m_pEffectMgr.AddAnimationEffect(Camera.main.transform.gameObject, 1, 0.01f, true);
+			AnimationEffect pEffect = m_pEffectMgr.AddAnimationEffect(go, 1, 0.01f, true);
 			pEffect.m_fLifeTime = 0.5f;
 			pEffect.SetTargetPosition(new Vector3(100, 100, 3));
 		}

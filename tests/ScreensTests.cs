@@ -204,4 +204,22 @@ public class ScreensTests
 			Assert.Equal(1, Live("TitleBG(Clone)"));
 		}
 	}
+
+	// The camera pans on, level, through the prologue's last caption cue at 17 s.
+	[Fact]
+	public void PrologueCameraPansOnThroughTheLastCue()
+	{
+		using (GameRun p = new GameRun("Prologue"))
+		{
+			p.Run("wait 16.9");
+			Transform pCamera = GameObject.Find("Main Camera").transform;
+			for (int i = 0; i < 50; i++)
+			{
+				float x = pCamera.position.x;
+				p.Game.Frame();
+				Assert.True(pCamera.position.x >= x);
+				Assert.Equal(0f, pCamera.position.y);
+			}
+		}
+	}
 }
