@@ -27,14 +27,13 @@ public class SelectStageMain : MonoBehaviour
 		{
 			// Holding the button still does not retrigger the flash. Only a change of position
 			// does.
-			if(m_vPosMouse == Input.mousePosition)//마우스 포지션이 달라질 때 까지 호출되지 않는다.
+			if(m_vPosMouse != Input.mousePosition)//마우스 포지션이 달라질 때 까지 호출되지 않는다.
 			{
-				return;
-			}
-			m_vPosMouse = Input.mousePosition;
+				m_vPosMouse = Input.mousePosition;
 			
-			//Click Effect 시작
-			OnHit();
+				//Click Effect 시작
+				OnHit();
+			}
 		}
 		
 		if(m_flagHit == true)

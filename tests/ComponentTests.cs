@@ -240,4 +240,18 @@ public class ComponentTests
 			Assert.InRange(GameObject.Find("Tutorial/Select/ArrDown").transform.position.y, vArrow.y - 0.5f, vArrow.y + 0.5f);
 		}
 	}
+
+	// Issues 19-21: select stage
+	[Fact]
+	public void SelectStageFlashEndsWhileThePointerIsHeldStill()
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			GameObject pMushroom = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/NoneObject"));
+			pMushroom.name = "mushroom";
+			new GameObject("SelectStage").AddComponent<SelectStageMain>();
+			p.Run("wait 0.1", "drag 300 300 300 300");
+			Assert.StartsWith("NoneObject", pMushroom.renderer.material.name);
+		}
+	}
 }
