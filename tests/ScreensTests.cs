@@ -167,4 +167,59 @@ public class ScreensTests
 			Assert.Equal(2, SingleTon.MyChar.m_InventoryMgr.m_pSackInventory.GetItem(1u).m_bGrade);
 		}
 	}
+
+	// Issues 19-21: almanac, title credits, prologue
+	static int Count(string szLog, string szText) { return szLog.Split(szText).Length - 1; }
+
+	static int Live(string szName) { return Engine.Objects.FindAll(go => go.name == szName).Count; }
+
+	// A short press on an almanac slot, then on its back button, runs each once: a touch at its
+	// release, a held mouse button again only after the click delay.
+	[Fact]
+	public void AlmanacRunsAPressOnceOnATouchScreenAndWithTheMouse()
+	{
+		foreach (bool flagAndroid in new bool[] { true, false })
+		{
+			using (GameRun p = new GameRun("WorldMap", flagAndroid, Stage7Cleared))
+			{
+				p.Run("wait 2", Stage8, "wait 3", Almanac, "wait 3");
+				int nClicks = Count(p.Log, "play fx_0001");
+				p.Run("drag 60 440 60 440", "wait 1");
+				Assert.Equal(nClicks + 1, Count(p.Log, "play fx_0001"));
+				p.Run("drag 900 570 900 570", "wait 3");
+				Assert.Equal(nClicks + 2, Count(p.Log, "play fx_0001"));
+				Assert.Equal(2, Count(p.Log, "scene Inventory"));
+			}
+		}
+	}
+
+	// The credits' close button pressed twice gives back one title and one background.
+	[Fact]
+	public void CreditsClosedTwiceGiveBackOneTitle()
+	{
+		using (GameRun p = new GameRun("GameTitle"))
+		{
+			p.Run("wait 2", "click 75 50", "wait 1", "click 80 314", "wait 1", "click 900 590", "wait 0.4", "click 920 600", "wait 2");
+			Assert.Equal(1, Live("MainTitle"));
+			Assert.Equal(1, Live("TitleBG(Clone)"));
+		}
+	}
+
+	// The camera pans on, level, through the prologue's last caption cue at 17 s.
+	[Fact]
+	public void PrologueCameraPansOnThroughTheLastCue()
+	{
+		using (GameRun p = new GameRun("Prologue"))
+		{
+			p.Run("wait 16.9");
+			Transform pCamera = GameObject.Find("Main Camera").transform;
+			for (int i = 0; i < 50; i++)
+			{
+				float x = pCamera.position.x;
+				p.Game.Frame();
+				Assert.True(pCamera.position.x >= x);
+				Assert.Equal(0f, pCamera.position.y);
+			}
+		}
+	}
 }
