@@ -67,10 +67,9 @@ public class MissileObject : MonoBehaviour {
             vTargetPosition = m_pStoneLine.m_pSpawnStone.m_vPos;
 		}
 
-		// Here the offset is scaled by the frame time, unlike the fixed -0.2 and +2 in the other
-		// overload, so the aim point is almost exactly the target.
-		vTargetPosition.x -= 0.2f * Time.deltaTime;
-		vTargetPosition.y += 2f *Time.deltaTime;
+		// The same fixed offset as the other overload.
+		vTargetPosition.x -= 0.2f;
+		vTargetPosition.y += 2f;
 		// The aim point keeps the missile's own depth so the move stays in its drawing plane.
 		vTargetPosition.z = this.gameObject.transform.position.z;
 
@@ -151,6 +150,10 @@ public class MissileObject : MonoBehaviour {
 			if(m_pMove.IsCanStart(Time.deltaTime))
 			{
 				m_flagMove = true;
+			}
+			else
+			{
+				return;
 			}
 			
 		}

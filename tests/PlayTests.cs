@@ -375,4 +375,24 @@ public class PlayTests
 			Assert.True(pLanding.Join(5000));
 		}
 	}
+
+	// Issues 19-21: a bowman's arrow waits out its start delay (0.5 s) at the bow, then flies
+	[Fact]
+	public void BowmanArrowWaitsOutItsStartDelayThenFlies()
+	{
+		using (GameRun p = Stage(7, "wait 10", Slot(3), "wait 0.5", Lane0))
+		{
+			GameObject pArrow = null;
+			for (int n = 0; n < 300 && pArrow == null; n++)
+			{
+				p.Run("wait 0.1");
+				pArrow = GameObject.Find("Bullet(Clone)");
+			}
+			float x = pArrow.transform.position.x;
+			p.Run("wait 0.3");
+			Assert.Equal(x, pArrow.transform.position.x, 3);
+			p.Run("wait 0.5");
+			Assert.True(pArrow.transform.position.x > x + 1f);
+		}
+	}
 }
