@@ -85,11 +85,11 @@ public class DNSpriteManager
 	{
 		if(pDNSprite.m_wRefID == 0)
 		{
-			// ID 0 means auto-assign; explicit IDs move the counter, so a later auto ID follows
-			// the last explicit one and can reuse a lower taken key, replacing that entry.
+			// ID 0 means auto-assign; the counter keeps the highest ID so far, so an auto ID
+			// takes a free key.
 			pDNSprite.m_wRefID = ++m_wSpriteCount;
 		}
-		else
+		else if(pDNSprite.m_wRefID > m_wSpriteCount)
 		{
 			m_wSpriteCount = pDNSprite.m_wRefID;
 		}
@@ -109,6 +109,7 @@ public class DNSpriteManager
 		if(pSprite != null)
 		{
 			m_mapData.Remove(wRefID);
+			if(m_pCurSprite == pSprite) m_pCurSprite = null;
 		}
 		
 		return pSprite;
@@ -117,6 +118,7 @@ public class DNSpriteManager
 	public void RemoveAll()
 	{
 		m_mapData.Clear();	
+		m_pCurSprite = null;
 	}
 	
 	public int GetCount()

@@ -46,6 +46,7 @@ public class FadeInOut
 	public void OnInit(byte bFadeType)
 	{
 		m_bFadetype = (FadeType)bFadeType;
+		m_flagEnd = false;
         GUI.depth = m_fDrawDepth;
 		switch(m_bFadetype)
 		{
@@ -135,12 +136,13 @@ public class FadeInOut
 		// call, so the last drawn alpha overshoots its limit by one step.
 		m_fAlpha = m_fAlpha + (m_fFadeDir * fSpeed * Time.deltaTime);
 		GUI.skin = null;
-		// Only alpha is changed; GUI.color keeps this alpha after the call, affecting later GUI
-		// drawing.
+		// Only alpha is changed, and GUI.color is given back after drawing.
 		Color pColor = new Color(GUI.color.r, GUI.color.g, GUI.color.b, m_fAlpha);;
+		Color pOldColor = GUI.color;
    		GUI.color = pColor;
         GUI.depth = m_fDrawDepth;
 		GUI.DrawTexture(m_Rect, m_pFadeTexture);
+		GUI.color = pOldColor;
 		
 		return m_fAlpha;
 	}

@@ -190,7 +190,7 @@ public class ComponentTests
 			Assert.True(pFade.IsEnd());
 			Assert.InRange(fMax, 1.5f, 1.7f);
 			Assert.True(fAlpha <= 0.01f);
-			Assert.Equal(fAlpha, GUI.color.a);
+			Assert.Equal(1f, GUI.color.a);	// the fade's alpha is not left on later GUI
 		}
 	}
 
@@ -238,6 +238,38 @@ public class ComponentTests
 			Vector3 vArrow = SizeControl.GetWorldPostion(220, 700, 2);
 			Assert.InRange(GameObject.Find("Tutorial/Select/ArrDown").transform.position.x, vArrow.x - 0.1f, vArrow.x + 0.1f);
 			Assert.InRange(GameObject.Find("Tutorial/Select/ArrDown").transform.position.y, vArrow.y - 0.5f, vArrow.y + 0.5f);
+		}
+	}
+
+	// Issues 19-21: sprites and fades
+	[Fact]
+	public void DNSpriteManagerAutoIdsTakeFreeKeysAfterExplicitOnes()
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/NoneObject"));
+			DNSpriteManager pMgr = new DNSpriteManager();
+			DNSprite pHigh = new DNSprite(go, 5);
+			pMgr.AddDNSprite(pHigh);
+			pMgr.AddDNSprite(new DNSprite(go, 3));
+			pMgr.AddDNSprite(new DNSprite(go));
+			pMgr.AddDNSprite(new DNSprite(go));
+			Assert.Equal(4, pMgr.GetCount());
+			Assert.Same(pHigh, pMgr.GetDNSprite(5));
+		}
+	}
+
+	[Fact]
+	public void FadeInOutStartedAgainFadesAgain()
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			FadeInOut pFade = new FadeInOut(new Texture2D(4, 4));
+			pFade.OnInit(1);	// OUT
+			for (int i = 0; i < 200 && !pFade.IsEnd(); i++) { p.Game.Frame(); pFade.OnFade(5f); }
+			Assert.True(pFade.IsEnd());
+			pFade.OnInit(0);	// IN
+			Assert.False(pFade.IsEnd());
 		}
 	}
 }
