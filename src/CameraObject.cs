@@ -217,10 +217,11 @@ public class CameraObject
 		}
 		
 		float fDistance = Mathf.Abs(vTargetPos.x - vPos.x);
+		float fSpeed = m_fSpeed;
 		if( fDistance < 3.0f)
 		{
-			// m_fSpeed is scaled in place before SetTarget copies it into m_fCurSpeed. The factor
-			// carries into later calls until SetSpeed resets it.
+			// m_fSpeed is scaled in place before SetTarget copies it into m_fCurSpeed, then
+			// given back, so the factor does not carry into later calls.
 			m_fSpeed = m_fSpeed* fDistance * Time.deltaTime;
 		}
 		else
@@ -229,6 +230,7 @@ public class CameraObject
 		}
 		
 		SetTarget(vTargetPos);
+		m_fSpeed = fSpeed;
 	}
 	
 	/// <summary>

@@ -79,6 +79,8 @@ public class TextureManager
 		m_TextureData = LoadData( m_TexturePackerConfigName );
         if (m_TextureData == null)
         {
+            // No frame data: left empty, as with no texture.
+            m_TextureData = new Dictionary<string, UITextureInfo>();
             return;
         }
 	}
