@@ -54,15 +54,15 @@ public class AbilityObject
 	{	
 		if(m_pTransParant.FindChild("Ability-Life"))
 		{
-			GameObject.Destroy(GameObject.Find("Ability-Life").gameObject);
+			GameObject.Destroy(m_pTransParant.FindChild("Ability-Life").gameObject);
 		}
 		if(m_pTransParant.FindChild("Ability-Attack"))
 		{
-			GameObject.Destroy(GameObject.Find("Ability-Attack").gameObject);
+			GameObject.Destroy(m_pTransParant.FindChild("Ability-Attack").gameObject);
 		}
 		if(m_pTransParant.FindChild("Ability-Range"))
 		{
-			GameObject.Destroy(GameObject.Find("Ability-Range").gameObject);
+			GameObject.Destroy(m_pTransParant.FindChild("Ability-Range").gameObject);
 		}
 	}
 	

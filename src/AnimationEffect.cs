@@ -222,9 +222,9 @@ public class AnimationEffect
         m_vDir = (m_vPosTarget - vPosSrc);
         if (m_bType == AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_ARC_MOVE)
         {
-            // The arc's initial lift scales with horizontal distance. A dx of 17.5 gives 3, and a
-            // leftward target gives a negative lift.
-            m_fAcc = 3f * m_vDir.x / 17.5f;
+            // The arc's initial lift scales with horizontal distance either way. A dx of 17.5 or
+            // -17.5 gives 3.
+            m_fAcc = 3f * Mathf.Abs(m_vDir.x) / 17.5f;
             m_vDir = m_vDir.normalized;
         }
         else
@@ -386,7 +386,7 @@ public class AnimationEffect
         Vector3 vDistance = m_vPosTarget - m_pObjectTransform.position;
         vDistance.z = 0f;
         // 만약 목표를 벗어나면 멈추고 조정작업을한다..
-        if (vDistance.x * m_vDir.x + vDistance.y * m_vDir.y < 0f)
+        if (vDistance.x * m_vDir.x + vDistance.y * m_vDir.y <= 0f)
         {
             m_fCurTime = (m_fLifeTime + 1f);
             m_flagEnd = true;
@@ -415,8 +415,8 @@ public class AnimationEffect
     {
         m_fCurTime += fDeltaTime;
 
-        // m_fStartTime was already consumed as a delay, so this branch applies only if the time
-        // was set again after the start.
+        // The time restarted at 0 after the delay, so the object keeps its own scale for
+        // m_fStartTime once more and is enlarged only until m_fLifeTime.
         if (m_fStartTime > m_fCurTime)
         {
             m_pObjectTransform.localScale = m_vScaleSrc;
@@ -671,7 +671,14 @@ public class AnimationEffect
     }
     private void OnMoveUpDown(float fDeltaTime)
     {
-        // There is no null check here, unlike left/right.
+        if (m_pGameObject == (GameObject)null)
+        {
+            m_flagEnd = true;
+            if (m_pRSEffect != null)
+                m_pRSEffect.m_flagEnd = true;
+            return;
+        }
+
         m_fCurTime += fDeltaTime;
         if (m_fLifeTime < m_fCurTime)
         {
@@ -732,6 +739,7 @@ public class AnimationEffect
 
         m_pGameObject.renderer.material = m_pSrcMaterial;
         if (m_pSprite != null) m_pSprite.OnChangeMaterial(m_pSrcMaterial);
+        if (m_pMaterial != m_pSrcMaterial) Object.Destroy(m_pMaterial);
 
     }
 

@@ -23,6 +23,8 @@ public class CoolTimeObject : MonoBehaviour
 	public GameObject m_pControlObject;
 
 	private Transform pTransform;
+	// The scale as the marker starts, under the parent its caller gives it.
+	private Vector3 m_vScaleSrc;
 
 	public bool m_flagEnd;
 
@@ -55,6 +57,7 @@ public class CoolTimeObject : MonoBehaviour
 	
 	private void Start()
 	{
+		m_vScaleSrc = pTransform.localScale;
 	}
 
 	private void Update()
@@ -79,11 +82,11 @@ public class CoolTimeObject : MonoBehaviour
 				
 				if(m_bType > (byte)Define.ABILITY.BUILD)
 				{
-					vScale.x -= (Time.deltaTime/m_fLifeTime);
+					vScale.x -= m_vScaleSrc.x*(Time.deltaTime/m_fLifeTime);
 				}
 				
-				// With m_fLifeTime 5, z drops 0.2 per second.
-				vScale.z -= (Time.deltaTime/m_fLifeTime);
+				// Shrinks from the start scale to zero over m_fLifeTime.
+				vScale.z -= m_vScaleSrc.z*(Time.deltaTime/m_fLifeTime);
 				
 				pTransform.localScale = vScale;
 				
@@ -91,7 +94,7 @@ public class CoolTimeObject : MonoBehaviour
 				if(m_bType < (int)Define.ABILITY.BUILD)
 				{
 					Vector3 vPos = pTransform.position;
-					vPos.y	-= (2.0f)*(Time.deltaTime/m_fLifeTime);
+					vPos.y	-= (2.0f)*m_vScaleSrc.z*(Time.deltaTime/m_fLifeTime);
 					pTransform.position = vPos;
 				}
 					

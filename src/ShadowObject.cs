@@ -155,11 +155,11 @@ public class ShadowObject
             m_bSize = (byte)SHADOWSIZE.SHADOW_64x8;
             break;
         case 2:
-            m_Rect = SizeControl.GetWorldRect(0.0f, 0.0f, 64.0f, 8.0f);
+            m_Rect = SizeControl.GetWorldRect(0.0f, 0.0f, 64.0f, 16.0f);
             m_bSize = (byte)SHADOWSIZE.SHADOW_64x16;
             break;
         case 3:
-            m_Rect = SizeControl.GetWorldRect(0.0f, 0.0f, 64.0f, 8.0f);
+            m_Rect = SizeControl.GetWorldRect(0.0f, 0.0f, 64.0f, 32.0f);
             m_bSize = (byte)SHADOWSIZE.SHADOW_64x32;
             break;
         case 4:

@@ -240,4 +240,87 @@ public class ComponentTests
 			Assert.InRange(GameObject.Find("Tutorial/Select/ArrDown").transform.position.y, vArrow.y - 0.5f, vArrow.y + 0.5f);
 		}
 	}
+
+	// Issues 19-21: effects, shadows, cool time markers and the stat panel
+
+	[Fact]
+	public void AbilityObjectDestroyTakesOnlyItsOwnRows()
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			GameObject pFirst = new GameObject("Panel1"), pSecond = new GameObject("Panel2");
+			new AbilityObject(pFirst).MakeEmptyGage(1);
+			AbilityObject pAbility = new AbilityObject(pSecond);
+			pAbility.MakeEmptyGage(2);
+			pAbility.Destroy();
+			p.Run("wait 0.1");
+			Assert.Equal(0, pSecond.transform.childCount);
+			Assert.Equal(3, pFirst.transform.childCount);
+		}
+	}
+
+	[Theory]
+	[InlineData(102, 16f)]
+	[InlineData(4, 32f)]
+	public void ShadowTakesTheSizeOfItsTexture(int nID, float fHeight)
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			ShadowObject pShadow = new ShadowObject((GameObject)Resources.Load("UI/Prefab/NoneObject"));
+			pShadow.Setup(new GameObject("Unit"), (uint)nID);
+			Vector3 vScale = SizeControl.GetWorldScale(64f, fHeight);
+			Assert.Equal(vScale.x, pShadow.m_pGameObject.transform.localScale.x, 3);
+			Assert.Equal(vScale.z, pShadow.m_pGameObject.transform.localScale.z, 3);
+		}
+	}
+
+	[Fact]
+	public void SlotCoolTimeMarkerLastsTheWholeCoolTime()
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			// as SlotItemMgr.OnCoolTimeObject: under the slot, then set up with a 5 s cool time
+			GameObject pSlot = new GameObject("slot_0");
+			pSlot.transform.localScale = new Vector3(0.4f, 1f, 0.4f);
+			GameObject pMarker = new GameObject("CoolTime");
+			pMarker.transform.parent = pSlot.transform;
+			pMarker.AddComponent<CoolTimeObject>().Setup(new GameObject("Control"), 0, 5f);
+			p.Run("wait 2.5");
+			Assert.True(pMarker != null);
+			Assert.InRange(pMarker.transform.localScale.z, 0.22f, 0.25f);
+			p.Run("wait 2.6");
+			Assert.True(pMarker == null);
+		}
+	}
+
+	[Fact]
+	public void TargetMoveOntoItsOwnPlaceEnds()
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			GameObject go = new GameObject("Unit");
+			go.transform.position = new Vector3(4.2f, -2f, -3f);
+			AnimationEffect pMove = new AnimationEffect(go, AnimationEffect.LINEARINTERPOLATION, false);
+			pMove.SetTargetPosition(go.transform.position);
+			for (int i = 0; i < 10; i++) pMove.OnPlay(0.02f);
+			Assert.True(pMove.m_flagEnd);
+		}
+	}
+
+	[Fact]
+	public void ArcMoveToTheLeftRisesFirst()
+	{
+		using (GameRun p = new GameRun("StartGame"))
+		{
+			// a shot in an arc at a target on its left, as MissileObject.SetUp starts it
+			GameObject go = new GameObject("Bullet");
+			go.transform.position = new Vector3(4.2f, -2f, -3f);
+			AnimationEffect pMove = new AnimationEffect(go, AnimationEffect.PARABOLA, false);
+			pMove.SetTargetPosition(new Vector3(-13.3f, -2f, -3f));
+			for (int i = 0; i < 10; i++) pMove.OnPlay(0.02f);
+			Assert.False(pMove.m_flagEnd);
+			Assert.True(go.transform.position.y > -1.5f);
+			Assert.True(go.transform.position.x < 4f);
+		}
+	}
 }
