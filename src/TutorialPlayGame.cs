@@ -534,6 +534,7 @@ public class TutorialPlayGame : MonoBehaviour
 		m_pPlayGameUI.EndTutorial( m_bType );
 
 		Destroy( m_pTutorialObject );
+		m_flagReady = false;
 	}
 
 //=====================================================[SYSTEM]

@@ -219,4 +219,25 @@ public class MiniGameTests
 			Assert.Equal(5, PlayedStage().m_wHeart);
 		}
 	}
+
+	// Issues 19-21: the tutorials' ends
+
+	// the play tutorial run on a started stage 4 up to its last line, which hands back once
+	[Fact]
+	public void PlayGameTutorialHandsBackOnceAtItsLastLine()
+	{
+		using (GameRun p = new GameRun("WorldMap", "topStage", 4, "Tutorial3", 1, "Tutorial4", 1))
+		{
+			p.Run("wait 2", "click 100 488", "wait 1", "click 644 336", "wait 3", "click 840 65", "wait 15");
+			Assert.Null(GameObject.Find("Ready"));
+			TutorialPlayGame pTutorial = UI().gameObject.AddComponent<TutorialPlayGame>();
+			pTutorial.m_pPlayGameUI = UI();
+			p.Run("wait 0.1");
+			for (int i = 0; i < 24; i++) pTutorial.OnNextString();
+			Assert.NotNull(GameObject.Find("Ready"));
+			p.Run("wait 8");
+			Assert.Null(GameObject.Find("Ready"));
+			Assert.Equal(0, UI().m_bStatus);
+		}
+	}
 }
