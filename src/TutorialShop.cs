@@ -312,6 +312,7 @@ public class TutorialShop : MonoBehaviour {
 		// not reach them.
 		PushPos( vPos, 96, 0 );
 		Object.Destroy( m_pTutorialObject );
+		m_bType = 0;
 	}
 
 	// Tutorial Init Shop

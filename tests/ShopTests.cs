@@ -55,6 +55,18 @@ public class ShopTests
 		}
 	}
 
+	// a skip while a line is typed: the bubble's text goes with the tutorial
+	[Fact]
+	public void SkipWhileALineIsTypedLeavesNoText()
+	{
+		using (GameRun p = new GameRun("Shop"))
+		{
+			p.Run("wait 1", Skip, "wait 1");
+			Assert.Null(GameObject.Find("Description/Text"));
+			Assert.Equal(1, p.PrefInt("Tutorial5"));
+		}
+	}
+
 	[Fact]
 	public void ItemWithTooLittleMoneyChangesNothing()
 	{
