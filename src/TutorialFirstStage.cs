@@ -374,8 +374,8 @@ public class TutorialFirstStage : MonoBehaviour {
 				}
 			}
 
-			// Step 7 comes from the removal click, which does not reset m_fTime. The 2.5 second
-			// check is therefore measured from the end of step 4's wait.
+			// Step 7 is set when the unit is removed, with m_fTime reset, so the heart tip
+			// follows 2.5 seconds later.
 			if(m_bTutorialNumber == 7)
 			{
 				if(m_fTime > 2.5f)
@@ -436,6 +436,7 @@ public class TutorialFirstStage : MonoBehaviour {
 				if(m_vCameraPos.x >= m_vLimitPos.x)
 				{
 					m_vCameraPos.x = m_vLimitPos.x;
+					Camera.mainCamera.transform.position = m_vCameraPos;
 					m_bTutorialNumber = 10;
 					m_fTime = 0f;
 				}
@@ -599,6 +600,7 @@ public class TutorialFirstStage : MonoBehaviour {
 					Stone pStone = m_pMapObject.OnCheckSelectStone(pWorldPos);
 					m_pPlayGameUI.OnCheckSelectItem(pWorldPos, pStone);
 					m_bTutorialNumber = 7;
+					m_fTime = 0;
 				}
 			}
 

@@ -87,7 +87,7 @@ public class MiniGameTests
 			Assert.False(PlayedStage().m_flagStart);
 
 			// the heart tip, the camera pan to the dinosaurs' side, then Ready and Start
-			p.Run("wait 2", CloseTip, "wait 15");
+			p.Run("wait 4.5", CloseTip, "wait 15");
 			Assert.Equal(fLimit, Camera.main.transform.position.x, 1);
 			Assert.Equal(0, UI().m_bStatus);
 			Assert.True(PlayedStage().m_flagStart);
