@@ -222,7 +222,8 @@ public class MiniGameTests
 
 	// Issues 19-21: the tutorials' ends
 
-	// the play tutorial run on a started stage 4 up to its last line, which hands back once
+	// the play tutorial, put on a started stage 4 (map 1, stage 4, Start) and stepped to its last
+	// line: it hands back once, so its Ready sign plays once and goes
 	[Fact]
 	public void PlayGameTutorialHandsBackOnceAtItsLastLine()
 	{

@@ -55,7 +55,8 @@ public class ShopTests
 		}
 	}
 
-	// a skip while a line is typed: the bubble's text goes with the tutorial
+	// a skip while the first line is typed, a tick before its next letter: the text goes with the
+	// tutorial
 	[Fact]
 	public void SkipWhileALineIsTypedLeavesNoText()
 	{
