@@ -87,7 +87,7 @@ public class MiniGameTests
 			Assert.False(PlayedStage().m_flagStart);
 
 			// the heart tip, the camera pan to the dinosaurs' side, then Ready and Start
-			p.Run("wait 2", CloseTip, "wait 15");
+			p.Run("wait 4.5", CloseTip, "wait 15");
 			Assert.Equal(fLimit, Camera.main.transform.position.x, 1);
 			Assert.Equal(0, UI().m_bStatus);
 			Assert.True(PlayedStage().m_flagStart);
@@ -217,6 +217,28 @@ public class MiniGameTests
 			p.Run("wait 6");
 			Assert.False(PlayObjects(BaseObject.OBJECTTYPE.MONSTER).Contains(pMob));
 			Assert.Equal(5, PlayedStage().m_wHeart);
+		}
+	}
+
+	// Issues 19-21: the tutorials' ends
+
+	// the play tutorial, put on a started stage 4 (map 1, stage 4, Start) and stepped to its last
+	// line: it hands back once, so its Ready sign plays once and goes
+	[Fact]
+	public void PlayGameTutorialHandsBackOnceAtItsLastLine()
+	{
+		using (GameRun p = new GameRun("WorldMap", "topStage", 4, "Tutorial3", 1, "Tutorial4", 1))
+		{
+			p.Run("wait 2", "click 100 488", "wait 1", "click 644 336", "wait 3", "click 840 65", "wait 15");
+			Assert.Null(GameObject.Find("Ready"));
+			TutorialPlayGame pTutorial = UI().gameObject.AddComponent<TutorialPlayGame>();
+			pTutorial.m_pPlayGameUI = UI();
+			p.Run("wait 0.1");
+			for (int i = 0; i < 24; i++) pTutorial.OnNextString();
+			Assert.NotNull(GameObject.Find("Ready"));
+			p.Run("wait 8");
+			Assert.Null(GameObject.Find("Ready"));
+			Assert.Equal(0, UI().m_bStatus);
 		}
 	}
 }

@@ -55,6 +55,19 @@ public class ShopTests
 		}
 	}
 
+	// a skip while the first line is typed, a tick before its next letter: the text goes with the
+	// tutorial
+	[Fact]
+	public void SkipWhileALineIsTypedLeavesNoText()
+	{
+		using (GameRun p = new GameRun("Shop"))
+		{
+			p.Run("wait 1", Skip, "wait 1");
+			Assert.Null(GameObject.Find("Description/Text"));
+			Assert.Equal(1, p.PrefInt("Tutorial5"));
+		}
+	}
+
 	[Fact]
 	public void ItemWithTooLittleMoneyChangesNothing()
 	{
