@@ -556,11 +556,9 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 			Defence pDefence = (Defence)m_pMapObject.LoadDefenceData( wDefenceID				// Defence 오브젝트 로드
 																	,vPosition
 																	,true );
-			// This runs before the null check below, so a failed load throws here rather than
-			// being skipped.
-			pDefence.m_fIceTime = Random.Range(GameConfig.GetIceTimeMin(),GameConfig.GetIceTimeMax());
 			if( pDefence != null )
 			{
+				pDefence.m_fIceTime = Random.Range(GameConfig.GetIceTimeMin(),GameConfig.GetIceTimeMax());
 				m_bIceMiniGameUnitCount++;
 				pStone.AddPlayObject( pDefence );										// Defence 오브젝트 추가
 				pDefence.SetPlay( true );												// 셋업
@@ -581,6 +579,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 		ushort wDefenceID = 312;														// 버섯의 Defence index
 
 		Stone pStone;
+		bool flagFirst = !m_flagMiniGameStart;											// the first spawn of the game
 		if( m_flagMiniGameStart == false )												// 미니 게임이 시작 되지 않았을 경우
 		{
 			m_listObstacleSpawnStone = m_pMapObject.m_pMapinfo.GetListSpawnStone(0, (byte)SpawnArray.Obstacle);// Spawn이 가능한 공간의 리스트를 얻어옴
@@ -616,7 +615,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 
 			// On the first spawn, mob 121 is created once, and the loop runs again to place a
 			// second mushroom. The opening wave is therefore two.
-			if(iGeneration==0)															// 처음 등장 할 때
+			if(iGeneration==0 && flagFirst)												// 처음 등장 할 때
 			{
 				MobTemplate pMobTemplate = GlobalData.g_TemplateMgr.m_MobTemplateMgr.GetMobTemplate( 121 );
 				m_pPlayGameUI.m_pMapObject.OnCreateMobObject(pMobTemplate);				// 몬스터 생성
