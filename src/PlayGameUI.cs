@@ -452,17 +452,18 @@ using UnityEngine;
 					return;
 				}
 				
-				// Escape toggles the quit popup and pauses or resumes with it. The popup is closed
-				// with the same key or with its No button in ClickProcess.
+				// Escape toggles the quit popup and pauses or resumes with it, unless the pause
+				// menu (status 1) keeps the play stopped. The popup is closed with the same key or
+				// with its No button in ClickProcess.
 				if( m_pEscapePopup != null )
 				{
-					AllPause();
+					if( m_bStatus != 1 ) AllPause();
 					m_flagQuitPopup = false;
 					Destroy ( m_pEscapePopup );
 				}
 				else
 				{
-					AllPause();
+					if( m_bStatus != 1 ) AllPause();
 					m_flagQuitPopup = true;
 					if( GameConfig.GetLanguage() == 1 )
 						m_pEscapePopup = GlobalData.OnPopup ( "Do you want Quit?", 1, 1 );
@@ -2187,7 +2188,7 @@ using UnityEngine;
 							return vWorldPos;
 						
 						// On stage 1 the boar's child objects are removed before the kick.
-						if(m_wStage == 1)
+						if(m_pMapObject.m_pStage.m_wRefID == 1)
 						{
 							for(int i=0;i<pMonster.m_pObjectTransform.childCount;i++)
 							{
@@ -3163,7 +3164,8 @@ using UnityEngine;
 						m_bStartType = 3;
 						m_fDelayTime = 0;
 					}
-					m_pWave.transform.localScale *= 1.1f;
+					else
+						m_pWave.transform.localScale *= 1.1f;
 					break;
 				case 3:
 					if ( m_fDelayTime > 1.0f )
@@ -3995,6 +3997,8 @@ using UnityEngine;
 					GlobalData.g_flagGUIEnabled = true;
 					GlobalData.g_flagBGMSound = m_flagBGMSound;
 					Application.LoadLevel ("Inventory");
+					
+					CleanScene();
 				}
 			}
 		}
@@ -4483,7 +4487,7 @@ using UnityEngine;
 					{
 						Destroy ( m_pEscapePopup );
 						m_flagQuitPopup = false;
-						AllPause();
+						if( m_bStatus != 1 ) AllPause();
 					}
 				}
 				
