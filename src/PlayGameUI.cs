@@ -1560,9 +1560,9 @@ using UnityEngine;
 		/// </param>
 		public void OnDisplayResourceAmount(int nResourceAmount)
 		{	
-			// The resource number is redrawn only in play or popup status, so result screens keep
-			// their own numbers.
-			if( m_bStatus > 1 ) return;
+			// The resource number is redrawn only in play, popup or start status, so result screens
+			// keep their own numbers.
+			if( m_bStatus > 1 && m_bStatus < 5 ) return;
 			
 			if ( m_NumbersContainer == null )
 			{
