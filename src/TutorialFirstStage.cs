@@ -612,13 +612,16 @@ public class TutorialFirstStage : MonoBehaviour {
 			{
 				if(m_RectSelectSlot.Contains(vPos) == true)
 				{
-					m_bTutorialNumber = 2;
-					Vector3 vPos2 = new Vector3(320f, 150f);
-					FingerMover(vPos2);
-
-					// Unlike type 1, the slot result is passed on without a null check.
+					// As in type 1, a tap that selects no slot leaves the step as it is.
 					SlotItem pSlotItem = m_pPlayGameUI.m_pSlotItemMgr.OnSelectSlotItem(vPos);
-					m_pPlayGameUI.OnSelectSlot(pSlotItem);
+					if(pSlotItem != null)
+					{
+						m_bTutorialNumber = 2;
+						Vector3 vPos2 = new Vector3(320f, 150f);
+						FingerMover(vPos2);
+
+						m_pPlayGameUI.OnSelectSlot(pSlotItem);
+					}
 					
 				}
 			}

@@ -94,6 +94,22 @@ public class MiniGameTests
 		}
 	}
 
+	// stage 2's tutorial: a tap on the top edge of the hinted slot, above the slot column's rows,
+	// selects nothing and waits; then the worker slot and the mushrooms, and play starts
+	[Fact]
+	public void SecondStageTutorialWaitsForATapThatSelectsTheWorker()
+	{
+		using (GameRun p = new GameRun("WorldMap", "topStage", 2, "Scene0", 1, "Tutorial3", 1, "Tutorial4", 1))
+		{
+			p.Run("wait 2", "click 324 336", "wait 3", "click 840 65", "wait 7.5", CloseTip, "wait 1", "click 67 641", "wait 1");
+			Assert.DoesNotContain("Exception", p.Err.ToString());
+			p.Run(FirstSlot, "wait 1");
+			Assert.NotNull(UI().m_pSlotItemMgr.m_pSelectSlotItem);
+			p.Run("click 320 150", "wait 16");
+			Assert.Equal(0, UI().m_bStatus);
+		}
+	}
+
 	[Fact]
 	public void WildBoarHuntEndsWhenTheTimerRunsOutWithTheKickBonus()
 	{
