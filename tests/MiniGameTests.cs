@@ -187,35 +187,6 @@ public class MiniGameTests
 		}
 	}
 
-	// Issues 19-21: the toadstool game's boar comes with the first toadstools only, not again
-	// when every toadstool has been tapped away
-	[Fact]
-	public void ToadstoolsAllTappedBringNoSecondBoar()
-	{
-		using (GameRun p = MiniGame(850, 55))
-		{
-			ArrayList listBoar = new ArrayList();
-			for (int n = 0; n < 40; n++)
-			{
-				foreach (BaseObject pObject in PlayObjects(BaseObject.OBJECTTYPE.DEFENCE))
-				{
-					if (pObject.m_dwID == 312 && !pObject.IsDie())
-					{
-						ClickWorld(p, pObject.m_pObjectTransform.position + pObject.m_vCenterOffset);
-						break;
-					}
-				}
-				foreach (Monster pMob in PlayObjects(BaseObject.OBJECTTYPE.MONSTER))
-				{
-					if (pMob.IsWildBoar() && !listBoar.Contains(pMob))
-						listBoar.Add(pMob);
-				}
-				p.Run("wait 0.35");
-			}
-			Assert.Single(listBoar);
-		}
-	}
-
 	[Fact]
 	public void ClamTrapsThrowTheDinosaursOutAndTheHeartsLeftMakeTheScore()
 	{

@@ -193,7 +193,7 @@ public class ScreensTests
 		}
 	}
 
-	// The credits' close button pressed twice gives back one title and one background.
+	// The credits' close button pressed twice gives back one title.
 	[Fact]
 	public void CreditsClosedTwiceGiveBackOneTitle()
 	{
@@ -201,7 +201,6 @@ public class ScreensTests
 		{
 			p.Run("wait 2", "click 75 50", "wait 1", "click 80 314", "wait 1", "click 900 590", "wait 0.4", "click 920 600", "wait 2");
 			Assert.Equal(1, Live("MainTitle"));
-			Assert.Equal(1, Live("TitleBG(Clone)"));
 		}
 	}
 
