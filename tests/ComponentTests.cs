@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Components that no scene of the game adds (issue 11): attached or called as their own code expects.
+// Components that no scene of the game adds: attached or called as their own code expects.
 public class ComponentTests
 {
 	// takes the "OnButton" message of UIButtonEffect
@@ -241,7 +241,7 @@ public class ComponentTests
 		}
 	}
 
-	// Issues 19-21: select stage
+	// select stage
 	[Fact]
 	public void SelectStageFlashEndsWhileThePointerIsHeldStill()
 	{
@@ -255,7 +255,7 @@ public class ComponentTests
 		}
 	}
 
-	// Issues 19-21: sprites and fades
+	// sprites and fades
 	[Fact]
 	public void DNSpriteManagerAutoIdsTakeFreeKeysAfterExplicitOnes()
 	{
@@ -273,7 +273,7 @@ public class ComponentTests
 		}
 	}
 
-	// Issues 19-21: effects, shadows, cool time markers and the stat panel
+	// effects, shadows, cool time markers and the stat panel
 
 	[Fact]
 	public void AbilityObjectDestroyTakesOnlyItsOwnRows()

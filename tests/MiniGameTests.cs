@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Issue 8, jobs 5 and 6: the first stage's tutorial and the mini-game stages, from the world map.
+// The first stage's tutorial and the mini-game stages, from the world map.
 public class MiniGameTests
 {
 	const string CloseTip = "click 737 413";		// TutorialFirstStage m_RectCloseTip (705, 381, 64, 64)
@@ -236,7 +236,7 @@ public class MiniGameTests
 		}
 	}
 
-	// Issues 19-21: the tutorials' ends
+	// the tutorials' ends
 
 	// the play tutorial, put on a started stage 4 (map 1, stage 4, Start) and stepped to its last
 	// line: it hands back once, so its Ready sign plays once and goes

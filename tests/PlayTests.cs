@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Issue 8, jobs 1-4: a normal stage from the world map through the inventory, its clear, its loss
+// A normal stage from the world map through the inventory, its clear, its loss
 // and the pause menu, driven by clicks inside the hit rects of the screens.
 public class PlayTests
 {
@@ -312,7 +312,7 @@ public class PlayTests
 		}
 	}
 
-	// Issue 15: a stunned bowman kicked out (the rare tyranno's head attack, then the king
+	// a stunned bowman kicked out (the rare tyranno's head attack, then the king
 	// tyranno's kick) ends its stun in flight, without an exception, and is removed
 	[Fact]
 	public void StunnedDefenceKickedOutEndsItsStunAndIsRemoved()
@@ -330,7 +330,7 @@ public class PlayTests
 		}
 	}
 
-	// Issue 15: the cancel magic takes the unit off the map, so the Ptera King kicks the next one
+	// the cancel magic takes the unit off the map, so the Ptera King kicks the next one
 	[Fact]
 	public void CancelledUnitLeavesTheMapAndTheNextOneIsKickedOut()
 	{
@@ -344,7 +344,7 @@ public class PlayTests
 		}
 	}
 
-	// Issue 15: with four defences bound by the Bind Circle, the Ptera King's landing kicks none
+	// with four defences bound by the Bind Circle, the Ptera King's landing kicks none
 	// and returns
 	[Fact]
 	public void PteraKingLandingReturnsWhenNoDefenceCanBeKicked()
@@ -376,7 +376,7 @@ public class PlayTests
 		}
 	}
 
-	// Issues 19-21: a bowman's arrow waits out its start delay (0.5 s) at the bow, then flies
+	// a bowman's arrow waits out its start delay (0.5 s) at the bow, then flies
 	[Fact]
 	public void BowmanArrowWaitsOutItsStartDelayThenFlies()
 	{

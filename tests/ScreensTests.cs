@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 7: title, world map, inventory and almanac, driven by clicks inside the screens' hit rects.
+// Title, world map, inventory and almanac, driven by clicks inside the screens' hit rects.
 public class ScreensTests
 {
 	const string Play = "click 460 140";			// GameTitleUI m_rectPlay (300, 85, 334, 114)
@@ -94,7 +94,7 @@ public class ScreensTests
 		}
 	}
 
-	// Issue 14: the inventory's slot column has the play screen's count for the map, 7 on map 3
+	// the inventory's slot column has the play screen's count for the map, 7 on map 3
 	// and 8 from map 4; a tap on each of nine sack units fills it and no more.
 	[Fact]
 	public void InventoryTakesAsManyUnitsAsThePlaySlotBarOfTheMapHolds()
@@ -168,7 +168,7 @@ public class ScreensTests
 		}
 	}
 
-	// Issues 19-21: almanac, title credits, prologue
+	// almanac, title credits, prologue
 	static int Count(string szLog, string szText) { return szLog.Split(szText).Length - 1; }
 
 	static int Live(string szName) { return Engine.Objects.FindAll(go => go.name == szName).Count; }

@@ -2,7 +2,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the shop, from the play scene's offer and from its own scene, driven by clicks inside ShopUI's hit rects.
+// The shop, from the play scene's offer and from its own scene, driven by clicks inside ShopUI's hit rects.
 public class ShopTests
 {
 	const string Stage5 = "click 804 336";			// WorldMapUI m_RectStage[4] (740, 272, 128, 128)

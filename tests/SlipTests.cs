@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the six slips of the first commit, each job run as the program joins it.
+// Saved difficulty, a stage's second-0 rows, a worker's walk, the epilogue's pictures, obstacles and the cancel
+// magic, each run through the screens.
 public class SlipTests
 {
 	static MapObject Map() { return GameObject.Find("Main Camera").GetComponent<MapObject>(); }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The game's data through its templates: a stage's timeline, its reward and its map (issue 5).
+// The game's data through its templates: a stage's timeline, its reward and its map.
 public class TemplateTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Unit stats, buffs and the die status in a running stage (issue 4).
+// Unit stats, buffs and the die status in a running stage.
 public class UnitStatsTests
 {
 	// the stage the player picked on the world map, run until it plays
