@@ -81,7 +81,7 @@ public class AnimationEffect
     {
         // With a null object every field keeps its default, including m_dwID 0, yet the manager
         // still stores this effect under the id it allocated.
-        if (pGameObject == (GameObject)null) return;
+        if (pGameObject == null) return;
 
 
         m_dwID = dwID;
@@ -212,7 +212,7 @@ public class AnimationEffect
     // 목표위치.
     public void SetTargetPosition(Vector3 vPosTarget)
     {
-        if (m_pGameObject == (GameObject)null) return;
+        if (m_pGameObject == null) return;
 
         Vector3 vPosSrc = m_pObjectTransform.position;
         m_vPosTarget = vPosTarget;
@@ -315,7 +315,7 @@ public class AnimationEffect
     // 흔들림.
     private void OnVibrationEffect(float fDeltaTime)
     {
-        if (m_pGameObject == (GameObject)null) return;
+        if (m_pGameObject == null) return;
 
         m_fCurTime += fDeltaTime;
         // 생명이 끝나가면,.. 흔들기.
@@ -335,7 +335,7 @@ public class AnimationEffect
 
             if (m_flagScale)
                 m_pObjectTransform.localScale = m_vScaleSrc;
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
         }
         // 흔들기위한 준비... 체크.
@@ -374,7 +374,7 @@ public class AnimationEffect
     // 특정좌표로 움직인다.
     private void OnTargetMoveEffect(float fDeltaTime)
     {
-        if (m_pGameObject == (GameObject)null)
+        if (m_pGameObject == null)
         {
             m_flagEnd = true;
             if (m_pRSEffect != null)
@@ -399,7 +399,7 @@ public class AnimationEffect
             m_pObjectTransform.position = m_vPosTarget;
             if (m_flagScale)
                 m_pObjectTransform.localScale = m_vScaleSrc;
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
             return;
         }
@@ -436,7 +436,7 @@ public class AnimationEffect
 
         if (m_flagEnd)	// 사이즈 변경 끝.
         {
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
             return;
         }
@@ -524,7 +524,7 @@ public class AnimationEffect
             pos = m_vPosTarget;
             if (m_flagScale)
                 m_pObjectTransform.localScale = m_vScaleSrc;
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
             m_pObjectTransform.position = pos;
         }
@@ -552,7 +552,7 @@ public class AnimationEffect
     // 파편같이 폭발물이 튀는 움직임	
     private void OnBounceMoveTarget(float fDeltaTime)
     {
-        if (m_pGameObject == (GameObject)null)
+        if (m_pGameObject == null)
         {
             m_flagEnd = true;
             if (m_pRSEffect != null)
@@ -577,7 +577,7 @@ public class AnimationEffect
         // 최종 목표 도착!
         if (m_flagEnd)
         {
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
             return;
         }
@@ -586,7 +586,7 @@ public class AnimationEffect
     // 시간 stop.
     private void OnTime(float fDeltaTime)
     {
-        if (m_pGameObject == (GameObject)null)
+        if (m_pGameObject == null)
         {
             m_flagEnd = true;
             if (m_pRSEffect != null)
@@ -601,7 +601,7 @@ public class AnimationEffect
         // 최종 목표 도착!
         if (m_flagEnd)
         {
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
             return;
         }
@@ -625,7 +625,7 @@ public class AnimationEffect
     // 물체를 좌우로 흔들기.
     private void OnMoveLeftRight(float fDeltaTime)
     {
-        if (m_pGameObject == (GameObject)null) return;
+        if (m_pGameObject == null) return;
 
         m_fCurTime += fDeltaTime;
         // 생명이 끝나가면,.. 흔들기.
@@ -646,7 +646,7 @@ public class AnimationEffect
 
             if (m_flagScale)
                 m_pObjectTransform.localScale = m_vScaleSrc;
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
         }
         // 흔들기위한 준비... 체크.
@@ -671,7 +671,7 @@ public class AnimationEffect
     }
     private void OnMoveUpDown(float fDeltaTime)
     {
-        if (m_pGameObject == (GameObject)null)
+        if (m_pGameObject == null)
         {
             m_flagEnd = true;
             if (m_pRSEffect != null)
@@ -696,7 +696,7 @@ public class AnimationEffect
                 m_pRSEffect.m_flagEnd = true;
             if (m_flagScale)
                 m_pObjectTransform.localScale = m_vScaleSrc;
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
         }
         // 흔들기위한 준비... 체크.
@@ -720,7 +720,7 @@ public class AnimationEffect
     // 물체 타격시 효과.
     private void OnStartHitEffect()
     {
-        if (m_pSrcMaterial == (Material)null || m_pMaterial == (Material)null) return;
+        if (m_pSrcMaterial == null || m_pMaterial == null) return;
 
         // The source texture is copied onto the hit material, so the tint keeps the sprite's look.
         m_pMaterial.mainTexture = m_pSrcMaterial.mainTexture;
@@ -732,7 +732,7 @@ public class AnimationEffect
 
     private void OnEndHitEffect()
     {
-        if (m_pMaterial == (Material)null) return;
+        if (m_pMaterial == null) return;
 
         // The texture is copied back, so any texture change made during the hit is kept.
         m_pSrcMaterial.mainTexture = m_pMaterial.mainTexture;
@@ -745,7 +745,7 @@ public class AnimationEffect
 
     private void OnHittedEffect(float fDelTaTime)
     {
-        if (m_pGameObject == (GameObject)null)
+        if (m_pGameObject == null)
         {
             m_flagEnd = true;
             if (m_pRSEffect != null)
@@ -766,7 +766,7 @@ public class AnimationEffect
             if (m_pRSEffect != null)
                 m_pRSEffect.m_flagEnd = true;
 
-            if (m_szCallFunction != string.Empty && m_pCallBackObject != (GameObject)null)
+            if (m_szCallFunction != string.Empty && m_pCallBackObject != null)
                 m_pCallBackObject.SendMessage(m_szCallFunction);
             return;
         }

@@ -187,7 +187,7 @@ public partial class AnimationEffectMgr
         if (m_flagNotify && m_mapPlayData.Count == 0 && m_mapReadyData.Count == 0)
         {
             m_flagNotify = false;
-            if (m_pCallBackObject != (GameObject)null && m_szCallFunction != string.Empty)
+            if (m_pCallBackObject != null && m_szCallFunction != string.Empty)
             {
                 m_pCallBackObject.SendMessage(m_szCallFunction);
                 m_pCallBackObject = null;
