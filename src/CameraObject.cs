@@ -198,7 +198,7 @@ public class CameraObject
 		
 		// Each 10 units of |fChangeX| move 5 world units against its sign, so fChangeX 20 gives
 		// -10.
-		pos *= (float)(fMove/10.0f);
+		pos *= fMove/10.0f;
 		
 		Vector3 vTargetPos = vPos + pos;
 		
