@@ -200,7 +200,7 @@ public class ShadowObject
         }
         else
         {
-            SelectSize((byte)m_bType);
+            SelectSize(m_bType);
         }
         m_pGameObject.transform.localScale = SizeControl.GetWorldScale(m_Rect.width, m_Rect.height);
 
