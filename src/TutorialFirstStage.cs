@@ -491,8 +491,8 @@ public class TutorialFirstStage : MonoBehaviour {
 		{
 			if(m_flagStart == false && m_fTime > m_fShowTime)
 			{
-				m_pMapObject.OnAddEffect((ushort)GamePlayConfig.EFFECT_ID.HIT_SEVEN, m_pSkillObj.m_pGameObject, (ushort)0);
-				m_pMapObject.OnAddEffect((ushort)GamePlayConfig.EFFECT_ID.HIT_EIGHT, m_pSkillObj.m_pGameObject, (ushort)0);
+				m_pMapObject.OnAddEffect((ushort)GamePlayConfig.EFFECT_ID.HIT_SEVEN, m_pSkillObj.m_pGameObject, 0);
+				m_pMapObject.OnAddEffect((ushort)GamePlayConfig.EFFECT_ID.HIT_EIGHT, m_pSkillObj.m_pGameObject, 0);
 				m_pSkillObj.SetOpen(true, GlobalData.g_TexNone); // 번개마법 활성
 				// A 3 second cooldown during the tutorial. The configured thunder cooldown is
 				// restored once the spell has been cast.
