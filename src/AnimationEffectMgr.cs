@@ -73,16 +73,16 @@ public partial class AnimationEffectMgr
     /// 실행중인 효과얻기  
     public AnimationEffect GetAnimationEffect(GameObject pGameObject)
     {
-        foreach (KeyValuePair<uint, AnimationEffect> pCurString in m_mapReadyData)
+        foreach (KeyValuePair<uint, AnimationEffect> pParam in m_mapReadyData)
         {
-            AnimationEffect pAnimationEffect = pCurString.Value;
+            AnimationEffect pAnimationEffect = pParam.Value;
             if (pAnimationEffect.m_pGameObject == pGameObject)
                 return pAnimationEffect;
         }
 
-        foreach (KeyValuePair<uint, AnimationEffect> pCurString in m_mapPlayData)
+        foreach (KeyValuePair<uint, AnimationEffect> pParam in m_mapPlayData)
         {
-            AnimationEffect pAnimationEffect = pCurString.Value;
+            AnimationEffect pAnimationEffect = pParam.Value;
             if (pAnimationEffect.m_pGameObject == pGameObject)
                 return pAnimationEffect;
         }
@@ -142,9 +142,9 @@ public partial class AnimationEffectMgr
         m_EndList.Clear();
 
         // 이미 준비된 목록이다.
-        foreach (KeyValuePair<uint, AnimationEffect> pCurString in m_mapReadyData)
+        foreach (KeyValuePair<uint, AnimationEffect> pParam in m_mapReadyData)
         {
-            AnimationEffect pAnimationEffect = pCurString.Value;
+            AnimationEffect pAnimationEffect = pParam.Value;
             // Effects that may start are collected first, because they cannot be moved while the
             // dictionary is being enumerated.
             if (pAnimationEffect.IsCanStart(fDeltaTime))
@@ -154,9 +154,9 @@ public partial class AnimationEffectMgr
         }
 
         // 이미 실행되고 있는것들.
-        foreach (KeyValuePair<uint, AnimationEffect> pCurString in m_mapPlayData)
+        foreach (KeyValuePair<uint, AnimationEffect> pParam in m_mapPlayData)
         {
-            AnimationEffect pAnimationEffect = pCurString.Value;
+            AnimationEffect pAnimationEffect = pParam.Value;
             // 이펙트 업데이트를 한다... 
             pAnimationEffect.OnPlay(fDeltaTime);
             // 만약 종료되었으면 끝내기를 해준다.
