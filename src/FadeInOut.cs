@@ -16,7 +16,7 @@ public class FadeInOut
 	public bool m_flagFadeInOut = false;
 	public bool m_flagEnd = false;
 
-    public int m_fDrawDepth = -1000;
+    public int m_nDrawDepth = -1000;
 	
 	// FadeInOiut 초기화
 	public FadeInOut( Texture2D pTexture)
@@ -47,7 +47,7 @@ public class FadeInOut
 	{
 		m_bFadetype = (FadeType)bFadeType;
 		m_flagEnd = false;
-        GUI.depth = m_fDrawDepth;
+        GUI.depth = m_nDrawDepth;
 		switch(m_bFadetype)
 		{
 			// 인
@@ -140,7 +140,7 @@ public class FadeInOut
 		Color pColor = new Color(GUI.color.r, GUI.color.g, GUI.color.b, m_fAlpha);;
 		Color pOldColor = GUI.color;
    		GUI.color = pColor;
-        GUI.depth = m_fDrawDepth;
+        GUI.depth = m_nDrawDepth;
 		GUI.DrawTexture(m_Rect, m_pFadeTexture);
 		GUI.color = pOldColor;
 		
