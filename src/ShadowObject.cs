@@ -26,9 +26,9 @@ public class ShadowObject
     public const byte SHADOW_TYPE_PTERAKING = (byte)SHADOWTYPE.SHADOW_HOPE;
 
     //Shadow & Magic texture setting
-    public ShadowObject(GameObject ShadowObject)
+    public ShadowObject(GameObject pShadowObject)
     {
-        m_pShadowObject = ShadowObject;
+        m_pShadowObject = pShadowObject;
     }
 
     //Size setting
