@@ -110,7 +110,7 @@ public class AbilityObject
 		pAbility1.transform.parent = m_pTransParant;
 		m_pLifeGage = new GameObject("Gage-Life");
 		m_pLifeGage.transform.parent = m_pTransAbility[0];
-		Transform transform1 = m_pLifeGage.transform;
+		Transform pTransLife = m_pLifeGage.transform;
 		
 		pAbility2 = (GameObject)GameObject.Instantiate(m_UITemplate.GetGameObject((int)Define.GAGETYPE.ABILIY_LIFE));
 		SizeControl.initObj(pAbility2, vPoint2, 32, 32);
@@ -120,7 +120,7 @@ public class AbilityObject
 		pAbility2.transform.parent = m_pTransParant;
 		m_pAtkGage = new GameObject("Gage-Atk");
 		m_pAtkGage.transform.parent = m_pTransAbility[1];
-		Transform transform2 = m_pAtkGage.transform;
+		Transform pTransAtk = m_pAtkGage.transform;
 		
 		pAbility3 = (GameObject)GameObject.Instantiate(m_UITemplate.GetGameObject((int)Define.GAGETYPE.ABILIY_LIFE));
 		SizeControl.initObj(pAbility3, vPoint3, 32, 32);
@@ -130,7 +130,7 @@ public class AbilityObject
 		pAbility3.transform.parent = m_pTransParant;
 		m_pRangeGage = new GameObject("Gage-Range");
 		m_pRangeGage.transform.parent = m_pTransAbility[2];
-		Transform transform3 = m_pRangeGage.transform;
+		Transform pTransRange = m_pRangeGage.transform;
 		
 		m_listLife = new ArrayList();
 		m_listAtk = new ArrayList();
@@ -153,7 +153,7 @@ public class AbilityObject
 			SizeControl.initObj(pTemplate, (vPoint1.x) + 35.0f + (nCount * nSize), vPoint1.y - 3, vPoint1.z, 15.0f, 27.0f);
 			pTemplate.name = "Gage1";
 			m_listLife.Add(pTemplate);
-			pTemplate.transform.parent = transform1;
+			pTemplate.transform.parent = pTransLife;
 		}
 
 		// -attack
@@ -165,7 +165,7 @@ public class AbilityObject
 			SizeControl.initObj(pTemplate, (vPoint2.x) + 35.0f + (nCount * nSize), vPoint2.y - 3, vPoint2.z, 15.0f, 27.0f);
 			pTemplate.name = "Gage2";
 			m_listAtk.Add(pTemplate);
-			pTemplate.transform.parent = transform2;
+			pTemplate.transform.parent = pTransAtk;
 		}
 
 		// -range
@@ -177,7 +177,7 @@ public class AbilityObject
 			SizeControl.initObj(pTemplate, (vPoint3.x) + 35.0f + (nCount * nSize), vPoint3.y - 3, vPoint3.z, 15.0f, 27.0f);
 			pTemplate.name = "Gage3";
 			m_listRange.Add(pTemplate);
-			pTemplate.transform.parent = transform3;
+			pTemplate.transform.parent = pTransRange;
 		}
 	}
 	
