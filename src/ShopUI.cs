@@ -91,7 +91,7 @@ public class ShopUI : MonoBehaviour {
 		// The shop tutorial runs until the profile's flag 5 is set.
 		if (!SingleTon.MyChar.m_flagTutorial[5]) {
 			m_pTutorialShop = gameObject.AddComponent<TutorialShop>();
-			m_pTutorialShop.m_pInventoryUI = this;
+			m_pTutorialShop.m_pShopUI = this;
 			m_pTutorialShop.SetTutorial(1);
 		}
 	}

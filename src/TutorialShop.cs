@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class TutorialShop : MonoBehaviour {
 
-	public ShopUI m_pInventoryUI;
+	public ShopUI m_pShopUI;
 	
 	public UITemplate	m_UIBG;						// UI Texture
 	
