@@ -277,9 +277,9 @@ public class GameTitleUI : MonoBehaviour
         m_pTexMain[0] = m_pTextureMgr.GetTexture2D("ui_bg_mainoption.png");
 
         // Only languages 0 and 1 set the title texture. For any other value slot 1 stays null.
-        if (GameConfig.GetLanguage() == 0)
+        if (GameConfig.GetLanguage() == (byte)Language.NATION.KOR)
             m_pTexMain[1] = m_pTextureMgr.GetTexture2D("ui_title_main_k.png");
-        else if (GameConfig.GetLanguage() == 1)
+        else if (GameConfig.GetLanguage() == (byte)Language.NATION.ENG)
             m_pTexMain[1] = m_pTextureMgr.GetTexture2D("ui_title_main.png");
 
         m_pTexMain[2] = m_pTextureMgr.GetTexture2D("ui_bg_mainoption_dino.png");
@@ -326,7 +326,7 @@ public class GameTitleUI : MonoBehaviour
         if (flagVibeEgg == true)
             return;
 
-        AnimationEffect pAnimation = m_pAnimationEffectMgr.AddAnimationEffect(m_pOptionEgg, 9, 0.01f, true);
+        AnimationEffect pAnimation = m_pAnimationEffectMgr.AddAnimationEffect(m_pOptionEgg, AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_LEFT_RIGHT, 0.01f, true);
         pAnimation.SetMoveLR(0.3f, 0.05f, 0);
         flagVibeEgg = true;
     }
@@ -524,11 +524,11 @@ public class GameTitleUI : MonoBehaviour
                 else
                 {
                     // Only languages 1 and 0 get a prompt; any other value opens nothing.
-                    if(GameConfig.GetLanguage() == 1)
+                    if(GameConfig.GetLanguage() == (byte)Language.NATION.ENG)
                     {
                         m_pEscapePopup = GlobalData.OnPopup("Do you want Quit?", 1, 1);
                     }
-                    else if(GameConfig.GetLanguage() == 0)
+                    else if(GameConfig.GetLanguage() == (byte)Language.NATION.KOR)
                     {
                         m_pEscapePopup = GlobalData.OnPopup("게임을 종료하시겠습니까?", 1, 1);
                     }
@@ -595,7 +595,7 @@ public class GameTitleUI : MonoBehaviour
     {
         float fTime = GlobalData.OnFXSoundPlay(uid, pGameObject, fVolume);
 
-        AnimationEffect pAnim = m_pAnimationEffectMgr.AddAnimationEffect(pGameObject, 8, fTime, true);
+        AnimationEffect pAnim = m_pAnimationEffectMgr.AddAnimationEffect(pGameObject, AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TIME, fTime, true);
         pAnim.m_pCallBackObject = gameObject;
         pAnim.m_szCallFunction = szCall;
     }
