@@ -345,7 +345,7 @@ public class WorldMapUI : MonoBehaviour
 	{
 		float fPlayTime = GlobalData.OnFXSoundPlay(uid, pGameObject, fVolume);
 
-		AnimationEffect pAnimationEffect = m_pAnimationEffectMgr.AddAnimationEffect(pGameObject, 8, fPlayTime, true);
+		AnimationEffect pAnimationEffect = m_pAnimationEffectMgr.AddAnimationEffect(pGameObject, AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TIME, fPlayTime, true);
 		pAnimationEffect.m_pCallBackObject = gameObject;
 		pAnimationEffect.m_szCallFunction = szCall;
 	}
