@@ -116,7 +116,7 @@ public class PrologueMain : MonoBehaviour
 
 			GlobalData.OnFXSoundPlay(408, go, 0.6f);
 
-			AnimationEffect pEffect = m_pEffectMgr.AddAnimationEffect(go2, 2, 0.01f, true);
+			AnimationEffect pEffect = m_pEffectMgr.AddAnimationEffect(go2, AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TARGET_MOVE, 0.01f, true);
 			pEffect.SetTargetPosition(new Vector3(60, 50, 3));
 		}
 		else if(m_fTime > 11.0f && m_flagCall[4])
@@ -129,7 +129,7 @@ public class PrologueMain : MonoBehaviour
 
 			GlobalData.OnFXSoundPlay(408, go2, 0.6f);
 
-			AnimationEffect pEffect = m_pEffectMgr.AddAnimationEffect(go2, 2, 0.01f, true);
+			AnimationEffect pEffect = m_pEffectMgr.AddAnimationEffect(go2, AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TARGET_MOVE, 0.01f, true);
 			pEffect.SetTargetPosition(new Vector3(80, 30, 3));
 		}
 		else if(m_fTime > 12.0f && m_flagCall[9])
@@ -142,7 +142,7 @@ public class PrologueMain : MonoBehaviour
 			SizeControl.initObj(go3, 0, -400, 8, 128f, 256f);			
 			GlobalData.ChangeTexture(go3, m_pTexUI[5], 0);
 			GlobalData.OnFXSoundPlay(408, go3, 0.6f);
-			AnimationEffect pEffect2 = m_pEffectMgr.AddAnimationEffect(go3, 2, 0.01f, true);
+			AnimationEffect pEffect2 = m_pEffectMgr.AddAnimationEffect(go3, AnimationEffectMgr.EFFECT_TYPE.EFFECT_TYPE_TARGET_MOVE, 0.01f, true);
 			pEffect2.SetTargetPosition(new Vector3(50, 20, 3));
 		}
 		else if(m_fTime > 15.0f && m_flagCall[8])
