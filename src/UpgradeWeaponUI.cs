@@ -38,21 +38,21 @@ public class UpgradeWeaponUI	: MonoBehaviour
 		
 		// Back Board
 		GameObject pClera = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pClera, 223, 627, (float)2.0, 512, 512);
+		SizeControl.initObj(pClera, 223, 627, 2.0f, 512, 512);
 		pClera.transform.parent = pContainer.transform;
 		GlobalData.ChangeTexture(pClera, m_pTexBtn[(int)eBUTTON.BTN_POPUP_BG], (int)eATLAS.ATLAS_GAME);
 		pClera.name = "ClearBG";
 
 		// Title Text
 		GameObject pTitle = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pTitle, 220, 520, (float)1.9, 512, 256);
+		SizeControl.initObj(pTitle, 220, 520, 1.9f, 512, 256);
 		pTitle.transform.parent = pContainer.transform;
 		GlobalData.ChangeTexture(pTitle, m_pTexBtn[(int)eBUTTON.BTN_ICON_CLEAR_BONUS], (int)eATLAS.ATLAS_GAME);
 		pTitle.name = "BonusTitle";
 
 		// Trumpet
 		GameObject pTrump1 = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pTrump1, -25, 370, (float)1.9, 256, 256);
+		SizeControl.initObj(pTrump1, -25, 370, 1.9f, 256, 256);
 		pTrump1.transform.parent = pContainer.transform;
 		Vector3 vScale = pTrump1.transform.localScale;
 		vScale.x *= -1;
@@ -61,12 +61,12 @@ public class UpgradeWeaponUI	: MonoBehaviour
 		pTrump1.name = "BonusBoo1";
 		
 		GameObject pTrump2 = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pTrump2, 725, 370, (float)1.9, 256, 256);
+		SizeControl.initObj(pTrump2, 725, 370, 1.9f, 256, 256);
 		pTrump2.transform.parent = pContainer.transform;
 		GlobalData.ChangeTexture(pTrump2, m_pTexBtn[(int)eBUTTON.BTN_ICON_CLEAR_BONUS_HORN], (int)eATLAS.ATLAS_GAME);
 		pTrump2.name = "BonusBoo2";
 		
-		Vector3 vBonusPos = new Vector3(415, 328, (float)1.8);
+		Vector3 vBonusPos = new Vector3(415, 328, 1.8f);
 		
 		// Plus Signal
 		GameObject pPlus = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
@@ -102,7 +102,7 @@ public class UpgradeWeaponUI	: MonoBehaviour
 		
 		// Star 1
 		GameObject pStar1 = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pStar1, 20 + iX, 540 + iY, (float)1.8, 128, 128);
+		SizeControl.initObj(pStar1, 20 + iX, 540 + iY, 1.8f, 128, 128);
 		pStar1.transform.parent = pContainer.transform;
 		GlobalData.ChangeTexture(pStar1, m_pTexBtn[(int)eBUTTON.BTN_ICON_STAR], (int)eATLAS.ATLAS_GAME);
 		pStar1.name = "BonusStar1";
@@ -111,7 +111,7 @@ public class UpgradeWeaponUI	: MonoBehaviour
 		iY = UnityEngine.Random.Range(0, 100);
 		// Star 2
 		GameObject pStar2 = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pStar2, 0 + iX, 420 + iY, (float)1.8, 128, 128);
+		SizeControl.initObj(pStar2, 0 + iX, 420 + iY, 1.8f, 128, 128);
 		pStar2.transform.parent = pContainer.transform;
 		GlobalData.ChangeTexture(pStar2, m_pTexBtn[(int)eBUTTON.BTN_ICON_STAR], (int)eATLAS.ATLAS_GAME);
 		pStar2.name = "BonusStar2";
@@ -120,7 +120,7 @@ public class UpgradeWeaponUI	: MonoBehaviour
 		iY = UnityEngine.Random.Range(0, 100);
 		// Star 3
 		GameObject pStar3 = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pStar3, 700 + iX, 540 + iY, (float)1.8, 128, 128);
+		SizeControl.initObj(pStar3, 700 + iX, 540 + iY, 1.8f, 128, 128);
 		pStar3.transform.parent = pContainer.transform;
 		GlobalData.ChangeTexture(pStar3, m_pTexBtn[(int)eBUTTON.BTN_ICON_STAR], (int)eATLAS.ATLAS_GAME);
 		pStar3.name = "BonusStar3";
@@ -129,7 +129,7 @@ public class UpgradeWeaponUI	: MonoBehaviour
 		iY = UnityEngine.Random.Range(0, 100);
 		// Star 4
 		GameObject pStar4 = (GameObject)GameObject.Instantiate(m_UIBG.GetGameObject(0));
-		SizeControl.initObj(pStar4, 740 + iX, 420 + iY, (float)1.8, 128, 128);
+		SizeControl.initObj(pStar4, 740 + iX, 420 + iY, 1.8f, 128, 128);
 		pStar4.transform.parent = pContainer.transform;
 		GlobalData.ChangeTexture(pStar4, m_pTexBtn[(int)eBUTTON.BTN_ICON_STAR], (int)eATLAS.ATLAS_GAME);
 		pStar4.name = "BonusStar4";
