@@ -762,7 +762,7 @@ public class GameTitleUI : MonoBehaviour
         m_fPosX[25] = 0;
         m_fPosX[26] = 390;
 
-        Vector3 m_vPos;
+        Vector3 vPos;
         Vector3 v = new Vector3(50, -50, 6);
 
         // Line i sits 50 units below the previous one: y = -50 - 50 * i, so the last line (i = 26)
@@ -770,10 +770,10 @@ public class GameTitleUI : MonoBehaviour
         // the same length.
         for (int i = 0; i < m_szCredit.Length; i++)
         {
-            m_vPos = new Vector3(m_fPosX[i], v.y -(i * 50), v.z);
-            GameObject m_pGImage = new GameObject("LINE:" + i);
-            GlobalData.ShowText(m_szCredit[i],m_vPos, m_pGImage);
-            m_pGImage.transform.parent = m_pCREDIT.transform;
+            vPos = new Vector3(m_fPosX[i], v.y -(i * 50), v.z);
+            GameObject pGImage = new GameObject("LINE:" + i);
+            GlobalData.ShowText(m_szCredit[i],vPos, pGImage);
+            pGImage.transform.parent = m_pCREDIT.transform;
         }
 
         m_flagCredit = true;
