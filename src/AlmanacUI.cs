@@ -14,7 +14,7 @@ public class AlmanacUI : MonoBehaviour {
 
     private GameObject pInfoObject;
 
-    private GameObject pShowBtn1;
+    private GameObject m_pBtnBack;
     private GameObject pShowBtn2;
 
     private GameObject m_pContainer;
@@ -126,8 +126,8 @@ public class AlmanacUI : MonoBehaviour {
         // The back button first shows its pressed texture. The push effect then calls GoInventory
         // through its callback when it finishes.
         if (m_RectExit.Contains(vClickPos)) {
-            GlobalData.ChangeTexture(pShowBtn1, m_pTexUI[10]);
-            OnClick(1, pShowBtn1, "GoInventory", 0.8f);
+            GlobalData.ChangeTexture(m_pBtnBack, m_pTexUI[10]);
+            OnClick(1, m_pBtnBack, "GoInventory", 0.8f);
         } else if (m_RectLDrag.Contains(vClickPos)) {
             SelectSlot((Vector2)vClickPos);
         } else if (m_RectCocos.Contains(vClickPos)) {
@@ -341,11 +341,11 @@ public class AlmanacUI : MonoBehaviour {
         SizeControl.initObj(m_pMainBG, 0f, 640f, 10f, 960f, 640f);
         m_pMainBG.transform.position = new Vector3(0f, 0f, 0f);
 
-        pShowBtn1 = (GameObject)Instantiate(m_UIBG.GetGameObject(0));
-        SizeControl.initObj(pShowBtn1, 880f, 625f, 8f, 64f, 64f);
-        pShowBtn1.name = "BtnBack";
-        pShowBtn1.layer = 20; // GUI!!!
-        GlobalData.ChangeTexture(pShowBtn1, m_pTexUI[9]);
+        m_pBtnBack = (GameObject)Instantiate(m_UIBG.GetGameObject(0));
+        SizeControl.initObj(m_pBtnBack, 880f, 625f, 8f, 64f, 64f);
+        m_pBtnBack.name = "BtnBack";
+        m_pBtnBack.layer = 20; // GUI!!!
+        GlobalData.ChangeTexture(m_pBtnBack, m_pTexUI[9]);
 
         GameObject pTitleObject = (GameObject)Instantiate(m_UIBG.GetGameObject(0));
         SizeControl.initObj(pTitleObject, -90f, 627f, 8f, 512f, 64f);
@@ -450,8 +450,8 @@ public class AlmanacUI : MonoBehaviour {
         m_pSlotItemMgr.ClearAllSlotItem();
         m_pSlotItemMgr.DelAllSlot();
 
-        GameObject m_pNowCocos= ((GameObject)m_arrTribeType[0]);
-        GameObject m_pNowDino = ((GameObject)m_arrTribeType[1]);
+        GameObject pNowCocos= ((GameObject)m_arrTribeType[0]);
+        GameObject pNowDino = ((GameObject)m_arrTribeType[1]);
 
         ArrayList listItem = new ArrayList();
         MakeSlot();
@@ -460,8 +460,8 @@ public class AlmanacUI : MonoBehaviour {
 
         switch (bType) {
             case 1:
-                GlobalData.ChangeTexture(m_pNowCocos, m_pTexUI[5]);
-                GlobalData.ChangeTexture(m_pNowDino, m_pTexUI[6]);
+                GlobalData.ChangeTexture(pNowCocos, m_pTexUI[5]);
+                GlobalData.ChangeTexture(pNowDino, m_pTexUI[6]);
                 
                 listItem = SingleTon.MyChar.m_InventoryMgr.m_pSackInventory.GetList();
                 m_RectSlot = m_pSlotItemMgr.OnCreateSlot(vContainerPos, listItem.Count);
@@ -472,8 +472,8 @@ public class AlmanacUI : MonoBehaviour {
                 m_pSlotItemMgr.SetupSlotItem(listItem, 0, 1);
                 break;
             case 2:
-                GlobalData.ChangeTexture(m_pNowCocos, m_pTexUI[4]);
-                GlobalData.ChangeTexture(m_pNowDino, m_pTexUI[7]);
+                GlobalData.ChangeTexture(pNowCocos, m_pTexUI[4]);
+                GlobalData.ChangeTexture(pNowDino, m_pTexUI[7]);
 
                 listItem = SingleTon.MyChar.m_InventoryMgr.m_pDinoInventory.GetList();
                 m_RectSlot = m_pSlotItemMgr.OnCreateSlot(vContainerPos, listItem.Count);
@@ -525,7 +525,7 @@ public class AlmanacUI : MonoBehaviour {
         ShowDetailScript(m_pObjectTemplate);
     }
 
-    void ShowDetailScript(ObjectTemplate m_pObjectTemplate) {
+    void ShowDetailScript(ObjectTemplate pObjectTemplate) {
         string szDetailInfo = string.Empty;
 
         if (m_pInfoScriptContainer == null) {
@@ -534,9 +534,9 @@ public class AlmanacUI : MonoBehaviour {
 
         m_pInfoScriptContainer.transform.parent = m_pDetailInfo.transform;
 
-        if (m_pObjectTemplate != null) {
+        if (pObjectTemplate != null) {
             if (GameConfig.GetLanguage() == (byte)Language.NATION.ENG) {
-                szDetailInfo = m_pObjectTemplate.m_szDescription[0];
+                szDetailInfo = pObjectTemplate.m_szDescription[0];
                 szDetailInfo = GlobalData.FormatString(szDetailInfo);
                 // m_nCount is only updated on this English path, so with the other language the
                 // scroll limit keeps its previous value.
@@ -546,7 +546,7 @@ public class AlmanacUI : MonoBehaviour {
                 GlobalData.ShowText(szDetailInfo, vPosition, m_pInfoScriptContainer);
             }
             else if (GameConfig.GetLanguage() == (byte)Language.NATION.KOR) {
-                GlobalData.ChangeGUIText(m_pDetailText, m_pObjectTemplate.m_szDescription[1]);
+                GlobalData.ChangeGUIText(m_pDetailText, pObjectTemplate.m_szDescription[1]);
             }
         }
     }
@@ -645,17 +645,17 @@ public class AlmanacUI : MonoBehaviour {
                     pNameNormal.transform.parent = m_pShowAniObject.transform;
                     ShowName(pNameNormal, wRefID);
                 } else if ((wRefID - 100) % 3 == 1) {
-                    GameObject pNameKing = (GameObject)Instantiate(m_UIBG.GetGameObject(0));
-                    SizeControl.initObj(pNameKing, 720f, 540f, 6.1f, 128f, 32f);
-                    pNameKing.name = "UnitName";
-                    pNameKing.transform.parent = m_pShowAniObject.transform;
-                    ShowName(pNameKing, wRefID);
+                    GameObject pNameRare = (GameObject)Instantiate(m_UIBG.GetGameObject(0));
+                    SizeControl.initObj(pNameRare, 720f, 540f, 6.1f, 128f, 32f);
+                    pNameRare.name = "UnitName";
+                    pNameRare.transform.parent = m_pShowAniObject.transform;
+                    ShowName(pNameRare, wRefID);
 
-                    GameObject pKingImage = (GameObject)Instantiate(m_UIBG.GetGameObject(0));
-                    SizeControl.initObj(pKingImage, 610f, 540f, 6.1f, 128f, 32f);
-                    pKingImage.name = "UnitRare";
-                    pKingImage.transform.parent = m_pShowAniObject.transform;
-                    GlobalData.ChangeTexture(pKingImage, m_pTexRare);
+                    GameObject pRareImage = (GameObject)Instantiate(m_UIBG.GetGameObject(0));
+                    SizeControl.initObj(pRareImage, 610f, 540f, 6.1f, 128f, 32f);
+                    pRareImage.name = "UnitRare";
+                    pRareImage.transform.parent = m_pShowAniObject.transform;
+                    GlobalData.ChangeTexture(pRareImage, m_pTexRare);
                 }
 
                 if ((wRefID - 100) % 3 == 2) {
