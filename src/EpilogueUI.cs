@@ -303,10 +303,10 @@ public class EpilogueUI : MonoBehaviour {
 			pTxtObj.transform.localScale*= 0.1f;
 			GlobalData.ChangeTexture(pTxtObj, GlobalData.g_TexNone);
 		}
-		AnimationEffect m_pAniEffect;
-		m_pAniEffect = m_pEffectMgr.AddAnimationEffect(Camera.main.transform.gameObject, 1, 0.01f, true);
-		m_pAniEffect.m_fLifeTime = 1.0f;
-		m_pAniEffect.SetTargetPosition( new Vector3(100f, 100f, 3) );
+		AnimationEffect pAniEffect;
+		pAniEffect = m_pEffectMgr.AddAnimationEffect(Camera.main.transform.gameObject, 1, 0.01f, true);
+		pAniEffect.m_fLifeTime = 1.0f;
+		pAniEffect.SetTargetPosition( new Vector3(100f, 100f, 3) );
 	}
 	//------------------
 	private void InitVector()
