@@ -33,13 +33,13 @@ public class InventoryMain : MonoBehaviour {
     /// </summary>
     private void Start()
     {
-        ushort ostageID = SingleTon.MyChar.m_wCurStageID;
+        ushort wStageID = SingleTon.MyChar.m_wCurStageID;
         
         ushort[] arrayminiGame = GameConfig.GetMiniGameStage();
         
         for (int i = 0; i < arrayminiGame.Length; i++)
         {
-            if (arrayminiGame[i] == ostageID)
+            if (arrayminiGame[i] == wStageID)
             {
                 Application.LoadLevel("PlayGame");
 
