@@ -146,8 +146,8 @@ public class MyObject : MonoBehaviour{
 		return pItem;	
 	}
 	
-	public void OnSaveBGMVolume(float fTime){
-		m_fBGMVolume = fTime;
+	public void OnSaveBGMVolume(float fVolume){
+		m_fBGMVolume = fVolume;
 		string szBGMVolume = "BGMVolume";
 		GlobalData.g_FileIO.SavePrefsforFloat(szBGMVolume, m_fBGMVolume);	
 	}
@@ -157,14 +157,14 @@ public class MyObject : MonoBehaviour{
 		return m_fBGMVolume;
 	}
 	
-	public void OnSaveBGMFX(float fTime){
-		m_fFXVolume = fTime;
-		string szBGMVolume = "FXVolume";
-		GlobalData.g_FileIO.SavePrefsforFloat(szBGMVolume, m_fFXVolume);	
+	public void OnSaveBGMFX(float fVolume){
+		m_fFXVolume = fVolume;
+		string szFXVolume = "FXVolume";
+		GlobalData.g_FileIO.SavePrefsforFloat(szFXVolume, m_fFXVolume);	
 	}
 	public float OnLoadBGMFX(){
-		string szBGMVolume = "FXVolume";
-		m_fFXVolume = GlobalData.g_FileIO.LoadPrefsforFloat(szBGMVolume);	
+		string szFXVolume = "FXVolume";
+		m_fFXVolume = GlobalData.g_FileIO.LoadPrefsforFloat(szFXVolume);	
 		return m_fFXVolume;
 	}
 	
@@ -192,8 +192,8 @@ public class MyObject : MonoBehaviour{
 	}
 	/// Double Bonus 로드
 	public void OnLoadDoubleBonus(){
-		string szAddSlot = "DoubleBonus";
-		int nData = GlobalData.g_FileIO.LoadPrefsforint(szAddSlot);
+		string szDoubleBonus = "DoubleBonus";
+		int nData = GlobalData.g_FileIO.LoadPrefsforint(szDoubleBonus);
 		// A missing or non-positive value falls back to 1, the same starting value set by the
 		// constructor and the reset.
 		if(nData<1){
@@ -203,8 +203,8 @@ public class MyObject : MonoBehaviour{
 	}
 	/// Double Bonus 저장
 	public void OnSaveDoubleBonus(){
-		string szAddSlot = "DoubleBonus";
-		GlobalData.g_FileIO.SavePrefsforInt(szAddSlot, (int)m_dwDoubleBonus);	
+		string szDoubleBonus = "DoubleBonus";
+		GlobalData.g_FileIO.SavePrefsforInt(szDoubleBonus, (int)m_dwDoubleBonus);	
 	}
 	
 	public void OnLoadScene(){
