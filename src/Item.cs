@@ -55,14 +55,14 @@ public class Item
     public void OnLoadLocalData()
     {
         string szLocal = "item" + m_dwID.ToString();
-        string strDino;
-        strDino = GlobalData.g_FileIO.LoadPrefsforString(szLocal);
+        string strInfo;
+        strInfo = GlobalData.g_FileIO.LoadPrefsforString(szLocal);
         
-        if (strDino != null &&
-            strDino.Length > 0 )
+        if (strInfo != null &&
+            strInfo.Length > 0 )
         {
             char[] cSplit = { '|' };
-            string[] szSplit = strDino.Split(cSplit);
+            string[] szSplit = strInfo.Split(cSplit);
             int index = 0;
             if (szSplit.Length > 0)
             {
