@@ -143,7 +143,7 @@ public class DNSpriteManager
 	public void OnPlay(float fDeltaTime)
 	{
 		// Type 2 plays only the selected sprite; other types tick every stored sprite each frame.
-		if(m_bType == 2)
+		if(m_bType == (byte)SPRITE_TYPE.BODY)
 		{
 			if(m_pCurSprite == null) return;
 			m_pCurSprite.OnPlay(fDeltaTime);
