@@ -161,9 +161,9 @@ public class Item
     public bool IsWorkerObject()
     {
         if (
-            m_pItemTemplate.m_wRefObjectID == 1 ||
-            m_pItemTemplate.m_wRefObjectID == 2 ||
-            m_pItemTemplate.m_wRefObjectID == 3
+            m_pItemTemplate.m_wRefObjectID == (ushort)EnumCharactor.Worker1ID ||
+            m_pItemTemplate.m_wRefObjectID == (ushort)EnumCharactor.Worker2ID ||
+            m_pItemTemplate.m_wRefObjectID == (ushort)EnumCharactor.Worker3ID
             )
         {
             return true;
@@ -182,7 +182,7 @@ public class Item
     public bool CanUpgradeItem()
     {
         // Only items with a positive cost and a grade below 3 can be upgraded.
-        if (m_pItemTemplate.m_dwCost > 0 && m_bGrade < 3)
+        if (m_pItemTemplate.m_dwCost > 0 && m_bGrade < ObjectBaseInfo.GRADE_LV3)
         {
             return true;
         }
