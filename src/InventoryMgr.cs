@@ -78,10 +78,10 @@ public class InventoryMgr
         m_mapData.Add(pInventory.m_dwID, pInventory);
         switch (pInventory.GetInventoryType())
         {
-            case 1:
+            case (byte)InventoryType.SACK:
                 m_pSackInventory = pInventory;
                 break;
-            case 2:
+            case (byte)InventoryType.SLOT:
                 m_pSlotInventory = pInventory;
                 break;
 			case 3:

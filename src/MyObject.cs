@@ -433,7 +433,7 @@ public class MyObject : MonoBehaviour{
 	public void OnRemoveItem(Inventory pInventory, Item pItem)
 	{
 		// Type 1 items are also removed from the slot inventory so the two stay consistent.
-		if(pInventory.GetInventoryType() == 1){
+		if(pInventory.GetInventoryType() == (byte)InventoryType.SACK){
 			OnDeleteItem(pInventory, pItem);
 			OnDeleteItem(m_InventoryMgr.m_pSlotInventory, pItem);
 		}else{

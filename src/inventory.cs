@@ -66,7 +66,7 @@ public class Inventory
     {
         // For type 1 each item's own "item<id>" record is deleted too. The inventory record is
         // then rewritten empty.
-        if (m_bType == 1)
+        if (m_bType == (byte)InventoryType.SACK)
         {
             foreach (KeyValuePair<byte, Item> itemEntry in m_mapData)
             {
@@ -264,7 +264,7 @@ public class Inventory
         Item pItem = GetItem(bPos);
         if (pItem != null)
         {
-            if (m_bType == 1)
+            if (m_bType == (byte)InventoryType.SACK)
             {
                 pItem.OnDeleteLocalData();
             }
