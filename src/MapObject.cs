@@ -578,7 +578,7 @@ public class MapObject : MonoBehaviour
 
             if ( Input.touchCount > 0 )
             {
-                Touch touch = (Touch)Input.GetTouch(0);
+                Touch touch = Input.GetTouch(0);
                 Vector3 touchpos = (Vector3)touch.position;
                 Vector3 vWorldPos;
 

@@ -924,7 +924,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 											,byte bType = (byte)AnimationEffectStatus.FlickFlick)
 	{
 		AnimationEffect pAnimationEffect = m_pAnimationEffectMgr.AddAnimationEffect( pGameObject
-																		, (byte)bType				// 풀림
+																		, bType				// 풀림
 																		, 0.05f
 																		, false );
 		if( pAnimationEffect != null )

@@ -43,7 +43,7 @@ public class StoneLineMgr
             return m_mapStoneLine[bStoneLine];
         }
         StoneLine pNewStoneLine = new StoneLine(bStoneLine);
-		m_mapStoneLine.Add((byte)bStoneLine, pNewStoneLine);
+		m_mapStoneLine.Add(bStoneLine, pNewStoneLine);
 		// Rows link only to the row numbered one below, and only if that row already exists.
 		// Adding rows out of order leaves gaps in the up and down links.
 		if (bStoneLine > 0)
