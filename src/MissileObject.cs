@@ -385,31 +385,31 @@ public class MissileObject : MonoBehaviour {
 									switch(pDefence.m_pTemplate.m_wRefID)
 									{
 									case 315:
-										pMonster.OnHittedBuffInfo(2,10,0.2f);
+										pMonster.OnHittedBuffInfo(BuffInfo.SPEEDDOWN,10,0.2f);
 										break;
 									case 316:
-										pMonster.OnHittedBuffInfo(2,10,0.3f);
+										pMonster.OnHittedBuffInfo(BuffInfo.SPEEDDOWN,10,0.3f);
 										break;
 									case 317:
-										pMonster.OnHittedBuffInfo(2,10,0.5f);
+										pMonster.OnHittedBuffInfo(BuffInfo.SPEEDDOWN,10,0.5f);
 										break;
 									case 330:
-										pMonster.OnHittedBuffInfo(2,10,0.2f);
+										pMonster.OnHittedBuffInfo(BuffInfo.SPEEDDOWN,10,0.2f);
 										break;
 									case 331:
-										pMonster.OnHittedBuffInfo(2,10,0.3f);
+										pMonster.OnHittedBuffInfo(BuffInfo.SPEEDDOWN,10,0.3f);
 										break;
 									case 332:
-										pMonster.OnHittedBuffInfo(2,10,0.5f);
+										pMonster.OnHittedBuffInfo(BuffInfo.SPEEDDOWN,10,0.5f);
 										break;
 									case 333:
-										pMonster.OnHittedBuffInfo(3,5,0.2f);
+										pMonster.OnHittedBuffInfo(BuffInfo.STOP,5,0.2f);
 										break;
 									case 334:
-										pMonster.OnHittedBuffInfo(3,10,0.2f);
+										pMonster.OnHittedBuffInfo(BuffInfo.STOP,10,0.2f);
 										break;
 									case 335:
-										pMonster.OnHittedBuffInfo(3,25,0.2f);
+										pMonster.OnHittedBuffInfo(BuffInfo.STOP,25,0.2f);
 										break;
 									}
 								} 
