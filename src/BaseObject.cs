@@ -251,7 +251,7 @@ public class BaseObject
 			{
 				m_Dot.ResetPositionY(bStoneNumber);
 				
-				if (m_bType == 3)
+				if (m_bType == (byte)ObjectType.Defence)
 				{
 					m_Dot.ResetPositionX(bStoneNumber);
 				}
