@@ -312,22 +312,22 @@ public class DinoMapInfo
 		
 		float fAspect = SizeControl.CalAspect();
 		
-		byte bNumber = 0;
+		byte bLineNumber = 0;
 		
 		if( fShiftedY > 0 )
 		{
-			bNumber = ( byte )( fShiftedY / 3f );
+			bLineNumber = ( byte )( fShiftedY / 3f );
 		}
 		
-		byte bNumber2 = 0;
+		byte bStoneNumber = 0;
 		if( fShiftedX > 0 )
 		{
 			// Index = row * 10 + column, matching ten stones per line, e.g. row 2, column 3 gives
 			// 23. When fShiftedX is not positive the index stays 0 even for higher rows.
-			bNumber2 = ( byte )( bNumber * 10 + ( byte )( fShiftedX / fAspect ) );
+			bStoneNumber = ( byte )( bLineNumber * 10 + ( byte )( fShiftedX / fAspect ) );
 		}
 
-		Stone pStone = m_pStoneLineMgr.SelectStone( bNumber2 );
+		Stone pStone = m_pStoneLineMgr.SelectStone( bStoneNumber );
 		
 		return pStone;
 	}
@@ -489,7 +489,7 @@ public class DinoMapInfo
 					if( (BaseObjectKind)bBaseObjectKind != BaseObjectKind.RabbitMob )
 					{
 						bool flagLoopMax = false;
-						int aSelectedLine = 0;
+						int nSelectedLine = 0;
 						
 						bSpawnedLineCnt = bSpawnedLineArray[ bSelectedLine ];
 						
@@ -497,7 +497,7 @@ public class DinoMapInfo
 						if( bSpawnedLineCnt < 2 )
 						{
 							bSpawnedLineArray[ bSelectedLine ] = ++bSpawnedLineCnt;
-							aSelectedLine = bSelectedLine;
+							nSelectedLine = bSelectedLine;
 							flagLoopMax = true;
 						}
 						else
@@ -506,20 +506,20 @@ public class DinoMapInfo
 							
 							for( int i = 1; i < listSpawnStoneLine.Count + 1; i++ )
 							{
-								aSelectedLine = ( (int)bSelectedLine + i ) % listSpawnStoneLine.Count;
+								nSelectedLine = ( (int)bSelectedLine + i ) % listSpawnStoneLine.Count;
 								
-								bSpawnedLineCnt = bSpawnedLineArray[ aSelectedLine ];
+								bSpawnedLineCnt = bSpawnedLineArray[ nSelectedLine ];
 								
 								if( bSpawnedLineCnt < 2 )
 								{
-									bSpawnedLineArray[ aSelectedLine ] = ++bSpawnedLineCnt;
+									bSpawnedLineArray[ nSelectedLine ] = ++bSpawnedLineCnt;
 									flagLoopMax = true;
 									break;
 								}							
 							}
 						}
 
-						bSelectedLine = (byte)aSelectedLine;
+						bSelectedLine = (byte)nSelectedLine;
 						
 						if( flagLoopMax == true )
 						{
