@@ -681,13 +681,13 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 			return;																		// 종료
 		}
 
-		bool flagDummy = false;															// 장애물 스폰 스톤 리스트를 새로 얻었는지 여부
-		// The list is fetched only on the first call. flagDummy marks that call, and map 6 uses it
+		bool flagNewList = false;															// 장애물 스폰 스톤 리스트를 새로 얻었는지 여부
+		// The list is fetched only on the first call. flagNewList marks that call, and map 6 uses it
 		// to tell initial placement from the final-wave removal.
 		if( m_listObstacleSpawnStone == null )											// 장애물 스폰 스톤 리스트가 없을 경우
 		{
 			m_listObstacleSpawnStone = m_pMapObject.m_pMapinfo.GetListObstacleSpawnStone();// 장애물 스폰 스톤 리스트를 얻어옴
-			flagDummy = true;															// 새로 얻음
+			flagNewList = true;															// 새로 얻음
 		}
 
 		byte bStumpCount = m_pMapObject.m_pStage.m_pStageTemplate.m_bStumpCount;		// 그루터기 수 = Stage Template
@@ -853,7 +853,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 			}break;
 			case 6:																		// 분화구 맵
 			{
-				if( flagDummy == false )												// 이미 장애물이 배치된 경우
+				if( flagNewList == false )												// 이미 장애물이 배치된 경우
 				{
 					ArrayList listCrator = m_pMapObject.m_pMapinfo.m_pPlayObjectMgr.GetListPlayObject((byte)BaseObjectType.Mob);// 리스트를 가져옴
 
