@@ -1088,10 +1088,10 @@ public class MapObject : MonoBehaviour
         Vector2 vTouchedPos = new Vector2(vPos.x, vPos.y);
 
         ArrayList list = m_pMapinfo.m_pPlayObjectMgr.GetListPlayObject((byte)BaseObject.OBJECTTYPE.RESOURCE);
-        byte nCount = (byte)list.Count;
+        byte bCount = (byte)list.Count;
         GameObject pResourceObject = null;
 
-        for (byte i = 0; i < nCount; i++)
+        for (byte i = 0; i < bCount; i++)
         {
             Resource pResource = (Resource)list[i];
             if (pResource == null)
@@ -1211,8 +1211,8 @@ public class MapObject : MonoBehaviour
         ArrayList list = m_pMapinfo.m_pPlayObjectMgr.GetListPlayObject((byte)BaseObject.OBJECTTYPE.RESOURCE);
         if (list.Count > 0)
         {
-            byte itemp = (byte)UnityEngine.Random.Range(0, list.Count);
-            BaseObject pBaseObject = (BaseObject)list[ itemp ];
+            byte bIndex = (byte)UnityEngine.Random.Range(0, list.Count);
+            BaseObject pBaseObject = (BaseObject)list[ bIndex ];
             return pBaseObject.m_pGameObject;
         }
 
