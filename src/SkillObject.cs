@@ -22,7 +22,7 @@ public class SkillObject {
 	/// Only 1 to 3 are given object names in MakeSkill.
 	/// </summary>
 	public byte m_bType;//0 - 없음, 1 - 탈출, 2 - 번개, 3 - 운석, 4 - 속도증가, 5 - 힘증가
-	private bool m_pFlagOpen;
+	private bool m_flagOpen;
 	
 	public SkillObject(GameObject pGameObject)
 	{
@@ -35,7 +35,7 @@ public class SkillObject {
 		// Texture indices 0 to 4 are used: 3 is the used/cooldown icon and 4 the selection
 		// overlay.
 		m_SkillTexure = new Texture[5];
-		m_pFlagOpen = false;
+		m_flagOpen = false;
 	}
 
 	public void AddTexture(byte bType, Texture pTexture){
@@ -45,13 +45,13 @@ public class SkillObject {
 	public void DestroySkill(){
 		m_pRect = new Rect();
 		Object.Destroy(m_pGameObject);
-		m_pFlagOpen = false;
+		m_flagOpen = false;
 	}
 
 	public void SetOpen(bool flagSet, Texture pTexture){
-		m_pFlagOpen = flagSet;
+		m_flagOpen = flagSet;
 
-		if(m_pFlagOpen){
+		if(m_flagOpen){
 			Material[] pMaterials = m_pGameObject.renderer.materials;
 			pMaterials[0].mainTexture = m_SkillTexure[0];
 			pMaterials[1].mainTexture = m_SkillTexure[1];
@@ -108,7 +108,7 @@ public class SkillObject {
 
 	public bool ClickSkill(Vector2 vPos)	
 	{
-		if(!m_pFlagOpen)
+		if(!m_flagOpen)
 			return false;
 
 		if(!m_flagCanUse)
