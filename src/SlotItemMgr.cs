@@ -162,7 +162,7 @@ public class SlotItemMgr
             
 			string szSlotName = "slot_" + i.ToString();
 			
-			GameObject pSlotObject = (GameObject)OnMakeUIGameObject( m_pPrefabSlotItem, szSlotName, vPos, 128, 128 );
+			GameObject pSlotObject = OnMakeUIGameObject( m_pPrefabSlotItem, szSlotName, vPos, 128, 128 );
 			if( pSlotObject != null )
 			{
 				pSlotObject.layer = 20;
@@ -194,7 +194,7 @@ public class SlotItemMgr
             
 			string szSlotName = "slot_" + i.ToString();
 			
-			GameObject pSlotObject = (GameObject)OnMakeUIGameObject( m_pPrefabSlotItem, szSlotName, vPos, 128, 128 );
+			GameObject pSlotObject = OnMakeUIGameObject( m_pPrefabSlotItem, szSlotName, vPos, 128, 128 );
 			if( pSlotObject != null )
 			{
 				pSlotObject.layer = 20;
@@ -533,7 +533,7 @@ public class SlotItemMgr
 		if( pGameObject.transform.FindChild( "Close" ) == false )
 		{
 			GameObject pShadeGameObject = ( GameObject )GameObject.Instantiate( m_pPrefabCoolTimeObject, vObjectPos, Quaternion.identity );
-			SizeControl.initObj( pShadeGameObject, vObjectPos, (float)vPiexl.x, 	vPiexl.y );
+			SizeControl.initObj( pShadeGameObject, vObjectPos, vPiexl.x, 	vPiexl.y );
 			pShadeGameObject.transform.position = vObjectPos;
 			
 			pShadeGameObject.transform.parent = pGameObject.transform;
