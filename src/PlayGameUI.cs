@@ -1967,7 +1967,7 @@ using UnityEngine;
 					Item pItem = pSlotItem.m_pItem;
 					
 					ushort wObjectID = pItem.m_pItemTemplate.GetRefObjectID();
-					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 					
 					if(pObjectTemplate == null) // Not found;
 						return vWorldPos;
@@ -2546,7 +2546,7 @@ using UnityEngine;
 			if ( pItem != null && pItem.IsWorkerObject() )
 			{
 				ushort wObjectID = pItem.m_pItemTemplate.GetRefObjectID();
-				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 				
 				if(pObjectTemplate == null) 
 				{
@@ -4203,7 +4203,7 @@ using UnityEngine;
 				else
 				{
 					ushort wObjectID = pItem.m_pItemTemplate.GetRefObjectID();
-					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 					
 					string szText = string.Empty;
 					
@@ -4698,7 +4698,7 @@ using UnityEngine;
 				
 				ushort wObjectID = m_pSlotItemMgr.m_pSelectSlotItem.m_pItem.GetRefObjectID();
 
-				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 
 				if( pStage.IsEnoughResource(pObjectTemplate))
 				{
