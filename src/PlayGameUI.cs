@@ -1663,7 +1663,7 @@ using UnityEngine;
 									// (type 3) on the tile, removing their minimap dot and object
 									// and taking them off the map and the tile.
 									// The magic is used up only if at least one was burned.
-									if( pPlayObject.m_bType == 1 || pPlayObject.m_bType == 3 )
+									if( pPlayObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER || pPlayObject.m_bType == (byte)BaseObject.OBJECTTYPE.DEFENCE )
 									{
 										GlobalData.OnFXSoundPlay ( 1008, Camera.mainCamera.gameObject, 0.6f );								
 										GlobalData.OnFXSoundPlay ( 997, Camera.mainCamera.gameObject, 0.6f );
@@ -1929,7 +1929,7 @@ using UnityEngine;
 				if(pIceBaseObject != null)
 				{
 					bool flagBreak = false;
-					if(pIceBaseObject.m_bType == 1)
+					if(pIceBaseObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER)
 					{
 						Character pCharacterObject = (Character)pIceBaseObject;
 						m_pMapObject.OnAddEffect(39, vWorldPos, pIceBaseObject.m_pGameObject);
@@ -1994,7 +1994,7 @@ using UnityEngine;
 							
 						if(pStage.OnUseResource( pObjectTemplate ))
 						{
-							if ( pProtectObject.m_bType == 1 ) // Character;
+							if ( pProtectObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER ) // Character;
 							{
 								Character pCharacter = (Character)pProtectObject;
 								
@@ -2028,7 +2028,7 @@ using UnityEngine;
 					}
 					
 					// tutorial control;
-					if( pObjectTemplate.m_bObjectType == 3 )	// Go back;
+					if( pObjectTemplate.m_bObjectType == (byte)ObjectTemplate.OBJECTTYPE.DEFENCE )	// Go back;
 					{
 						if( pObjectTemplate.IsStatueType() ) // go back to object form;
 						{
@@ -2078,7 +2078,7 @@ using UnityEngine;
 						
 						// Characters with an attack type are spawned at their line's spawn tile,
 						// not at the clicked tile.
-						if ( pObjectTemplate.m_bObjectType == 1 && pObjectTemplate.m_wAttackType > 0 )
+						if ( pObjectTemplate.m_bObjectType == (byte)ObjectTemplate.OBJECTTYPE.CHARACTER && pObjectTemplate.m_wAttackType > 0 )
 						{
 							pObjectStone = pObjectStone.m_pStoneLine.m_pSpawnStone;
 							vPos = pObjectStone.GetPosition();
@@ -2121,7 +2121,7 @@ using UnityEngine;
 								
 								if(m_pMapObject.m_wMapID == 4)
 								{
-									if(pBaseObject.m_bType == 1)
+									if(pBaseObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER)
 									{
 										Character pObject = (Character)pBaseObject;
 										if ( !pObject.IsWokerObject() )
@@ -4284,7 +4284,7 @@ using UnityEngine;
 			
 			switch( pObjectTemplate.m_bObjectType )
 			{
-			case 1:
+			case (byte)ObjectTemplate.OBJECTTYPE.CHARACTER:
 				// The false argument and the result container parent keep this unit out of the
 				// board. It is removed with m_pResultObject.
 				Character pCharacter = new Character ( pObject, (CharacterTemplate)pObjectTemplate, false );
@@ -4297,7 +4297,7 @@ using UnityEngine;
 				pObject.transform.parent = m_pResultObject.transform;
 				return pCharacter;
 
-			case 3:
+			case (byte)ObjectTemplate.OBJECTTYPE.DEFENCE:
 				Defence pDefence = new Defence ( pObject, (DefenceTemplate)pObjectTemplate, false );
 				DefenceObject pDefenceObject = pObject.AddComponent<DefenceObject>();
 				pDefenceObject.m_pDefence = pDefence;
@@ -4310,7 +4310,7 @@ using UnityEngine;
 				pDefence.m_flagCannotAttack = true;	// cannot attack;
 				pObject.transform.parent = m_pResultObject.transform;
 				return pDefence;
-			case 2:
+			case (byte)ObjectTemplate.OBJECTTYPE.MONSTER:
 				Vector3 vInfoPos = new Vector3 ( 160, 230, 0.65f );
 				// For monster IDs the offset from 100 sets the type: mod 3 == 2 is a boss, == 1 is
 				// rare, 0 is normal. The offset / 3 picks the name texture from index 2. For
