@@ -465,9 +465,9 @@ using UnityEngine;
 				{
 					if( m_bStatus != 1 ) AllPause();
 					m_flagQuitPopup = true;
-					if( GameConfig.GetLanguage() == 1 )
+					if( GameConfig.GetLanguage() == CLANGUAGE.CL_EN )
 						m_pEscapePopup = GlobalData.OnPopup ( "Do you want Quit?", 1, 1 );
-					else if( GameConfig.GetLanguage() == 0 )
+					else if( GameConfig.GetLanguage() == CLANGUAGE.CL_KO )
 						m_pEscapePopup = GlobalData.OnPopup( "게임을 종료하시겠습니까?", 1, 1);
 				}
 			}
@@ -4123,7 +4123,7 @@ using UnityEngine;
 						
 						vNameTxtPos.x -= 25;
 						vNameTxtPos.y -= 15;
-						if ( GameConfig.GetLanguage() == 1 )
+						if ( GameConfig.GetLanguage() == CLANGUAGE.CL_EN )
 						{
 							GlobalData.ShowText("Boars Bonus Double", vNameTxtPos, pName, 0);
 							
@@ -4133,7 +4133,7 @@ using UnityEngine;
 							vInfoTxtPos.x -= 70;
 							GlobalData.ShowText(szText, vInfoTxtPos, pObjectInfo, 0);
 						}
-						else if ( GameConfig.GetLanguage() == 0 )
+						else if ( GameConfig.GetLanguage() == CLANGUAGE.CL_KO )
 						{
 							GameObject pTextMeshName = GlobalData.InitGUIText ( "멧돼지리워드X2", 35, 0 );
 							vNameTxtPos.y += 5;
@@ -4209,14 +4209,14 @@ using UnityEngine;
 					
 					if(flagIsWorkerObject && pObjectTemplate != null && !flagIsBoss)
 					{
-						if( GameConfig.GetLanguage() == 1)
+						if( GameConfig.GetLanguage() == CLANGUAGE.CL_EN)
 						{
 							szText = pObjectTemplate.m_szDescription[0];
 							szText = GlobalData.FormatString(szText, 27);
 							Vector3 vPosObj = new Vector3( 430, 400, 0.7f);
 							GlobalData.ShowText(szText, vPosObj, pName, 0);
 						}
-						else if( GameConfig.GetLanguage() == 0)
+						else if( GameConfig.GetLanguage() == CLANGUAGE.CL_KO)
 						{
 							szText = pObjectTemplate.m_szDescription[1];
 							Vector3 vPosObj = new Vector3( 430, 400, 0.7f);
