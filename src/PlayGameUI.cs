@@ -340,7 +340,7 @@ using UnityEngine;
 		{
 			// Background effects run only while the main game and this UI are both in play status.
 			// Each listed number has a 1 in 500 chance per tick.
-			if (m_pPlayGameMain.GetPlayStatus() != 5) return;
+			if (m_pPlayGameMain.GetPlayStatus() != (byte)PlayGameMain.STATUS_MAIN.PLAY) return;
 			if( m_bStatus != 0 ) return;
 			if( m_pGameBGAniObject == null)
 				m_pGameBGAniObject = new GameObject("AniBGContainer");
@@ -518,7 +518,7 @@ using UnityEngine;
 				return;
 			
 			// game_pause
-			if (m_pPlayGameMain.m_bStatus < 5)
+			if (m_pPlayGameMain.m_bStatus < (byte)PlayGameMain.STATUS_MAIN.PLAY)
 				return;
 			
 			//onMoveNotice;
@@ -1466,7 +1466,7 @@ using UnityEngine;
 		public void PopupControl(Vector3 vPosMouse)
 		{
 			// Popup buttons work only while the main game is in status 5.
-			if( m_pPlayGameMain.m_bStatus != 5 ) return;
+			if( m_pPlayGameMain.m_bStatus != (byte)PlayGameMain.STATUS_MAIN.PLAY ) return;
 			
 			int nNumber;
 
@@ -1587,7 +1587,7 @@ using UnityEngine;
 			
 			if(m_pMapObject.m_pStage.m_flagMiniGame)
 			{
-				if(m_bStatus == 0 && m_pPlayGameMain.m_bStatus == 5)
+				if(m_bStatus == 0 && m_pPlayGameMain.m_bStatus == (byte)PlayGameMain.STATUS_MAIN.PLAY)
 				{
 					m_pMapObject.OnAddEffect(50, m_pResource, 0);
 				}
@@ -1823,7 +1823,7 @@ using UnityEngine;
 					m_pMapObject.OnAddResource ( dwBeansGain );
 				}
 				
-				pMush.m_wAIStatus = 8;
+				pMush.m_wAIStatus = (ushort)AI_STATUS.AS_DIE;
 				if ( pMush.m_pGameObject != null )
 				{
 					Vector3 vPos = pMush.m_pObjectTransform.position;
@@ -1877,7 +1877,7 @@ using UnityEngine;
 					m_pMapObject.OnAddResource ( dwBeansGain );
 				}
 				
-				pMush.m_wAIStatus = 8;
+				pMush.m_wAIStatus = (ushort)AI_STATUS.AS_DIE;
 				if ( pMush.m_pGameObject != null )
 				{
 					Vector3 vPos = pMush.m_pObjectTransform.position;
@@ -1905,7 +1905,7 @@ using UnityEngine;
 					m_pMapObject.OnAddResource ( dwBeansGain );
 				}
 				
-				pMush.m_wAIStatus = 8;
+				pMush.m_wAIStatus = (ushort)AI_STATUS.AS_DIE;
 				if ( pMush.m_pGameObject != null )
 				{
 					pMush.m_pGameObject.GetComponent<ResourceObject>().OnRemoveObject ( 0.01f );
@@ -2184,7 +2184,7 @@ using UnityEngine;
 					{
 						
 						// Mush kick out -> break;
-						if(pMonster.m_wAIStatus == 16) // not accept if MushwasBreak;WasBreak;
+						if(pMonster.m_wAIStatus == BaseObject.AISTATUS_KICKOUT) // not accept if MushwasBreak;WasBreak;
 							return vWorldPos;
 						
 						// On stage 1 the boar's child objects are removed before the kick.
