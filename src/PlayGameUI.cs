@@ -340,7 +340,7 @@ using UnityEngine;
 		{
 			// Background effects run only while the main game and this UI are both in play status.
 			// Each listed number has a 1 in 500 chance per tick.
-			if (m_pPlayGameMain.GetPlayStatus() != 5) return;
+			if (m_pPlayGameMain.GetPlayStatus() != (byte)PlayGameMain.STATUS_MAIN.PLAY) return;
 			if( m_bStatus != 0 ) return;
 			if( m_pGameBGAniObject == null)
 				m_pGameBGAniObject = new GameObject("AniBGContainer");
@@ -465,9 +465,9 @@ using UnityEngine;
 				{
 					if( m_bStatus != 1 ) AllPause();
 					m_flagQuitPopup = true;
-					if( GameConfig.GetLanguage() == 1 )
+					if( GameConfig.GetLanguage() == CLANGUAGE.CL_EN )
 						m_pEscapePopup = GlobalData.OnPopup ( "Do you want Quit?", 1, 1 );
-					else if( GameConfig.GetLanguage() == 0 )
+					else if( GameConfig.GetLanguage() == CLANGUAGE.CL_KO )
 						m_pEscapePopup = GlobalData.OnPopup( "게임을 종료하시겠습니까?", 1, 1);
 				}
 			}
@@ -518,7 +518,7 @@ using UnityEngine;
 				return;
 			
 			// game_pause
-			if (m_pPlayGameMain.m_bStatus < 5)
+			if (m_pPlayGameMain.m_bStatus < (byte)PlayGameMain.STATUS_MAIN.PLAY)
 				return;
 			
 			//onMoveNotice;
@@ -1466,7 +1466,7 @@ using UnityEngine;
 		public void PopupControl(Vector3 vPosMouse)
 		{
 			// Popup buttons work only while the main game is in status 5.
-			if( m_pPlayGameMain.m_bStatus != 5 ) return;
+			if( m_pPlayGameMain.m_bStatus != (byte)PlayGameMain.STATUS_MAIN.PLAY ) return;
 			
 			int nNumber;
 
@@ -1587,7 +1587,7 @@ using UnityEngine;
 			
 			if(m_pMapObject.m_pStage.m_flagMiniGame)
 			{
-				if(m_bStatus == 0 && m_pPlayGameMain.m_bStatus == 5)
+				if(m_bStatus == 0 && m_pPlayGameMain.m_bStatus == (byte)PlayGameMain.STATUS_MAIN.PLAY)
 				{
 					m_pMapObject.OnAddEffect(50, m_pResource, 0);
 				}
@@ -1663,7 +1663,7 @@ using UnityEngine;
 									// (type 3) on the tile, removing their minimap dot and object
 									// and taking them off the map and the tile.
 									// The magic is used up only if at least one was burned.
-									if( pPlayObject.m_bType == 1 || pPlayObject.m_bType == 3 )
+									if( pPlayObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER || pPlayObject.m_bType == (byte)BaseObject.OBJECTTYPE.DEFENCE )
 									{
 										GlobalData.OnFXSoundPlay ( 1008, Camera.mainCamera.gameObject, 0.6f );								
 										GlobalData.OnFXSoundPlay ( 997, Camera.mainCamera.gameObject, 0.6f );
@@ -1823,7 +1823,7 @@ using UnityEngine;
 					m_pMapObject.OnAddResource ( dwBeansGain );
 				}
 				
-				pMush.m_wAIStatus = 8;
+				pMush.m_wAIStatus = (ushort)AI_STATUS.AS_DIE;
 				if ( pMush.m_pGameObject != null )
 				{
 					Vector3 vPos = pMush.m_pObjectTransform.position;
@@ -1877,7 +1877,7 @@ using UnityEngine;
 					m_pMapObject.OnAddResource ( dwBeansGain );
 				}
 				
-				pMush.m_wAIStatus = 8;
+				pMush.m_wAIStatus = (ushort)AI_STATUS.AS_DIE;
 				if ( pMush.m_pGameObject != null )
 				{
 					Vector3 vPos = pMush.m_pObjectTransform.position;
@@ -1905,7 +1905,7 @@ using UnityEngine;
 					m_pMapObject.OnAddResource ( dwBeansGain );
 				}
 				
-				pMush.m_wAIStatus = 8;
+				pMush.m_wAIStatus = (ushort)AI_STATUS.AS_DIE;
 				if ( pMush.m_pGameObject != null )
 				{
 					pMush.m_pGameObject.GetComponent<ResourceObject>().OnRemoveObject ( 0.01f );
@@ -1929,7 +1929,7 @@ using UnityEngine;
 				if(pIceBaseObject != null)
 				{
 					bool flagBreak = false;
-					if(pIceBaseObject.m_bType == 1)
+					if(pIceBaseObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER)
 					{
 						Character pCharacterObject = (Character)pIceBaseObject;
 						m_pMapObject.OnAddEffect(39, vWorldPos, pIceBaseObject.m_pGameObject);
@@ -1967,7 +1967,7 @@ using UnityEngine;
 					Item pItem = pSlotItem.m_pItem;
 					
 					ushort wObjectID = pItem.m_pItemTemplate.GetRefObjectID();
-					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 					
 					if(pObjectTemplate == null) // Not found;
 						return vWorldPos;
@@ -1994,7 +1994,7 @@ using UnityEngine;
 							
 						if(pStage.OnUseResource( pObjectTemplate ))
 						{
-							if ( pProtectObject.m_bType == 1 ) // Character;
+							if ( pProtectObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER ) // Character;
 							{
 								Character pCharacter = (Character)pProtectObject;
 								
@@ -2028,7 +2028,7 @@ using UnityEngine;
 					}
 					
 					// tutorial control;
-					if( pObjectTemplate.m_bObjectType == 3 )	// Go back;
+					if( pObjectTemplate.m_bObjectType == (byte)ObjectTemplate.OBJECTTYPE.DEFENCE )	// Go back;
 					{
 						if( pObjectTemplate.IsStatueType() ) // go back to object form;
 						{
@@ -2078,7 +2078,7 @@ using UnityEngine;
 						
 						// Characters with an attack type are spawned at their line's spawn tile,
 						// not at the clicked tile.
-						if ( pObjectTemplate.m_bObjectType == 1 && pObjectTemplate.m_wAttackType > 0 )
+						if ( pObjectTemplate.m_bObjectType == (byte)ObjectTemplate.OBJECTTYPE.CHARACTER && pObjectTemplate.m_wAttackType > 0 )
 						{
 							pObjectStone = pObjectStone.m_pStoneLine.m_pSpawnStone;
 							vPos = pObjectStone.GetPosition();
@@ -2121,7 +2121,7 @@ using UnityEngine;
 								
 								if(m_pMapObject.m_wMapID == 4)
 								{
-									if(pBaseObject.m_bType == 1)
+									if(pBaseObject.m_bType == (byte)BaseObject.OBJECTTYPE.CHARACTER)
 									{
 										Character pObject = (Character)pBaseObject;
 										if ( !pObject.IsWokerObject() )
@@ -2184,7 +2184,7 @@ using UnityEngine;
 					{
 						
 						// Mush kick out -> break;
-						if(pMonster.m_wAIStatus == 16) // not accept if MushwasBreak;WasBreak;
+						if(pMonster.m_wAIStatus == BaseObject.AISTATUS_KICKOUT) // not accept if MushwasBreak;WasBreak;
 							return vWorldPos;
 						
 						// On stage 1 the boar's child objects are removed before the kick.
@@ -2546,7 +2546,7 @@ using UnityEngine;
 			if ( pItem != null && pItem.IsWorkerObject() )
 			{
 				ushort wObjectID = pItem.m_pItemTemplate.GetRefObjectID();
-				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 				
 				if(pObjectTemplate == null) 
 				{
@@ -4123,7 +4123,7 @@ using UnityEngine;
 						
 						vNameTxtPos.x -= 25;
 						vNameTxtPos.y -= 15;
-						if ( GameConfig.GetLanguage() == 1 )
+						if ( GameConfig.GetLanguage() == CLANGUAGE.CL_EN )
 						{
 							GlobalData.ShowText("Boars Bonus Double", vNameTxtPos, pName, 0);
 							
@@ -4133,7 +4133,7 @@ using UnityEngine;
 							vInfoTxtPos.x -= 70;
 							GlobalData.ShowText(szText, vInfoTxtPos, pObjectInfo, 0);
 						}
-						else if ( GameConfig.GetLanguage() == 0 )
+						else if ( GameConfig.GetLanguage() == CLANGUAGE.CL_KO )
 						{
 							GameObject pTextMeshName = GlobalData.InitGUIText ( "멧돼지리워드X2", 35, 0 );
 							vNameTxtPos.y += 5;
@@ -4203,20 +4203,20 @@ using UnityEngine;
 				else
 				{
 					ushort wObjectID = pItem.m_pItemTemplate.GetRefObjectID();
-					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+					ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 					
 					string szText = string.Empty;
 					
 					if(flagIsWorkerObject && pObjectTemplate != null && !flagIsBoss)
 					{
-						if( GameConfig.GetLanguage() == 1)
+						if( GameConfig.GetLanguage() == CLANGUAGE.CL_EN)
 						{
 							szText = pObjectTemplate.m_szDescription[0];
 							szText = GlobalData.FormatString(szText, 27);
 							Vector3 vPosObj = new Vector3( 430, 400, 0.7f);
 							GlobalData.ShowText(szText, vPosObj, pName, 0);
 						}
-						else if( GameConfig.GetLanguage() == 0)
+						else if( GameConfig.GetLanguage() == CLANGUAGE.CL_KO)
 						{
 							szText = pObjectTemplate.m_szDescription[1];
 							Vector3 vPosObj = new Vector3( 430, 400, 0.7f);
@@ -4284,7 +4284,7 @@ using UnityEngine;
 			
 			switch( pObjectTemplate.m_bObjectType )
 			{
-			case 1:
+			case (byte)ObjectTemplate.OBJECTTYPE.CHARACTER:
 				// The false argument and the result container parent keep this unit out of the
 				// board. It is removed with m_pResultObject.
 				Character pCharacter = new Character ( pObject, (CharacterTemplate)pObjectTemplate, false );
@@ -4297,7 +4297,7 @@ using UnityEngine;
 				pObject.transform.parent = m_pResultObject.transform;
 				return pCharacter;
 
-			case 3:
+			case (byte)ObjectTemplate.OBJECTTYPE.DEFENCE:
 				Defence pDefence = new Defence ( pObject, (DefenceTemplate)pObjectTemplate, false );
 				DefenceObject pDefenceObject = pObject.AddComponent<DefenceObject>();
 				pDefenceObject.m_pDefence = pDefence;
@@ -4310,7 +4310,7 @@ using UnityEngine;
 				pDefence.m_flagCannotAttack = true;	// cannot attack;
 				pObject.transform.parent = m_pResultObject.transform;
 				return pDefence;
-			case 2:
+			case (byte)ObjectTemplate.OBJECTTYPE.MONSTER:
 				Vector3 vInfoPos = new Vector3 ( 160, 230, 0.65f );
 				// For monster IDs the offset from 100 sets the type: mod 3 == 2 is a boss, == 1 is
 				// rare, 0 is normal. The offset / 3 picks the name texture from index 2. For
@@ -4698,7 +4698,7 @@ using UnityEngine;
 				
 				ushort wObjectID = m_pSlotItemMgr.m_pSelectSlotItem.m_pItem.GetRefObjectID();
 
-				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( (ushort)wObjectID );
+				ObjectTemplate pObjectTemplate = GlobalData.GetObjectTemplate( wObjectID );
 
 				if( pStage.IsEnoughResource(pObjectTemplate))
 				{
