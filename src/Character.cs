@@ -448,7 +448,7 @@ public class Character : BaseObject
         }
 
         ArrayList pList = m_pTemplate.m_pSpriteTemplateMgr.GetList();
-        if (((object)pList) != null)
+        if (pList != null)
         {
             for (int i = 0; i < pList.Count; i++)
             {
@@ -724,8 +724,8 @@ public class Character : BaseObject
 
     public bool IsHome()
     {
-        Vector3 pPosTarget = m_pObjectTransform.position;
-        if (m_vPosSrc.x == pPosTarget.x && m_vPosSrc.y == pPosTarget.y)
+        Vector3 vPosCur = m_pObjectTransform.position;
+        if (m_vPosSrc.x == vPosCur.x && m_vPosSrc.y == vPosCur.y)
         {
             return true;
         }
@@ -1013,9 +1013,9 @@ public class Character : BaseObject
 
     public void OnSetTargetMove(Vector3 vPosTarget)
     {
-        Vector3 pPosTarget = m_pObjectTransform.position;
+        Vector3 vPosCur = m_pObjectTransform.position;
         // Already there: no walk and no state change.
-        if (pPosTarget.x == vPosTarget.x && pPosTarget.y == vPosTarget.y)
+        if (vPosCur.x == vPosTarget.x && vPosCur.y == vPosTarget.y)
         {
             return;
         }
@@ -1023,9 +1023,9 @@ public class Character : BaseObject
         m_pMove.m_fSpeed = m_fMoveSpeed;
 
         byte bType = AniState.DRESS_DOWN;
-        if (vPosTarget.x != pPosTarget.x)
+        if (vPosTarget.x != vPosCur.x)
         {
-            if (vPosTarget.x > pPosTarget.x)
+            if (vPosTarget.x > vPosCur.x)
             {
                 bType = AniState.DRESS_RIGHT;
                 // Speed depends on direction: /1.5 right, /2 left, /4 vertical. With 0.06, moving
@@ -1038,9 +1038,9 @@ public class Character : BaseObject
                 m_pMove.m_fSpeed = m_pMove.m_fSpeed / 2.0f;
             }
         }
-        else if (vPosTarget.y != pPosTarget.y)
+        else if (vPosTarget.y != vPosCur.y)
         {
-            if (vPosTarget.y > pPosTarget.y)
+            if (vPosTarget.y > vPosCur.y)
             {
                 bType = AniState.DRESS_UP;
                 m_pMove.m_fSpeed = m_pMove.m_fSpeed / 4.0f;
