@@ -114,7 +114,7 @@ public class Monster : BaseObject {
         if (flagMiniMap && !IsWildBoar() && !IsObstacleMonster()) {
             m_Dot = new MiniMapObject(m_pGameObject, m_pObjectTransform.position, true);
             m_Dot.m_pMiniMapObject.name = ("Dot." + m_pTemplate.m_szName);
-            GameObject objDotContainer = ((Transform)Camera.mainCamera.transform.FindChild("DotContainer")).gameObject;
+            GameObject objDotContainer = Camera.mainCamera.transform.FindChild("DotContainer").gameObject;
             if (objDotContainer != null) {
                 m_Dot.m_pMiniMapObject.transform.parent = objDotContainer.transform;
             }
@@ -493,22 +493,22 @@ public class Monster : BaseObject {
                     {
                         if (pSpriteTemplate.m_wRefID == 31 || pSpriteTemplate.m_wRefID == 32)
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)3);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 3);
                         }
                         else
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)0);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 0);
                         }
                     }
                     else
                     {
                         if (pSpriteTemplate.m_wRefID == 31 || pSpriteTemplate.m_wRefID == 32)
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)3);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 3);
                         }
                         else
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)0);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 0);
                         }
                     }
                 }
@@ -1004,8 +1004,7 @@ public class Monster : BaseObject {
         if (m_pStone == null) {
             return;
         }
-        Stone pTempStone = m_pStone;
-        pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+        m_pStone.m_pStoneLine.ChangePlayObject(this, null);
     }
 
     public void GotoHouse() {
@@ -1021,8 +1020,7 @@ public class Monster : BaseObject {
             if (m_pStone == null) {
                 return;
             }
-            Stone pTempStone = m_pStone;
-            pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+            m_pStone.m_pStoneLine.ChangePlayObject(this, null);
         }
         else {
             Vector3 pos = new Vector3(-12, 1, -3.0f);
@@ -1033,8 +1031,7 @@ public class Monster : BaseObject {
             if (m_pStone == null) {
                 return;
             }
-            Stone pTempStone = m_pStone;
-            pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+            m_pStone.m_pStoneLine.ChangePlayObject(this, null);
         }
     }
 
@@ -1064,8 +1061,7 @@ public class Monster : BaseObject {
         pos.z = m_pObjectTransform.position.z;
         m_pMove.SetTargetPosition(pos);
         OnWalk(1);
-        Stone pTempStone = m_pStone;
-        pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+        m_pStone.m_pStoneLine.ChangePlayObject(this, null);
         // Clearing the stone makes the MOVE-end branch capture the worker and head home.
         m_pStone = null;
     }
