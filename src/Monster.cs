@@ -41,7 +41,7 @@ public class Monster : BaseObject {
     public Stone m_pHeadStone = null;
     public Stone m_pHandStone = null;
     bool m_flagKingFirstAttack = false;
-    ushort m_dwAttackCount = 0;
+    ushort m_wAttackCount = 0;
 
     RSEffect m_pIdleEffect = null;
 
@@ -214,8 +214,8 @@ public class Monster : BaseObject {
 
         // Each ended buff is reverted first, and the manager is refreshed only after the whole
         // loop.
-        for (byte i = (byte)pList.Count, j = 0; j < i; j++) {
-            BuffInfo pBuffInfo = (BuffInfo)pList[j];
+        for (byte bMax = (byte)pList.Count, i = 0; i < bMax; i++) {
+            BuffInfo pBuffInfo = (BuffInfo)pList[i];
             OnEndBuffInfo(pBuffInfo);
         }
 
@@ -224,8 +224,8 @@ public class Monster : BaseObject {
 
     public void OnBuffAllStop() {
         ArrayList pList = m_pBuffInfoMgr.GetList();
-        for (byte i = (byte)pList.Count, j = 0; j < i; j++) {
-            BuffInfo pBuffInfo = (BuffInfo)pList[j];
+        for (byte bMax = (byte)pList.Count, i = 0; i < bMax; i++) {
+            BuffInfo pBuffInfo = (BuffInfo)pList[i];
             OnEndBuffInfo(pBuffInfo);
         }
 
@@ -689,8 +689,8 @@ public class Monster : BaseObject {
 
     public bool IsFindEnemy() {
         if (IsTyrannoKingType()) {
-            ArrayList pHandList = GetListEnemy(KINGATTACK_NORMAL);
-            if (pHandList.Count > 0)
+            ArrayList pList = GetListEnemy(KINGATTACK_NORMAL);
+            if (pList.Count > 0)
                 return true;
         }
         else {
@@ -721,12 +721,12 @@ public class Monster : BaseObject {
         if (IsStonePosition()) {
             // At most three attacks in a row are made at one stone. After that the king moves on,
             // and OnTyrannoKingMove resets the counter.
-            if (IsFindEnemy() && m_dwAttackCount < 3)
+            if (IsFindEnemy() && m_wAttackCount < 3)
             {
                 m_bKingAttackType = BaseObject.KINGATTACK_NORMALSTONE;
                 ArrayList pNormalStoneList = GetListEnemy(m_bKingAttackType);
                 if (pNormalStoneList.Count > 0) {
-                    m_dwAttackCount++;
+                    m_wAttackCount++;
                     OnAttack(m_bKingAttackType);
                     return;
                 }
@@ -735,14 +735,14 @@ public class Monster : BaseObject {
                 m_bKingAttackType = BaseObject.KINGATTACK_HEAD;
                 pNormalStoneList = GetListEnemy(BaseObject.KINGATTACK_HAND);
                 if (pNormalStoneList.Count > 0) {
-                    m_dwAttackCount++;
+                    m_wAttackCount++;
                     OnAttack(m_bKingAttackType);
                     return;
                 }
                 m_bKingAttackType = BaseObject.KINGATTACK_HAND;
                 pNormalStoneList = GetListEnemy(m_bKingAttackType);
                 if (pNormalStoneList.Count > 0) {
-                    m_dwAttackCount++;
+                    m_wAttackCount++;
                     OnAttack(m_bKingAttackType);
                     return;
                 }
@@ -1067,7 +1067,7 @@ public class Monster : BaseObject {
     }
 
     public void OnTyrannoKingMove() {
-        m_dwAttackCount = 0;
+        m_wAttackCount = 0;
         Stone pStone = m_pStone;
         if (pStone == null) {
             return;
@@ -1270,11 +1270,11 @@ public class Monster : BaseObject {
 
         // A head attack uses the hand range for targets, but it kicks them out instead of killing
         // them.
-        byte wType = m_bKingAttackType;
-        if (wType == KINGATTACK_HEAD)
-            wType = KINGATTACK_HAND;
+        byte bType = m_bKingAttackType;
+        if (bType == KINGATTACK_HEAD)
+            bType = KINGATTACK_HAND;
 
-        ArrayList pList = GetListEnemy(wType);
+        ArrayList pList = GetListEnemy(bType);
         for (byte i = 0; i < pList.Count; i++) {
             BaseObject pObject = (BaseObject)pList[i];
             if (pObject.m_bType == (byte)ObjectType.Mob) {
