@@ -58,7 +58,7 @@ public class Monster : BaseObject {
 
         SetRect(100, 100);
 
-        m_pMove = new AnimationEffect(m_pGameObject, 2, false);
+        m_pMove = new AnimationEffect(m_pGameObject, AnimationEffect.LINEARINTERPOLATION, false);
         m_pMove.m_fSpeed = 0.5f;
         m_pMove.m_flagAcc = false;
 
@@ -100,7 +100,7 @@ public class Monster : BaseObject {
         m_Rect = m_pTemplate.m_Rect;
         m_vCenterOffset = m_pTemplate.m_vCenterOffset;
 
-        m_pMove = new AnimationEffect(m_pGameObject, 2, false);
+        m_pMove = new AnimationEffect(m_pGameObject, AnimationEffect.LINEARINTERPOLATION, false);
         m_pMove.m_fSpeed = 0.5f;
         m_pMove.m_flagAcc = false;
 
@@ -233,7 +233,7 @@ public class Monster : BaseObject {
     }
 
     public void OnEatPosion(float fTime, float fRatio = 0.1f) {
-        BuffInfo pBuffInfo = new BuffInfo(1, fTime, fRatio);
+        BuffInfo pBuffInfo = new BuffInfo(BuffInfo.POSION, fTime, fRatio);
         if (!IsKingType())
             OnAddBuffInfo(pBuffInfo);
     }
@@ -876,7 +876,7 @@ public class Monster : BaseObject {
             pFront.GetObjectList((byte)ObjectType.Defence, pList);
             for (byte i = 0; i < pList.Count; i++) {
                 pFindEnemy = (BaseObject)pList[i];
-                if (pFindEnemy.m_bType == 1 || pFindEnemy.m_bType == 3)
+                if (pFindEnemy.m_bType == (byte)ObjectType.Character || pFindEnemy.m_bType == (byte)ObjectType.Defence)
                     return pFindEnemy;
             }
             return null;
@@ -1187,7 +1187,7 @@ public class Monster : BaseObject {
                     for (byte i = 0; i < pList.Count; i++) {
                         BaseObject pObject = (BaseObject)pList[i];
                         if (pObject.IsBackStoneMoveType()) {
-                            if (pObject.m_bType == 1) {
+                            if (pObject.m_bType == (byte)ObjectType.Character) {
                                 Character pCharacter = (Character)pObject;
                                 pCharacter.OnHittedBuffInfo(BuffInfo.HITTED, 5f, 0.2f);
                             }
@@ -1239,7 +1239,7 @@ public class Monster : BaseObject {
             // Paki types push a surviving target back one stone after the hit.
             if (IsPakiType()) {
                 if (m_pCharacterObject.IsBackStoneMoveType() && m_pCharacterObject.IsDie() == false) {
-                    if (m_pCharacterObject.m_bType == 1) {
+                    if (m_pCharacterObject.m_bType == (byte)ObjectType.Character) {
                         Character pCharacter = (Character)m_pCharacterObject;
                         pCharacter.OnBackStoneMove();
                     }
@@ -1503,7 +1503,7 @@ public class Monster : BaseObject {
         pos = GlobalData.FixObjectPosition(m_pTemplate.m_wRefID, pos);
 
         m_pMove.m_fSpeed = 0.5f;
-        m_pMove.m_bType = 6;
+        m_pMove.m_bType = AnimationEffect.PARABOLA;
 
         m_pMove.SetTargetPosition(pos);
         if (IsWildBoar() == false) {
@@ -1579,7 +1579,7 @@ public class Monster : BaseObject {
             if (pWeapon != null) {
                 GlobalData.SetBillBoardRation(pWeapon);
                 MissileObject pMissileObj = pWeapon.AddComponent<MissileObject>();
-                pMissileObj.SetUp(this, 1, 2, 0.2f);
+                pMissileObj.SetUp(this, 1, AnimationEffect.LINEARINTERPOLATION, 0.2f);
                 pMissileObj.m_wEffectRefID = 2;
             }
         }
