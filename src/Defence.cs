@@ -934,7 +934,7 @@ public class Defence : BaseObject
 
         // Attack sprite IDs are 20 plus the attack type; units with a second attack use the next
         // ID against flying enemies, e.g. ATTACK_1 gives 21 and 22.
-        ushort wSpriteID = (ushort)(20 + bType);
+        ushort wSpriteID = (ushort)(BaseObject.SPRT_ATTACKID + bType);
 
         if (m_pEnemyObject != null && m_pEnemyObject.IsCanFlyObject() == true && IsHaveSecondAttack() == true)
         {
@@ -1142,7 +1142,7 @@ public class Defence : BaseObject
     public void OnProtectIceAttack()
     {
         // The shadow changes on every call, even when no ice attack was pending.
-        m_pShadowObject.ChangeShadow(1);
+        m_pShadowObject.ChangeShadow(ShadowObject.SHADOW_TYPE_ICE);
         if (m_flagIceAttacked == false)
         {
             return;
@@ -1161,7 +1161,7 @@ public class Defence : BaseObject
         }
         m_flagPteraAttacked = false;
         // Only the first call changes the shadow; later calls return early.
-        m_pShadowObject.ChangeShadow(2);
+        m_pShadowObject.ChangeShadow(ShadowObject.SHADOW_TYPE_PTERAKING);
     }
 
 
@@ -1464,7 +1464,7 @@ public class Defence : BaseObject
         }
 
         // Hit sprite IDs are 30 plus the hit type.
-        ushort wSpriteID = (ushort)(30 + bType);
+        ushort wSpriteID = (ushort)(BaseObject.SPRT_HITID + bType);
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
         m_bHittedType = bType;
@@ -1484,7 +1484,7 @@ public class Defence : BaseObject
         }
 
         // Death sprite IDs are 40 plus the death type.
-        ushort wSpriteID = (ushort)(40 + bType);
+        ushort wSpriteID = (ushort)(BaseObject.SPRT_DIEID + bType);
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
         m_bDieType = bType;
