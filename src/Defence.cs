@@ -823,7 +823,7 @@ public class Defence : BaseObject
     public void OnOnlyStandSprite(byte bType = AIStatusType.STAND_1)
     {
         // Stand sprite IDs equal the stand type itself.
-        ushort wSpriteID = (ushort)bType;
+        ushort wSpriteID = bType;
 
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
@@ -846,12 +846,12 @@ public class Defence : BaseObject
             // only created while pSound is null, so repeats do not stack it.
             if (IsEatDinoType() == true)
             {
-                const int szFormat = 362;
-                GlobalData.OnFXSoundPlay(szFormat, m_pGameObject, 0.6f);
+                const int nSoundRefID = 362;
+                GlobalData.OnFXSoundPlay(nSoundRefID, m_pGameObject, 0.6f);
 
                 if (GlobalData.g_flagFXSound)
                 {
-                    SoundTemplate pSoundTemplate = GlobalData.g_SoundTemplateMgr.GetSoundTemplate(szFormat);
+                    SoundTemplate pSoundTemplate = GlobalData.g_SoundTemplateMgr.GetSoundTemplate(nSoundRefID);
                     if (pSound == null && pSoundTemplate != null)
                     {
                         pSound = m_pSoundMgr.CreateRSSound(pSoundTemplate);
@@ -869,7 +869,7 @@ public class Defence : BaseObject
             bType = AIStatusType.STAND_2;
         }
 
-        ushort wSpriteID = (ushort)bType;
+        ushort wSpriteID = bType;
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
         m_bStandType = bType;
@@ -1965,8 +1965,8 @@ public class Defence : BaseObject
         }
 
         // Integer Random.Range(2, 5) picks hit sound 2, 3 or 4.
-        int dNum = Random.Range(2, 5);
-        GlobalData.OnFXSoundPlay((ushort)dNum, m_pGameObject, 0.6f);
+        int nSoundRefID = Random.Range(2, 5);
+        GlobalData.OnFXSoundPlay((ushort)nSoundRefID, m_pGameObject, 0.6f);
 
         // True means the damage killed the unit; OnDie is then called here.
         bool flagCalDie = m_BaseInfo.OnDamage(fDamage);
