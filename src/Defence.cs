@@ -823,7 +823,7 @@ public class Defence : BaseObject
     public void OnOnlyStandSprite(byte bType = AIStatusType.STAND_1)
     {
         // Stand sprite IDs equal the stand type itself.
-        ushort wSpriteID = (ushort)bType;
+        ushort wSpriteID = bType;
 
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
@@ -846,12 +846,12 @@ public class Defence : BaseObject
             // only created while pSound is null, so repeats do not stack it.
             if (IsEatDinoType() == true)
             {
-                const int szFormat = 362;
-                GlobalData.OnFXSoundPlay(szFormat, m_pGameObject, 0.6f);
+                const int nSoundRefID = 362;
+                GlobalData.OnFXSoundPlay(nSoundRefID, m_pGameObject, 0.6f);
 
                 if (GlobalData.g_flagFXSound)
                 {
-                    SoundTemplate pSoundTemplate = GlobalData.g_SoundTemplateMgr.GetSoundTemplate(szFormat);
+                    SoundTemplate pSoundTemplate = GlobalData.g_SoundTemplateMgr.GetSoundTemplate(nSoundRefID);
                     if (pSound == null && pSoundTemplate != null)
                     {
                         pSound = m_pSoundMgr.CreateRSSound(pSoundTemplate);
@@ -869,7 +869,7 @@ public class Defence : BaseObject
             bType = AIStatusType.STAND_2;
         }
 
-        ushort wSpriteID = (ushort)bType;
+        ushort wSpriteID = bType;
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
         m_bStandType = bType;
@@ -934,7 +934,7 @@ public class Defence : BaseObject
 
         // Attack sprite IDs are 20 plus the attack type; units with a second attack use the next
         // ID against flying enemies, e.g. ATTACK_1 gives 21 and 22.
-        ushort wSpriteID = (ushort)(20 + bType);
+        ushort wSpriteID = (ushort)(BaseObject.SPRT_ATTACKID + bType);
 
         if (m_pEnemyObject != null && m_pEnemyObject.IsCanFlyObject() == true && IsHaveSecondAttack() == true)
         {
@@ -1142,7 +1142,7 @@ public class Defence : BaseObject
     public void OnProtectIceAttack()
     {
         // The shadow changes on every call, even when no ice attack was pending.
-        m_pShadowObject.ChangeShadow(1);
+        m_pShadowObject.ChangeShadow(ShadowObject.SHADOW_TYPE_ICE);
         if (m_flagIceAttacked == false)
         {
             return;
@@ -1161,7 +1161,7 @@ public class Defence : BaseObject
         }
         m_flagPteraAttacked = false;
         // Only the first call changes the shadow; later calls return early.
-        m_pShadowObject.ChangeShadow(2);
+        m_pShadowObject.ChangeShadow(ShadowObject.SHADOW_TYPE_PTERAKING);
     }
 
 
@@ -1464,7 +1464,7 @@ public class Defence : BaseObject
         }
 
         // Hit sprite IDs are 30 plus the hit type.
-        ushort wSpriteID = (ushort)(30 + bType);
+        ushort wSpriteID = (ushort)(BaseObject.SPRT_HITID + bType);
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
         m_bHittedType = bType;
@@ -1484,7 +1484,7 @@ public class Defence : BaseObject
         }
 
         // Death sprite IDs are 40 plus the death type.
-        ushort wSpriteID = (ushort)(40 + bType);
+        ushort wSpriteID = (ushort)(BaseObject.SPRT_DIEID + bType);
         m_pSpriteManager.SetDNSprite(wSpriteID, 1.0f);
 
         m_bDieType = bType;
@@ -1965,8 +1965,8 @@ public class Defence : BaseObject
         }
 
         // Integer Random.Range(2, 5) picks hit sound 2, 3 or 4.
-        int dNum = Random.Range(2, 5);
-        GlobalData.OnFXSoundPlay((ushort)dNum, m_pGameObject, 0.6f);
+        int nSoundRefID = Random.Range(2, 5);
+        GlobalData.OnFXSoundPlay((ushort)nSoundRefID, m_pGameObject, 0.6f);
 
         // True means the damage killed the unit; OnDie is then called here.
         bool flagCalDie = m_BaseInfo.OnDamage(fDamage);

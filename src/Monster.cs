@@ -41,7 +41,7 @@ public class Monster : BaseObject {
     public Stone m_pHeadStone = null;
     public Stone m_pHandStone = null;
     bool m_flagKingFirstAttack = false;
-    ushort m_dwAttackCount = 0;
+    ushort m_wAttackCount = 0;
 
     RSEffect m_pIdleEffect = null;
 
@@ -58,7 +58,7 @@ public class Monster : BaseObject {
 
         SetRect(100, 100);
 
-        m_pMove = new AnimationEffect(m_pGameObject, 2, false);
+        m_pMove = new AnimationEffect(m_pGameObject, AnimationEffect.LINEARINTERPOLATION, false);
         m_pMove.m_fSpeed = 0.5f;
         m_pMove.m_flagAcc = false;
 
@@ -100,7 +100,7 @@ public class Monster : BaseObject {
         m_Rect = m_pTemplate.m_Rect;
         m_vCenterOffset = m_pTemplate.m_vCenterOffset;
 
-        m_pMove = new AnimationEffect(m_pGameObject, 2, false);
+        m_pMove = new AnimationEffect(m_pGameObject, AnimationEffect.LINEARINTERPOLATION, false);
         m_pMove.m_fSpeed = 0.5f;
         m_pMove.m_flagAcc = false;
 
@@ -114,7 +114,7 @@ public class Monster : BaseObject {
         if (flagMiniMap && !IsWildBoar() && !IsObstacleMonster()) {
             m_Dot = new MiniMapObject(m_pGameObject, m_pObjectTransform.position, true);
             m_Dot.m_pMiniMapObject.name = ("Dot." + m_pTemplate.m_szName);
-            GameObject objDotContainer = ((Transform)Camera.mainCamera.transform.FindChild("DotContainer")).gameObject;
+            GameObject objDotContainer = Camera.mainCamera.transform.FindChild("DotContainer").gameObject;
             if (objDotContainer != null) {
                 m_Dot.m_pMiniMapObject.transform.parent = objDotContainer.transform;
             }
@@ -214,8 +214,8 @@ public class Monster : BaseObject {
 
         // Each ended buff is reverted first, and the manager is refreshed only after the whole
         // loop.
-        for (byte i = (byte)pList.Count, j = 0; j < i; j++) {
-            BuffInfo pBuffInfo = (BuffInfo)pList[j];
+        for (byte bMax = (byte)pList.Count, i = 0; i < bMax; i++) {
+            BuffInfo pBuffInfo = (BuffInfo)pList[i];
             OnEndBuffInfo(pBuffInfo);
         }
 
@@ -224,8 +224,8 @@ public class Monster : BaseObject {
 
     public void OnBuffAllStop() {
         ArrayList pList = m_pBuffInfoMgr.GetList();
-        for (byte i = (byte)pList.Count, j = 0; j < i; j++) {
-            BuffInfo pBuffInfo = (BuffInfo)pList[j];
+        for (byte bMax = (byte)pList.Count, i = 0; i < bMax; i++) {
+            BuffInfo pBuffInfo = (BuffInfo)pList[i];
             OnEndBuffInfo(pBuffInfo);
         }
 
@@ -233,7 +233,7 @@ public class Monster : BaseObject {
     }
 
     public void OnEatPosion(float fTime, float fRatio = 0.1f) {
-        BuffInfo pBuffInfo = new BuffInfo(1, fTime, fRatio);
+        BuffInfo pBuffInfo = new BuffInfo(BuffInfo.POSION, fTime, fRatio);
         if (!IsKingType())
             OnAddBuffInfo(pBuffInfo);
     }
@@ -493,22 +493,22 @@ public class Monster : BaseObject {
                     {
                         if (pSpriteTemplate.m_wRefID == 31 || pSpriteTemplate.m_wRefID == 32)
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)3);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 3);
                         }
                         else
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)0);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 0);
                         }
                     }
                     else
                     {
                         if (pSpriteTemplate.m_wRefID == 31 || pSpriteTemplate.m_wRefID == 32)
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)3);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 3);
                         }
                         else
                         {
-                            pNewSprite.AddTextureManager(pSpriteTemplate, (byte)0);
+                            pNewSprite.AddTextureManager(pSpriteTemplate, 0);
                         }
                     }
                 }
@@ -689,8 +689,8 @@ public class Monster : BaseObject {
 
     public bool IsFindEnemy() {
         if (IsTyrannoKingType()) {
-            ArrayList pHandList = GetListEnemy(KINGATTACK_NORMAL);
-            if (pHandList.Count > 0)
+            ArrayList pList = GetListEnemy(KINGATTACK_NORMAL);
+            if (pList.Count > 0)
                 return true;
         }
         else {
@@ -721,12 +721,12 @@ public class Monster : BaseObject {
         if (IsStonePosition()) {
             // At most three attacks in a row are made at one stone. After that the king moves on,
             // and OnTyrannoKingMove resets the counter.
-            if (IsFindEnemy() && m_dwAttackCount < 3)
+            if (IsFindEnemy() && m_wAttackCount < 3)
             {
                 m_bKingAttackType = BaseObject.KINGATTACK_NORMALSTONE;
                 ArrayList pNormalStoneList = GetListEnemy(m_bKingAttackType);
                 if (pNormalStoneList.Count > 0) {
-                    m_dwAttackCount++;
+                    m_wAttackCount++;
                     OnAttack(m_bKingAttackType);
                     return;
                 }
@@ -735,14 +735,14 @@ public class Monster : BaseObject {
                 m_bKingAttackType = BaseObject.KINGATTACK_HEAD;
                 pNormalStoneList = GetListEnemy(BaseObject.KINGATTACK_HAND);
                 if (pNormalStoneList.Count > 0) {
-                    m_dwAttackCount++;
+                    m_wAttackCount++;
                     OnAttack(m_bKingAttackType);
                     return;
                 }
                 m_bKingAttackType = BaseObject.KINGATTACK_HAND;
                 pNormalStoneList = GetListEnemy(m_bKingAttackType);
                 if (pNormalStoneList.Count > 0) {
-                    m_dwAttackCount++;
+                    m_wAttackCount++;
                     OnAttack(m_bKingAttackType);
                     return;
                 }
@@ -876,7 +876,7 @@ public class Monster : BaseObject {
             pFront.GetObjectList((byte)ObjectType.Defence, pList);
             for (byte i = 0; i < pList.Count; i++) {
                 pFindEnemy = (BaseObject)pList[i];
-                if (pFindEnemy.m_bType == 1 || pFindEnemy.m_bType == 3)
+                if (pFindEnemy.m_bType == (byte)ObjectType.Character || pFindEnemy.m_bType == (byte)ObjectType.Defence)
                     return pFindEnemy;
             }
             return null;
@@ -1004,8 +1004,7 @@ public class Monster : BaseObject {
         if (m_pStone == null) {
             return;
         }
-        Stone pTempStone = m_pStone;
-        pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+        m_pStone.m_pStoneLine.ChangePlayObject(this, null);
     }
 
     public void GotoHouse() {
@@ -1021,8 +1020,7 @@ public class Monster : BaseObject {
             if (m_pStone == null) {
                 return;
             }
-            Stone pTempStone = m_pStone;
-            pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+            m_pStone.m_pStoneLine.ChangePlayObject(this, null);
         }
         else {
             Vector3 pos = new Vector3(-12, 1, -3.0f);
@@ -1033,8 +1031,7 @@ public class Monster : BaseObject {
             if (m_pStone == null) {
                 return;
             }
-            Stone pTempStone = m_pStone;
-            pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+            m_pStone.m_pStoneLine.ChangePlayObject(this, null);
         }
     }
 
@@ -1064,14 +1061,13 @@ public class Monster : BaseObject {
         pos.z = m_pObjectTransform.position.z;
         m_pMove.SetTargetPosition(pos);
         OnWalk(1);
-        Stone pTempStone = m_pStone;
-        pTempStone.m_pStoneLine.ChangePlayObject(this, null);
+        m_pStone.m_pStoneLine.ChangePlayObject(this, null);
         // Clearing the stone makes the MOVE-end branch capture the worker and head home.
         m_pStone = null;
     }
 
     public void OnTyrannoKingMove() {
-        m_dwAttackCount = 0;
+        m_wAttackCount = 0;
         Stone pStone = m_pStone;
         if (pStone == null) {
             return;
@@ -1191,7 +1187,7 @@ public class Monster : BaseObject {
                     for (byte i = 0; i < pList.Count; i++) {
                         BaseObject pObject = (BaseObject)pList[i];
                         if (pObject.IsBackStoneMoveType()) {
-                            if (pObject.m_bType == 1) {
+                            if (pObject.m_bType == (byte)ObjectType.Character) {
                                 Character pCharacter = (Character)pObject;
                                 pCharacter.OnHittedBuffInfo(BuffInfo.HITTED, 5f, 0.2f);
                             }
@@ -1243,7 +1239,7 @@ public class Monster : BaseObject {
             // Paki types push a surviving target back one stone after the hit.
             if (IsPakiType()) {
                 if (m_pCharacterObject.IsBackStoneMoveType() && m_pCharacterObject.IsDie() == false) {
-                    if (m_pCharacterObject.m_bType == 1) {
+                    if (m_pCharacterObject.m_bType == (byte)ObjectType.Character) {
                         Character pCharacter = (Character)m_pCharacterObject;
                         pCharacter.OnBackStoneMove();
                     }
@@ -1274,11 +1270,11 @@ public class Monster : BaseObject {
 
         // A head attack uses the hand range for targets, but it kicks them out instead of killing
         // them.
-        byte wType = m_bKingAttackType;
-        if (wType == KINGATTACK_HEAD)
-            wType = KINGATTACK_HAND;
+        byte bType = m_bKingAttackType;
+        if (bType == KINGATTACK_HEAD)
+            bType = KINGATTACK_HAND;
 
-        ArrayList pList = GetListEnemy(wType);
+        ArrayList pList = GetListEnemy(bType);
         for (byte i = 0; i < pList.Count; i++) {
             BaseObject pObject = (BaseObject)pList[i];
             if (pObject.m_bType == (byte)ObjectType.Mob) {
@@ -1507,7 +1503,7 @@ public class Monster : BaseObject {
         pos = GlobalData.FixObjectPosition(m_pTemplate.m_wRefID, pos);
 
         m_pMove.m_fSpeed = 0.5f;
-        m_pMove.m_bType = 6;
+        m_pMove.m_bType = AnimationEffect.PARABOLA;
 
         m_pMove.SetTargetPosition(pos);
         if (IsWildBoar() == false) {
@@ -1583,7 +1579,7 @@ public class Monster : BaseObject {
             if (pWeapon != null) {
                 GlobalData.SetBillBoardRation(pWeapon);
                 MissileObject pMissileObj = pWeapon.AddComponent<MissileObject>();
-                pMissileObj.SetUp(this, 1, 2, 0.2f);
+                pMissileObj.SetUp(this, 1, AnimationEffect.LINEARINTERPOLATION, 0.2f);
                 pMissileObj.m_wEffectRefID = 2;
             }
         }
