@@ -25,8 +25,8 @@ public class CharacterObject : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Ticks only while m_flagPause is true. The flag seems to mean "running".
-        if (GlobalData.m_flagPause == false)
+        // Ticks only while g_flagPlaying is true.
+        if (GlobalData.g_flagPlaying == false)
         {
             return;
         }

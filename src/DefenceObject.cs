@@ -25,7 +25,7 @@ public class DefenceObject : MonoBehaviour
 	void FixedUpdate()
 	{
 		// Defence advances only while this flag is set; when it is clear the step is skipped.
-		if( !GlobalData.m_flagPause )
+		if( !GlobalData.g_flagPlaying )
 			return;
 		
 		// Inside FixedUpdate, Time.deltaTime yields the fixed step length.

@@ -44,7 +44,7 @@ public class DinoMapInfo
 		m_pPlayObjectMgr = new PlayObjectMgr();
 	}
 
-	public int GetWorkerObject()
+	public int GetWorkerCount()
 	{
 		return m_pPlayObjectMgr.GetWorkerCount();
 	}

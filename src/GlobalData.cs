@@ -83,7 +83,7 @@ public static class GlobalData
 	public static RSSoundMgr g_BGMSoundMgr = new RSSoundMgr(null);	// the scene's music; SetBGMSoundMgr moves it
 
 	// state
-	public static bool m_flagPause = true;			// true while the play objects run
+	public static bool g_flagPlaying = true;			// true while the play objects run
 	public static bool g_flagGUIEnabled = false;	// set before a scene change: OnGUI covers the screen
 	public static bool g_flagPlayEnd = false;
 	public static byte g_bShop = 0;					// the shop offer of the last result (2 to 5)

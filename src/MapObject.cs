@@ -549,9 +549,9 @@ public class MapObject : MonoBehaviour
     void Update()
     {
 
-        // Despite its name, m_flagPause == false stops all updating. Effects, camera and touch
+        // g_flagPlaying == false stops all updating. Effects, camera and touch
         // handling run only while the flag is true.
-        if (GlobalData.m_flagPause == false)
+        if (GlobalData.g_flagPlaying == false)
         {
             return;
         }
@@ -673,7 +673,7 @@ public class MapObject : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (GlobalData.m_flagPause == false)
+        if (GlobalData.g_flagPlaying == false)
         {
             return;
         }

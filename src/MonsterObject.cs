@@ -27,7 +27,7 @@ public class MonsterObject : MonoBehaviour
     /// </summary>
     private void FixedUpdate()
     {
-        if (GlobalData.m_flagPause == false)
+        if (GlobalData.g_flagPlaying == false)
             return;
 
         if (m_pMonster != null)

@@ -41,7 +41,7 @@ public class PlayGameMain : MonoBehaviour {												// PlayGameMain 클래스
 	{
 		// The pause flag is raised before any template or map loading. Nothing in this class
 		// clears it again.
-		GlobalData.m_flagPause = true;													// GlobalData.m_flagPause = true
+		GlobalData.g_flagPlaying = true;													// GlobalData.g_flagPlaying = true
 
 		// GlobalData 로드
 		GlobalData.OnLoadDataObjectTemplate();											// DataObjectTemplate 로드

@@ -739,7 +739,7 @@ using UnityEngine;
 				//MiniPopup;
 				if( !m_flagMiniPopup && m_bMiniPopupCount == 0 && m_fMiniPopupTime > 30 )
 				{
-					int nWorkerObjectCount = m_pMapObject.m_pMapinfo.GetWorkerObject();
+					int nWorkerObjectCount = m_pMapObject.m_pMapinfo.GetWorkerCount();
 					if( nWorkerObjectCount < 6 )
 					{
 						OnMiniPopup ( "You need more Worker", m_vMiniPopup );

@@ -110,7 +110,7 @@ public class PlayTests
 			Resource pPatch = null;
 			foreach (Resource r in Objects(BaseObject.OBJECTTYPE.RESOURCE)) if (!r.IsMush()) pPatch = r;
 			p.Run(Slot(0), "wait 0.5", ClickAt(pPatch.m_pGameObject.transform.position), "wait 0.5");
-			Assert.Equal(1, UI().m_pMapObject.m_pMapinfo.GetWorkerObject());
+			Assert.Equal(1, UI().m_pMapObject.m_pMapinfo.GetWorkerCount());
 			// a bowman on a free stone costs 120; a second one on the taken stone is refused
 			p.Run(Slot(3), "wait 0.5", Lane0, "wait 3.5", Slot(3), "wait 0.5", Lane0, "wait 0.5");
 			Assert.Single(Objects(BaseObject.OBJECTTYPE.DEFENCE));
